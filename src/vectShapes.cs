@@ -31,9 +31,6 @@ using Isoline.ConfigForm;
 
 namespace VELVEMEX
 {
-    public delegate void OptionChanged(object sender, OptionEventArgs e);
-    public delegate void ObjectSelected(object sender, PropertyEventArgs e);
-
     public class vectShapes : System.Windows.Forms.UserControl
     {
         private System.Windows.Forms.StatusStrip _statusStrip;
