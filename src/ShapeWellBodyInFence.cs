@@ -1,6 +1,4 @@
-using Utilities.ShapeFramework;
 using System.Windows.Forms;
-using Utilities.IO.FileProcess;
 using System;
 using System.Drawing;
 using System.Collections;

@@ -26,7 +26,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraTab;
 using PopupMenu;
 using System.Drawing.Drawing2D;
-using Utilities.Helper;
 using Isoline.ConfigForm;
 
 namespace VELVEMEX

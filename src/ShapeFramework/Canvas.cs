@@ -210,7 +210,7 @@ namespace VELVEMEX.ShapeFramework
             Rectangle outside = this.OutsideRectangle;
             Rectangle inner = this.InnerRectangle;
 
-            Pen pen = new Pen(Color.Black, 2);
+            System.Drawing.Pen pen = new System.Drawing.Pen(Color.Black, 2);
             graphics.DrawRectangle(pen, outside.ToRectangle());
 
             pen.Color = Color.Gray;
@@ -272,7 +272,7 @@ namespace VELVEMEX.ShapeFramework
             matrix.Logic_to_Physics(points);
 
             Font font = new Font("宋体", 10);
-            Pen pen = new Pen(Color.Black, 1);
+            System.Drawing.Pen pen = new System.Drawing.Pen(Color.Black, 1);
 
             for (int i = 0; i < 5; i++)
             {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using Utilities.Drawing;
-using Lp = Utilities.Geometry.LogicPhysicsOperation;
 using System.Windows.Forms;
 using VELVEMEX.DataBase;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Utilities.Transform;
 using Utilities.Geometry;
-using Utilities.Object;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.IO;

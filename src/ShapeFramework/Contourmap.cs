@@ -5,7 +5,6 @@ using System.Drawing;
 using Utilities.Geometry;
 using Point = System.Drawing.Point;
 using Utilities.Drawing;
-using Utilities.File;
 using DevExpress.XtraBars;
 using System.Windows.Forms;
 

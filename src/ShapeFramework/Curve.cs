@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Utilities.Object;
 using Utilities.Geometry;
 using Utilities.Transform;
 using System.Drawing.Drawing2D;
@@ -9,7 +8,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using DevExpress.XtraBars;
 using Utilities.Drawing;
-using Lp = Utilities.Geometry.LogicPhysicsOperation;
 using VELVEMEX.ShapeFramework;
 
 namespace VELVEMEX.ShapeFramework

@@ -1,4 +1,3 @@
-using Utilities.ShapeFramework;
 using ClassDefine;
 
 namespace VELVEMEX.ShapeFramework

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Utilities.ShapeFramework;
 using ClassDefine;
-using Utilities.IO.FileProcess;
-using Utilities.DataStructure;
 using Utilities.StringFormat;
 using System.Drawing;
 

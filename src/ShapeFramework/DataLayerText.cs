@@ -5,7 +5,6 @@ using Utilities.Geometry;
 using Utilities.StringFormat;
 using System.Drawing;
 using ClassDefine;
-using Utilities.Format;
 
 namespace VELVEMEX.ShapeFramework
 {

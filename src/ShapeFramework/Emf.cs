@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using Utilities.Geometry;
 using Point = System.Drawing.Point;
 using Utilities.Drawing;
-using Utilities.File;
 using DevExpress.XtraBars;
 using System.Windows.Forms;
 using Utilities.Transform;

@@ -1,7 +1,6 @@
 using System;
 using Utilities.Drawing;
 using System.Drawing;
-using Utilities.Toolbar;
 using Pen = Utilities.Drawing.Pen;
 
 namespace VELVEMEX.ShapeFramework

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Utilities.Drawing;
-using Lp = Utilities.Geometry.LogicPhysicsOperation;
 using ClassDefine;
 using VELVEMEX.ShapeFramework;
 
@@ -329,7 +328,7 @@ namespace VELVEMEX.ShapeFramework
                 }
                 else
                 {
-                    return new SolidBrush(Trasparency(this.brush.Color, Alpha));
+                    return new System.Drawing.SolidBrush(Trasparency(this.brush.Color, Alpha));
                 }
             }
             else

@@ -9,7 +9,6 @@ using Utilities.Geometry;
 using Utilities.Drawing;
 using DevExpress.XtraBars;
 using System.Runtime.Serialization.Formatters.Binary;
-using Utilities.Toolbar;
 using VELVEMEX.Properties;
 using System.IO;
 using System.Xml.Serialization;
@@ -501,7 +500,7 @@ namespace VELVEMEX.ShapeFramework
             select_shapes_border.Draw(graphics, transformMatrix);
             graphics.ResetClip();
 
-            graphics.DrawString(debug_str, new System.Drawing.Font("宋体", 12), new SolidBrush(Color.Red), new PointF(30, 30));
+            graphics.DrawString(debug_str, new System.Drawing.Font("宋体", 12), new System.Drawing.SolidBrush(Color.Red), new PointF(30, 30));
         }
 
         /// <summary>

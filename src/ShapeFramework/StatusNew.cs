@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using Utilities.Geometry;
 using Point = System.Drawing.Point;
+using SolidBrush = System.Drawing.SolidBrush;
 using Utilities.Drawing;
-using Utilities.File;
 using Utilities.StringFormat;
 
 namespace VELVEMEX.ShapeFramework

@@ -1,8 +1,5 @@
 using System;
-using Utilities.ShapeFramework;
 using ClassDefine;
-using Utilities.IO.FileProcess;
-using Utilities.DataStructure;
 using Utilities.StringFormat;
 
 namespace VELVEMEX.ShapeFramework

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 
-using VELVEMEX.Utilities.Geometry;
-using VELVEMEX.Utilities.Transform;
-using VELVEMEX.Utilities.Display;
-using VELVEMEX.Utilities.Drawing;
-using Point = VELVEMEX.Utilities.Geometry.Point;
+using Utilities.Geometry;
+using Utilities.Transform;
+using Utilities.Drawing;
+using Point = Utilities.Geometry.Point;
 
 namespace VELVEMEX.ShapeFramework
 {
@@ -70,11 +69,11 @@ namespace VELVEMEX.ShapeFramework
                 matrix.Physics_to_Logic(location);
                 if (this.JB.Contains("水井"))
                 {
-                    this.border_rectangle = VELVEMEX.Utilities.Geometry.Rectangle.FromCentralPoint(location, this.Width / 2, this.Height / 2);
+                    this.border_rectangle = Utilities.Geometry.Rectangle.FromCentralPoint(location, this.Width / 2, this.Height / 2);
                     graphics.FillEllipse(this.Brush.ToBrush(), this.border_rectangle.ToRectangleF());
 
                     
-                    VELVEMEX.Utilities.Drawing.Pen pen = new VELVEMEX.Utilities.Drawing.Pen(this.Brush.Color, 1);
+                    Utilities.Drawing.Pen pen = new Utilities.Drawing.Pen(this.Brush.Color, 1);
                     System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
                     float zoom = 1.2f;
                     Point p1 = new Point(location.X + Width * zoom / 2, location.Y - Height * zoom / 2);
@@ -95,10 +94,10 @@ namespace VELVEMEX.ShapeFramework
                 }
                 else
                 {
-                this.border_rectangle = VELVEMEX.Utilities.Geometry.Rectangle.FromCentralPoint(location, this.Width / 2, this.Height / 2);
+                this.border_rectangle = Utilities.Geometry.Rectangle.FromCentralPoint(location, this.Width / 2, this.Height / 2);
                 graphics.FillEllipse(this.Brush.ToBrush(), this.border_rectangle.ToRectangleF());
                 }
-                this.border_rectangle = VELVEMEX.Utilities.Geometry.Rectangle.FromCentralPoint(this[0], this.Width * matrix.resolution / 2, this.Height * matrix.resolution / 2);
+                this.border_rectangle = Utilities.Geometry.Rectangle.FromCentralPoint(this[0], this.Width * matrix.resolution / 2, this.Height * matrix.resolution / 2);
 
                 base.Draw(graphics, matrix);
 
