@@ -23,7 +23,10 @@ namespace Utilities.DataConvert
                 while (reader.Read())
                 {
                     object[] values = new object[reader.FieldCount];
-                    reader.GetValues(values);
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        values[i] = reader.GetValue(i);
+                    }
                     rows.Add(values);
                 }
             }

@@ -8,9 +8,12 @@ namespace Utilities.StringFormat
     /// </summary>
     public static class StringFormat
     {
-        public static float ToFloat(string str)
+        /// <summary>
+        /// 双精度，坐标不丢位数；无法转换时为 0
+        /// </summary>
+        public static double ToFloat(string str)
         {
-            return ToFloat(str, 0f);
+            return ToFloat(str, 0d);
         }
 
         /// <summary>
