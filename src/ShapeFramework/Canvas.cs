@@ -284,7 +284,7 @@ namespace VELVEMEX.ShapeFramework
                 int x2 = (int)points[ix].X;
                 // Each label is centred in its band and has a short tick at both edges of that
                 // band.
-                Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 0f);
+                Utilities.Drawing.Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 0f);
 
                 graphics.DrawLine(pen, new PointF(x1, (float)rectDown.Top), new PointF(x1, (float)rectDown.Top + 5));
                 graphics.DrawLine(pen, new PointF(x1, (float)rectDown.Top + (float)rectDown.Height - 5), new PointF(x1, (float)rectDown.Top + (float)rectDown.Height));
@@ -297,7 +297,7 @@ namespace VELVEMEX.ShapeFramework
 
                 int ix = i * 1;
                 int x2 = (int)points[ix].X;
-                Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 0f);
+                Utilities.Drawing.Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 0f);
 
                 graphics.DrawLine(pen, new PointF(x1, (float)rectUp.Top), new PointF(x1, (float)rectUp.Top + 5));
                 graphics.DrawLine(pen, new PointF(x1, (float)rectUp.Top + (float)rectUp.Height - 5), new PointF(x1, (float)rectUp.Top + (float)rectUp.Height));
@@ -311,7 +311,7 @@ namespace VELVEMEX.ShapeFramework
                 int ix = j * 5;
                 int x2 = (int)points[ix].Y;
                 // Side labels are drawn rotated by 90 degrees.
-                Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 90f);
+                Utilities.Drawing.Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 90f);
 
                 graphics.DrawLine(pen, new PointF((float)rectLeft.Left, y1), new PointF((float)rectLeft.Left + 5, y1));
                 graphics.DrawLine(pen, new PointF((float)rectLeft.Left + (float)rectLeft.Width - 5, y1), new PointF((float)rectLeft.Left + (float)rectLeft.Width, y1));
@@ -324,7 +324,7 @@ namespace VELVEMEX.ShapeFramework
 
                 int ix = j * 5;
                 int x2 = (int)points[ix].Y;
-                Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 90f);
+                Utilities.Drawing.Text.DrawText(graphics, x2.ToString("D"), font, Color.Black, new Point(x1, y1), 90f);
 
                 graphics.DrawLine(pen, new PointF((float)rectRight.Left, y1), new PointF((float)rectRight.Left + 5, y1));
                 graphics.DrawLine(pen, new PointF((float)rectRight.Left + (float)rectRight.Width - 5, y1), new PointF((float)rectRight.Left + (float)rectRight.Width, y1));

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using Utilities.Drawing;
 using System.Windows.Forms;
-using VELVEMEX.DataBase;
 
 namespace VELVEMEX.ShapeFramework
 {

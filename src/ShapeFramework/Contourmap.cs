@@ -327,7 +327,7 @@ namespace VELVEMEX.ShapeFramework
         /// <returns>执行成功，返回真，否则返回假</returns>
         public override bool OnMainMenuPopup(object sender, EventArgs e)
         {
-            PopupMenu menu = sender as PopupMenu;
+            DevExpress.XtraBars.PopupMenu menu = sender as DevExpress.XtraBars.PopupMenu;
             if (null != menu)
             {
                 // 启动浏览状态

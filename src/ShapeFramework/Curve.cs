@@ -282,10 +282,10 @@ namespace VELVEMEX.ShapeFramework
             flag |= base.OnMouseDoubleClick(sender, e);
             if (!flag)
             {
-                if (shape_layer.ShapeManager.ToolbarState == Toolbar.State.Edit &&
+                if (shape_layer.ShapeManager.ToolbarState == ToolbarState.eSelect &&
                     this.shape_layer.ShapeManager.SelectedShapeList.IndexOf(this) != -1)
                 {
-                    // In edit mode a double-click on a vertex deletes it, and a double-click on a
+                    // In select mode a double-click on a vertex deletes it, and a double-click on a
                     // segment inserts the click point after the segment's first vertex.
                     if (this.test_point_list.Count == 1)
                     {
@@ -319,7 +319,7 @@ namespace VELVEMEX.ShapeFramework
 
         public override bool OnMainMenuPopup(object sender, EventArgs e)
         {
-            PopupMenu menu = sender as PopupMenu;
+            DevExpress.XtraBars.PopupMenu menu = sender as DevExpress.XtraBars.PopupMenu;
             if (menu != null)
             {
                 // The menu link at index 8 is assumed to exist; a shorter menu makes this call

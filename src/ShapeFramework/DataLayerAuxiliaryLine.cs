@@ -79,9 +79,9 @@ namespace VELVEMEX.ShapeFramework
                     String t_dd = data_table.Rows[index]["DD"].ToString();
                     if (t_dd != "")
                     {
-                        // Points are "x y" pairs split on single spaces; an odd count or extra
-                        // spaces makes Parse throw and discards the row.
-                        String[] t_point_array = t_dd.Split(" ".ToCharArray());
+                        // Points are "x y" pairs split on spaces (empty pieces, as from the
+                        // trailing space AuxiliaryLine writes, are skipped); an odd count discards the row.
+                        String[] t_point_array = t_dd.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                         for (int i = 0; i < t_point_array.Length; i += 2)
                         {
                             double x_temp = Double.Parse(t_point_array[i]);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClassDefine;
 using Utilities.Geometry;
 
 namespace VELVEMEX.ShapeFramework

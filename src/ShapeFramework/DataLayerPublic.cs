@@ -1,4 +1,3 @@
-using ClassDefine;
 
 namespace VELVEMEX.ShapeFramework
 {

@@ -4,7 +4,6 @@ using System.Data;
 using Utilities.Geometry;
 using Utilities.StringFormat;
 using System.Drawing;
-using ClassDefine;
 
 namespace VELVEMEX.ShapeFramework
 {

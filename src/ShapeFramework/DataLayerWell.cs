@@ -274,9 +274,9 @@ namespace VELVEMEX.ShapeFramework
                     String t_dd = data_table.Rows[index]["DD"].ToString();
                     if (t_dd != "")
                     {
-                        // DD holds "x y x y ..." separated by single spaces; an odd count or
-                        // doubled spaces makes Parse throw and drops the whole row.
-                        String[] t_point_array = t_dd.Split(" ".ToCharArray());
+                        // DD holds "x y x y ..." separated by spaces (empty pieces, as from the
+                        // trailing space WellNet writes, are skipped); an odd count drops the row.
+                        String[] t_point_array = t_dd.Split(" ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                         for (int i = 0; i < t_point_array.Length; i += 2)
                         {
                             double x_temp = Double.Parse(t_point_array[i]);

@@ -131,7 +131,7 @@ namespace VELVEMEX.ShapeFramework
 		}
 		public override bool OnMainMenuPopup(object sender, EventArgs e)
 		{
-			PopupMenu popup_menu = sender as PopupMenu;
+			DevExpress.XtraBars.PopupMenu popup_menu = sender as DevExpress.XtraBars.PopupMenu;
 			if (popup_menu != null)
 			{
 				popup_menu.LinksPersistInfo[4].Item.Visibility = BarItemVisibility.Always;

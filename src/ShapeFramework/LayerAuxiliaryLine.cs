@@ -3,8 +3,6 @@ namespace VELVEMEX.ShapeFramework
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
-    using JZYDTjt;
-    using MathNet.Iridium;
     using Utilities.Drawing;
     using Utilities.Geometry;
     using Utilities.Serialize;

@@ -114,7 +114,7 @@ namespace VELVEMEX.ShapeFramework
                     Point temp = rectangleTemp.RightBottom;
                     temp.Offset(0, -0.5 * rectangleTemp.Height);
                     Rectangle rect = new Rectangle(temp, lr.Width * 0.4, rectangleTemp.Height);
-                    Text.DrawText(graphics, X, font, Color.Black, rect, 0);
+                    Utilities.Drawing.Text.DrawText(graphics, X, font, Color.Black, rect, 0);
 
 
                 }

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
-using ClassDefines;
 using PopupMenu;
 using ParamParse;
 using VELVEMEX.ConfigForm;
@@ -764,7 +763,7 @@ namespace VELVEMEX.ShapeFramework
                 Boundary boundary = boundaryShapeLayer [0] as Boundary;
                 if (boundary != null)
                 {
-                    boundary.Invalidate = true;
+                    boundary.PathInvalid = true;
                     pictureBox1.Invalidate ();
                 }
             }

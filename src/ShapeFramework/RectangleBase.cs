@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Utilities.Drawing;
-using ClassDefine;
 using VELVEMEX.ShapeFramework;
 
 namespace VELVEMEX.ShapeFramework

@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using MessageManager;
 namespace VELVEMEX.ShapeFramework
 {
     using System;

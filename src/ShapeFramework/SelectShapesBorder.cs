@@ -7,7 +7,6 @@ namespace VELVEMEX.ShapeFramework
     using Utilities.Geometry;
     using Utilities.Transform;
     using Utilities.Drawing;
-    using VELVEMEX.GxjzWorkSpace;
 
     public class SelectShapesBorder
     {

@@ -16,7 +16,7 @@ namespace VELVEMEX.ShapeFramework
         public ShapeLayerIsoline(ShapeManager shape_manager, string name, DataLayerIsoline data_layer)
             : base(shape_manager, name, data_layer)
 		{
-			can_drag = false;
+			CanDrag = false;
 		}
 		public override bool CreateShapes()
 		{
@@ -51,7 +51,7 @@ namespace VELVEMEX.ShapeFramework
 		}
 		public override bool OnMainMenuPopup(object sender, EventArgs e)
 		{
-            PopupMenu popup_menu = sender as PopupMenu;
+            DevExpress.XtraBars.PopupMenu popup_menu = sender as DevExpress.XtraBars.PopupMenu;
 			if (popup_menu != null)
 			{
 				// Items 4 to 7 of the main popup menu are shown for this layer; the menu must hold

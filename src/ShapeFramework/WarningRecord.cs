@@ -1,5 +1,4 @@
 using System;
-using ClassDefine;
 using Utilities.StringFormat;
 
 namespace VELVEMEX.ShapeFramework

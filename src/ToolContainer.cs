@@ -1,0 +1,208 @@
+using System;
+using System.Windows.Forms;
+using VELVEMEX.ShapeFramework;
+
+namespace VELVEMEX
+{
+    /// <summary>
+    /// 工具栏：鼠标操作方式（选择、平移、绘制、测量、井网），缩放，撤销/重做，保存图片、入库、生成GIF。
+    /// </summary>
+    public class ToolContainer : UserControl
+    {
+        private MainForm main_form = null;
+
+        private ToolStrip toolStrip1;
+        private ToolStripButton buttonSelect;
+        private ToolStripButton buttonDragView;
+        private ToolStripButton buttonCreateLines;
+        private ToolStripButton buttonCreatePolygon;
+        private ToolStripButton buttonMeasureLength;
+        private ToolStripButton buttonMeasureArea;
+        private ToolStripButton buttonCreateWellNet;
+        private ToolStripButton buttonZoomIn;
+        private ToolStripButton buttonZoomOut;
+        private ToolStripButton buttonUndo;
+        private ToolStripButton buttonRedo;
+        private ToolStripButton buttonSavePicture;
+        private ToolStripButton buttonSaveToDataBase;
+        private ToolStripButton buttonSaveToGif;
+
+        public ToolContainer()
+        {
+            InitializeComponent();
+        }
+
+        public void SetParent(MainForm main_form)
+        {
+            this.main_form = main_form;
+            UpdateButtonVisible();
+            UpdateUndoRedoButtons();
+        }
+
+        /// <summary>
+        /// 井网只能画在井网图层里：活动图层是井网图层时才显示“井网”按钮
+        /// </summary>
+        public void UpdateButtonVisible()
+        {
+            buttonCreateWellNet.Visible = main_form.manager.ShapeManager.ActiveShapeLayer is ShapeLayerWellNet;
+        }
+
+        public void UpdateUndoRedoButtons()
+        {
+            buttonUndo.Enabled = main_form.manager.ShapeManager.UndoManager.CanUndo();
+            buttonRedo.Enabled = main_form.manager.ShapeManager.UndoManager.CanRedo();
+        }
+
+        private void SetToolbarState(ToolStripButton button, ToolbarState state)
+        {
+            main_form.manager.ShapeManager.SetToolbarState(state);
+            foreach (ToolStripItem item in toolStrip1.Items)
+            {
+                ToolStripButton state_button = item as ToolStripButton;
+                if (state_button != null && state_button.CheckOnClick)
+                {
+                    state_button.Checked = (state_button == button);
+                }
+            }
+        }
+
+        private void buttonSelect_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonSelect, ToolbarState.eSelect);
+        }
+
+        private void buttonDragView_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonDragView, ToolbarState.eDragView);
+        }
+
+        private void buttonCreateLines_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonCreateLines, ToolbarState.eCreateLines);
+        }
+
+        private void buttonCreatePolygon_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonCreatePolygon, ToolbarState.eCreatePolygon);
+        }
+
+        private void buttonMeasureLength_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonMeasureLength, ToolbarState.eCreateMeasureLength);
+        }
+
+        private void buttonMeasureArea_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonMeasureArea, ToolbarState.eCreateMeasureArea);
+        }
+
+        private void buttonCreateWellNet_Click(object sender, EventArgs e)
+        {
+            SetToolbarState(buttonCreateWellNet, ToolbarState.eCreateWellNet);
+        }
+
+        private void buttonZoomIn_Click(object sender, EventArgs e)
+        {
+            main_form.ZoomIn();
+        }
+
+        private void buttonZoomOut_Click(object sender, EventArgs e)
+        {
+            main_form.ZoomOut();
+        }
+
+        private void buttonUndo_Click(object sender, EventArgs e)
+        {
+            main_form.manager.ShapeManager.UndoManager.Undo();
+            main_form.manager.ShapeManager.Canvas.Invalidate();
+        }
+
+        private void buttonRedo_Click(object sender, EventArgs e)
+        {
+            main_form.manager.ShapeManager.UndoManager.Redo();
+            main_form.manager.ShapeManager.Canvas.Invalidate();
+        }
+
+        private void buttonSavePicture_Click(object sender, EventArgs e)
+        {
+            main_form.SavePictureToFile();
+        }
+
+        private void buttonSaveToDataBase_Click(object sender, EventArgs e)
+        {
+            main_form.SaveToDataBase();
+        }
+
+        private void buttonSaveToGif_Click(object sender, EventArgs e)
+        {
+            main_form.SaveToGif();
+        }
+
+        private ToolStripButton CreateButton(string name, string text, bool check_on_click, EventHandler click)
+        {
+            ToolStripButton button = new ToolStripButton();
+            button.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            button.Name = name;
+            button.Text = text;
+            button.CheckOnClick = check_on_click;
+            button.Click += click;
+            return button;
+        }
+
+        private void InitializeComponent()
+        {
+            this.toolStrip1 = new ToolStrip();
+            this.buttonSelect = CreateButton("buttonSelect", "选择", true, this.buttonSelect_Click);
+            this.buttonDragView = CreateButton("buttonDragView", "平移", true, this.buttonDragView_Click);
+            this.buttonCreateLines = CreateButton("buttonCreateLines", "折线", true, this.buttonCreateLines_Click);
+            this.buttonCreatePolygon = CreateButton("buttonCreatePolygon", "多边形", true, this.buttonCreatePolygon_Click);
+            this.buttonMeasureLength = CreateButton("buttonMeasureLength", "测量长度", true, this.buttonMeasureLength_Click);
+            this.buttonMeasureArea = CreateButton("buttonMeasureArea", "测量面积", true, this.buttonMeasureArea_Click);
+            this.buttonCreateWellNet = CreateButton("buttonCreateWellNet", "井网", true, this.buttonCreateWellNet_Click);
+            this.buttonZoomIn = CreateButton("buttonZoomIn", "放大", false, this.buttonZoomIn_Click);
+            this.buttonZoomOut = CreateButton("buttonZoomOut", "缩小", false, this.buttonZoomOut_Click);
+            this.buttonUndo = CreateButton("buttonUndo", "撤销", false, this.buttonUndo_Click);
+            this.buttonRedo = CreateButton("buttonRedo", "重做", false, this.buttonRedo_Click);
+            this.buttonSavePicture = CreateButton("buttonSavePicture", "保存图片", false, this.buttonSavePicture_Click);
+            this.buttonSaveToDataBase = CreateButton("buttonSaveToDataBase", "保存数据", false, this.buttonSaveToDataBase_Click);
+            this.buttonSaveToGif = CreateButton("buttonSaveToGif", "生成GIF", false, this.buttonSaveToGif_Click);
+            this.toolStrip1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // toolStrip1
+            // 
+            this.toolStrip1.Dock = DockStyle.Fill;
+            this.toolStrip1.GripStyle = ToolStripGripStyle.Hidden;
+            this.toolStrip1.Items.AddRange(new ToolStripItem[] {
+            this.buttonSelect,
+            this.buttonDragView,
+            this.buttonCreateLines,
+            this.buttonCreatePolygon,
+            this.buttonMeasureLength,
+            this.buttonMeasureArea,
+            this.buttonCreateWellNet,
+            new ToolStripSeparator(),
+            this.buttonZoomIn,
+            this.buttonZoomOut,
+            new ToolStripSeparator(),
+            this.buttonUndo,
+            this.buttonRedo,
+            new ToolStripSeparator(),
+            this.buttonSavePicture,
+            this.buttonSaveToDataBase,
+            this.buttonSaveToGif});
+            this.toolStrip1.Name = "toolStrip1";
+            this.buttonSelect.Checked = true;
+            // 
+            // ToolContainer
+            // 
+            this.Controls.Add(this.toolStrip1);
+            this.Name = "ToolContainer";
+            this.Size = new System.Drawing.Size(917, 54);
+            this.toolStrip1.ResumeLayout(false);
+            this.toolStrip1.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
