@@ -30,6 +30,12 @@ namespace VELVEMEX
 		/// <summary> 图形上边界 </summary>
 		protected float y_min=0f;
 
+		public KvalueRecord KvalueParams
+		{
+			get { return _KvalueParams; }
+			set { _KvalueParams = value; }
+		}
+
 		#region public ShapeKValue(ContainerBase CB){}
 		public ShapeKValue(ContainerBase CB)
 		{

@@ -69,7 +69,7 @@ namespace VELVEMEX
         {
             get
             {
-                // Throws if the container was not a ConnectedWellFenceContainer, because well_data
+                // Throws if the container was not a MultiWellContrastContainer, because well_data
                 // is then never assigned.
                 return well_data.WellID;
             }
@@ -94,7 +94,7 @@ namespace VELVEMEX
 
             // well_data is only looked up through a fence container; with any other container it
             // stays null and the next lines fail.
-            ConnectedWellFenceContainer fence_container = container as ConnectedWellFenceContainer;
+            MultiWellContrastContainer fence_container = container as MultiWellContrastContainer;
 
             if (fence_container != null)
             {
@@ -116,7 +116,7 @@ namespace VELVEMEX
         /// <returns></returns>
         public float GetRelativeWellDepth(float well_depth)
         {
-            ConnectedWellFenceContainer connect_well_fence_container = this.Container as ConnectedWellFenceContainer;
+            MultiWellContrastContainer connect_well_fence_container = this.Container as MultiWellContrastContainer;
 
             if (connect_well_fence_container != null)
             {
@@ -199,7 +199,7 @@ namespace VELVEMEX
             //缩放因子
             float zoom_scale = 1;
             
-            ConnectedWellFenceContainer connect_well_fence_container = this.Container as ConnectedWellFenceContainer;
+            MultiWellContrastContainer connect_well_fence_container = this.Container as MultiWellContrastContainer;
 
             if (connect_well_fence_container != null)
             {
@@ -340,7 +340,7 @@ namespace VELVEMEX
             // container rescales together.
             if (e.Delta != 0)
             {
-                ConnectedWellFenceContainer connect_well_fence_container = this.Container as ConnectedWellFenceContainer;
+                MultiWellContrastContainer connect_well_fence_container = this.Container as MultiWellContrastContainer;
 
                 if (connect_well_fence_container != null)
                 {

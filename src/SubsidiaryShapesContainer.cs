@@ -43,7 +43,7 @@ namespace VELVEMEX
                     // The legend is added to the shape list before it loads its entries from the
                     // table.
                     this.ShapeControl.AddShapeList(legend);
-                    legend.FromDataTable(legend);
+                    legend.FromDataTable(GlobleManager.Data_Manage.GetDataTableByName(vGraphicType));
                     break;
                 case "指北针":
                     ShapeCompass compass = new ShapeCompass(this);
