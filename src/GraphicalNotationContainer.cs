@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Drawing.Drawing2D;     //自定义画笔 实现平行线用到
-using ShapeAndCanvas;
 
 
 namespace VELVEMEX

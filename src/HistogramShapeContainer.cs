@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using FileProcess;
-using MessageManager;
 using VELVEMEX.ShapeFramework;
 
 namespace VELVEMEX

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using System.Drawing;
-using FileProcess;
-using MessageManager;
 using VELVEMEX.ShapeFramework;
 
 namespace VELVEMEX

@@ -47,7 +47,7 @@ namespace VELVEMEX
         }
 
         /// <summary>
-        /// 读入图片文件，文件不存在时不显示
+        /// 读入图片文件，文件不存在时不显示。经文件流读入（GIF 的各帧要用到，流不关闭）
         /// </summary>
         public void LoadFile(string filename)
         {
@@ -55,7 +55,7 @@ namespace VELVEMEX
             {
                 return;
             }
-            _AnimatedImage = new Bitmap(filename);
+            _AnimatedImage = (Bitmap)Image.FromStream(File.OpenRead(filename));
         }
 
         /// <summary>

@@ -64,8 +64,8 @@ namespace VELVEMEX
             this.Canvas = GlobleManager.shape_manager.canvas;
             this.CanDrag = true;
             this.IsLogicCoord = true;
-            float CanvasX = this.Canvas.Width * this._GraphicsCaptionParams.ControlPaintX;
-            float CanvasY = this.Canvas.Height * this._GraphicsCaptionParams.ControlPaintY;
+            float CanvasX = (float)this.Canvas.Width * this._GraphicsCaptionParams.ControlPaintX;
+            float CanvasY = (float)this.Canvas.Height * this._GraphicsCaptionParams.ControlPaintY;
             ControlPoint = new PointF(CanvasX, CanvasY);
         }
 
@@ -92,8 +92,8 @@ namespace VELVEMEX
             // The parameters are reloaded from the shared set on every repaint, so local changes
             // that were not written there are lost.
             this._GraphicsCaptionParams = GlobleManager.shape_manager.AllParamsSet.GraphicsCaptionParams;
-            float CanvasX = this.Canvas.Width * this._GraphicsCaptionParams.ControlPaintX;
-            float CanvasY = this.Canvas.Height * this._GraphicsCaptionParams.ControlPaintY;
+            float CanvasX = (float)this.Canvas.Width * this._GraphicsCaptionParams.ControlPaintX;
+            float CanvasY = (float)this.Canvas.Height * this._GraphicsCaptionParams.ControlPaintY;
             ControlPoint = new PointF(CanvasX, CanvasY);
             if (_GraphicsCaptionParams.IsShow)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Drawing;
 using System.Windows.Forms;
-using FileProcessUtilities;
 
 namespace VELVEMEX
 {
@@ -253,7 +252,7 @@ namespace VELVEMEX
                     // MAX over an empty table yields DBNull, whose string is empty; the conversion
                     // default of 0 then makes the first new XH equal to 1.
                     object q = dt.Compute("MAX(XH)", "");
-                    int new_aug = GlobleManager.MyStringToInt(q.ToString(), 0f) + 1;
+                    int new_aug = GlobleManager.MyStringToInt(q.ToString(), 0) + 1;
                     System.Data.DataRow dr = dt.NewRow();
                     EditDataRow(dr, new_aug);
                     dt.Rows.Add(dr);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using FileProcessUtilities;
 
 namespace VELVEMEX
 {

@@ -54,7 +54,7 @@ namespace VELVEMEX
                 (float)isolines.GriddingGeometrization.YMax);
 
             // 设置图形绘制位置
-            ControlPoint = new PointF(GlobleManager.shape_manager.canvas.GetRectangle().Left, GlobleManager.shape_manager.canvas.GetRectangle().Top);
+            ControlPoint = new PointF((float)GlobleManager.shape_manager.canvas.GetRectangle().Left, (float)GlobleManager.shape_manager.canvas.GetRectangle().Top);
 
             RectangleSource = isolines.GetRectangle();
 

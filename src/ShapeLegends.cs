@@ -46,7 +46,7 @@ namespace VELVEMEX
                 float bottom = GlobleManager.MyStringToFloat(row["ZXJY"].ToString(), 0);
                 float right = GlobleManager.MyStringToFloat(row["YSJX"].ToString(), 0);
                 float top = GlobleManager.MyStringToFloat(row["YSJY"].ToString(), 0);
-                _Pictures.Add(new Bitmap(picname));
+                _Pictures.Add((Bitmap)Image.FromStream(File.OpenRead(picname)));
                 _Rectangles.Add(RectangleF.FromLTRB(left, bottom, right, top));
             }
         }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Data;
-using ClassDefine;
 using Utilities;
 
 namespace VELVEMEX

@@ -318,7 +318,7 @@ namespace VELVEMEX
             myPictureBox = parent;
 
             canvas = new Canvas(parent, graphics);
-            viewport = new Viewport();
+            viewport = new Viewport(canvas);
             cur_select_shape = null;
             reversible_rectangle = new ReversibleRectangle(parent);
             reversible_rectangle.Select_rectangle += new ReversibleRectangle.SelectRectange(OnSelectRectange);
@@ -2083,9 +2083,9 @@ namespace VELVEMEX
                     }//endif
 
                     float tempValue;
-                    tempValue = (WellsData.SJX - this._WellGroupSize.XMin) / width * this.canvas.Width;
+                    tempValue = (WellsData.SJX - this._WellGroupSize.XMin) / width * (float)this.canvas.Width;
                     WellsData.XDX = tempValue + (float)this.canvas.Left;
-                    tempValue = (WellsData.SJY - this._WellGroupSize.YMin) / height * this.canvas.Height;
+                    tempValue = (WellsData.SJY - this._WellGroupSize.YMin) / height * (float)this.canvas.Height;
                     WellsData.XDY = tempValue + (float)this.canvas.Top;
                     if (!this._WellsDataArray.ContainsKey(wellid))
                         this._WellsDataArray.Add(wellid, WellsData);

@@ -69,7 +69,7 @@ namespace VELVEMEX
         {
             get
             {
-                // Throws if the container was not a MultiWellContrastContainer, because well_data
+                // Null if the container was not a MultiWellContrastContainer, because well_data
                 // is then never assigned.
                 return well_data.WellID;
             }
@@ -93,14 +93,14 @@ namespace VELVEMEX
             this.well_connect_data = well_connect_data;
 
             // well_data is only looked up through a fence container; with any other container it
-            // stays null and the next lines fail.
+            // stays empty and the well is placed at (0,0).
             MultiWellContrastContainer fence_container = container as MultiWellContrastContainer;
 
             if (fence_container != null)
             {
                 // The indexer is used without a key check, so a Wellid missing from WellsDataArray
-                // either throws or yields null depending on the collection type.
-                this.well_data = fence_container.WellsDataArray[this.well_connect_data.Wellid] as WellsDataRecord;
+                // throws.
+                this.well_data = fence_container.WellsDataArray[this.well_connect_data.Wellid];
             }
 
             // The control point is taken from SJX/SJY as is, without the logic-to-physics

@@ -63,7 +63,7 @@ namespace VELVEMEX
             get
             {
                 // Null when the container is not a MultiWellContrastContainer or the Wellid is not
-                // in WellsDataArray; reading it then throws.
+                // in WellsDataArray.
                 return well_data.WellID;
             }
         }
@@ -89,11 +89,11 @@ namespace VELVEMEX
 
             if (multiWellContrastContainer != null)
             {
-                // A missing Wellid leaves well_data null, and the next lines then throw a
-                // NullReferenceException instead of a lookup error.
+                // A missing Wellid leaves well_data empty, and the well is then placed at the
+                // canvas origin.
                 if (multiWellContrastContainer.WellsDataArray.ContainsKey(this.well_connect_data.Wellid))
                 {
-                    this.well_data = multiWellContrastContainer.WellsDataArray[this.well_connect_data.Wellid] as WellsDataRecord;
+                    this.well_data = multiWellContrastContainer.WellsDataArray[this.well_connect_data.Wellid];
                 }
             }
 

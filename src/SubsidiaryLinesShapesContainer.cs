@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using ShapeAndCanvas;
 
 namespace VELVEMEX
 {
@@ -100,12 +99,11 @@ namespace VELVEMEX
             int i = 1;
 
             //按线ID创建线
-            for (i = 0; i < PointCount; i++)
+            for (i = 0; i <= PointCount; i++)
             {
                 // The point at the boundary row is appended only after the flush, so it begins the
-                // next line; on the last row the flush happens before that row's point is added,
-                // so the final point is never drawn.
-                if (TmpLineID != PointLinesList[i.ToString()].LineID || i == PointCount - 1)//转到另外一条线时创建
+                // next line; one pass past the last row flushes the final line.
+                if (i == PointCount || TmpLineID != PointLinesList[i.ToString()].LineID)//转到另外一条线时创建
                 {
                     ShapePolygon myShapePolygon = new ShapePolygon(this);
                     myShapePolygon.PenWidth = _SubsidiaryLinesSetParams.PenWidth;
@@ -118,6 +116,8 @@ namespace VELVEMEX
                     myShapePolygon.ShapeName = GraphicType.ToString();
                     myShapePolygon.AddPoint(TmpPointArray);
                     this.ShapeControl.AddShapeList(myShapePolygon);//添加一条曲线
+                    if (i == PointCount)
+                        break;
 
                     //重建线数据
                     TmpLineID = PointLinesList[i.ToString()].LineID;
