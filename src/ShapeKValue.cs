@@ -50,7 +50,7 @@ namespace VELVEMEX
 			// The stored position is a fraction of the canvas size, so the chart keeps its
 			// relative place when the canvas size changes; TreatControlPoint writes it back in the
 			// same form.
-			ControlPoint            = new PointF(this.Canvas.Width * _KvalueParams.ControlPaintX , this.Canvas.Height * _KvalueParams.ControlPaintY);
+			ControlPoint            = new PointF((float)this.Canvas.Width * _KvalueParams.ControlPaintX , (float)this.Canvas.Height * _KvalueParams.ControlPaintY);
 		}
 		#endregion
 
