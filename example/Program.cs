@@ -33,9 +33,42 @@ namespace VelvemexExample
             Size = new System.Drawing.Size(1200, 800);
             tabs.Dock = DockStyle.Fill;
             Controls.Add(tabs);
-            AddPage("VelvemexMainForm");
+            DevExpress.XtraTab.XtraTabPage page = new DevExpress.XtraTab.XtraTabPage();
+            page.Text = "VelvemexMainForm";
+            tabs.TabPages.Add(page);
+            Load += delegate { AddVelvemexMainForm(page); };
             AddPage("vectShapes");
             AddPage("ShapeFramework.MainForm");
+        }
+
+        // VelvemexMainForm sits in a panel on an XtraTabPage (it looks for the tab page two levels up);
+        // it is created once the window has its size.
+        void AddVelvemexMainForm(DevExpress.XtraTab.XtraTabPage page)
+        {
+            Panel panel = new Panel();
+            panel.Dock = DockStyle.Fill;
+            page.Controls.Add(panel);
+            DataSet ds = ReadData();
+            VELVEMEX.VelvemexMainForm map = CreateVelvemexMainForm(panel, graphicsType, ds);
+            map.DatasourceManagerSaveAll += delegate { WriteData(ds); };
+            map.Velvemex_PopupMenuClick2 += delegate { MessageBox.Show(map.CurrentSelectNews, "Velvemex_PopupMenuClick2"); };
+        }
+
+        public static VELVEMEX.VelvemexMainForm CreateVelvemexMainForm(Control parent, string graphicsType, DataSet ds)
+        {
+            VELVEMEX.VelvemexMainForm map = new VELVEMEX.VelvemexMainForm(parent);
+            map.Dock = DockStyle.Fill;
+            map.TableNameToSjyidList = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (DataTable table in ds.Tables)
+                map.TableNameToSjyidList[table.TableName] = table.TableName;
+            map.SetParent(parent);
+            map.GraphicsType = graphicsType;
+            string jh = graphicsType == "多井对比图" || graphicsType == "连井栅状图" ? "W1-W2-W3" : "W1";
+            map.CurrentSelectNews = "DW=采油一厂;QC=示例区块;NY=202401;JH=" + jh + ";YHM=admin;JDMC=" + graphicsType;
+            map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu>" +
+                "<Menu Caption=\"生产曲线\"><Param Name=\"功能\">生产曲线</Param></Menu></Menus>");
+            map.WellInfo = ds;
+            return map;
         }
 
         TabPage AddPage(string title)

@@ -6,15 +6,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using DataAccess.dbf;
-using Drawing.ShapeControls;
-using Drawing.Shapes;
 using VELVEMEX.ConfigForm;
-using DRAWING.TestClass;
-using DRAWING;
-using DRAWING.Classes;
-using Computing_Proc;
-using Sample;
 using DevExpress.XtraTreeList.Nodes;
 
 namespace VELVEMEX
@@ -223,8 +215,8 @@ namespace VELVEMEX
             SetStyle(ControlStyles.DoubleBuffer, true);
             OwnerShapeManager = new ShapeManager(myPicture, buffer_graphics);
             OwnerShapeManager.OnSaveRecordEvent += new System.EventHandler(OwnerShapeManager_onSaveRecordEvent);
-            OwnerShapeManager.LoadEvent += new JZYDTjt.BaseContainerControl.ShapeManager.LoadEventHandler(OpenFile_LoadEvent);
-            OwnerShapeManager.SaveEvent += new JZYDTjt.BaseContainerControl.ShapeManager.SaveEventHandler(SaveToMyselfFile_SaveEvent);
+            OwnerShapeManager.LoadEvent += new ShapeManager.LoadEventHandler(OpenFile_LoadEvent);
+            OwnerShapeManager.SaveEvent += new ShapeManager.SaveEventHandler(SaveToMyselfFile_SaveEvent);
             OwnerShapeManager.CurrentSelectNews = _CurrentSelectNews;
             //// 全局类赋值
             GlobleManager.shape_manager = OwnerShapeManager;
@@ -1301,7 +1293,7 @@ namespace VELVEMEX
             try
             {
                 // The loaded control replaces the active container's shape control.
-                OwnerShapeManager.ActiveContainer.ShapeControl = (DRAWING.ShapeControls.ShapeControl)e.Formatter.Deserialize(e.SerializationStream);
+                OwnerShapeManager.ActiveContainer.ShapeControl = (ShapeControl)e.Formatter.Deserialize(e.SerializationStream);
             }
             catch (ArgumentNullException ex1)
             {

@@ -489,7 +489,7 @@ namespace VELVEMEX
         }
         public void HelpForm(string helpStr)
         {
-            Help HelpFm = new Help();
+            HelpFrm HelpFm = new HelpFrm();
             HelpFm.setMsg(helpStr);
             HelpFm.ShowDialog();
         }

@@ -10,7 +10,7 @@ namespace VELVEMEX.ConfigForm
     /// </summary>
     public class PictureInputBorderForm : Form
     {
-        private ShapeManager shape_manager;
+        private VELVEMEX.ShapeFramework.ShapeManager shape_manager;
         private BackGroundImage background_image;
 
         private Label label1;
@@ -25,7 +25,7 @@ namespace VELVEMEX.ConfigForm
         private Button button_OK;
         private Button button_Cancel;
 
-        public PictureInputBorderForm(ShapeManager shape_manager, BackGroundImage background_image)
+        public PictureInputBorderForm(VELVEMEX.ShapeFramework.ShapeManager shape_manager, BackGroundImage background_image)
         {
             InitializeComponent();
             this.shape_manager = shape_manager;

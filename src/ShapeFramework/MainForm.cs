@@ -432,7 +432,7 @@ namespace VELVEMEX.ShapeFramework
             // The "r" format keeps full round-trip precision for world coordinates.
             statusStrip1.Items[1].Text = "真实坐标:(" + arg.X.ToString("r") + "," + arg.Y.ToString("r") + ")";
             System.Drawing.Point pt = Control.MousePosition;
-            int dfColorSW= GlobleManager.GetScreenPointColor(pt);
+            int dfColorSW= GlobleManager.GetScreenPointColor(pt).ToArgb();
         }
 
         private void pictureBox1_MouseUp(object sender, MouseEventArgs e)
