@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace VELVEMEX.CustomControl
+{
+	public class CustomComboBox : ComboBox
+	{
+	}
+}
