@@ -38,7 +38,7 @@ namespace VelvemexExample
             tabs.TabPages.Add(page);
             Load += delegate { AddVelvemexMainForm(page); };
             AddPage("vectShapes");
-            AddPage("ShapeFramework.MainForm");
+            AddShapeFrameworkMainForm();
         }
 
         // VelvemexMainForm sits in a panel on an XtraTabPage (it looks for the tab page two levels up);
@@ -68,6 +68,38 @@ namespace VelvemexExample
             map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu>" +
                 "<Menu Caption=\"生产曲线\"><Param Name=\"功能\">生产曲线</Param></Menu></Menus>");
             map.WellInfo = ds;
+            return map;
+        }
+
+        // ShapeFramework.MainForm on its own XtraTabPage, fed from shapeframework.xml beside the program.
+        void AddShapeFrameworkMainForm()
+        {
+            DevExpress.XtraTab.XtraTabPage page = new DevExpress.XtraTab.XtraTabPage();
+            page.Text = "ShapeFramework.MainForm";
+            tabs.TabPages.Add(page);
+            string file = Path.Combine(Application.StartupPath, "shapeframework.xml");
+            DataSet ds = new DataSet();
+            ds.ReadXml(file);
+            VELVEMEX.ShapeFramework.MainForm map = CreateShapeFrameworkMainForm(page, graphicsType, ds);
+            map.DatasourceManagerSaveAll += delegate { ds.WriteXml(file, XmlWriteMode.WriteSchema); };
+            map.Velvemex_PopupMenuClick2 += delegate { MessageBox.Show(map.CurrentSelectorInfoXML, "Velvemex_PopupMenuClick2"); };
+        }
+
+        public static VELVEMEX.ShapeFramework.MainForm CreateShapeFrameworkMainForm(Control parent, string graphicsType, DataSet ds)
+        {
+            VELVEMEX.ShapeFramework.MainForm map = new VELVEMEX.ShapeFramework.MainForm(parent);
+            map.Dock = DockStyle.Fill;
+            map.GraphicsType = graphicsType;
+            map.SjyidToTableNameList = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (DataTable table in ds.Tables)
+                map.SjyidToTableNameList[table.TableName] = table.TableName;
+            map.CurrentSelectorInfoXML = "DW=采油一厂;QK=样例区块;CW=萨一组;NY=2024年;JH=J1;YHM=admin;JDMC=油层有效厚度等值线";
+            // There is no drive D: here, so the parameter files and pictures live beside the program.
+            map.selector_info.Parameter = Path.Combine(Application.StartupPath, "Parameter") + Path.DirectorySeparatorChar;
+            map.selector_info.Image = Path.Combine(Application.StartupPath, "image") + Path.DirectorySeparatorChar;
+            map.CreateWorkPlace();
+            map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu></Menus>");
+            map.DataSet = ds;
             return map;
         }
 

@@ -708,9 +708,9 @@ namespace VELVEMEX.ShapeFramework
                     ShapeFramework.ShapeLayerBoundary boundaryShapeLayer = manager.ShapeManager.GetShapeLayerByName ("边界线") as ShapeLayerBoundary;
                     if (boundaryShapeLayer != null)
                     {
-                        // The layer's DeleteSelf runs before the new boundary is made. The curve
+                        // The layer's old boundary is dropped before the new one is made. The curve
                         // is copied before it is deleted because Copy reads from it.
-                        boundaryShapeLayer.DeleteSelf ();
+                        boundaryShapeLayer.Clear ();
                         Boundary boundary = new Boundary (boundaryShapeLayer);
                         boundary.Copy (curve);
                         boundary.Closed = true;
