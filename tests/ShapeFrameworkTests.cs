@@ -1,0 +1,471 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using VELVEMEX.ShapeFramework;
+using Xunit;
+using Point = Utilities.Geometry.Point;
+
+namespace VELVEMEX.Tests
+{
+    using ShapeManager = VELVEMEX.ShapeFramework.ShapeManager;
+
+    /// <summary>
+    /// ShapeFramework.MainForm created and fed as example/Program.cs does (CreateShapeFrameworkMainForm),
+    /// with the sample example/shapeframework.xml; user actions go through the control's own handlers.
+    /// </summary>
+    internal class ShapeFrameworkHost : IDisposable
+    {
+        public readonly Form Form = new Form();
+        public readonly MainForm Map;
+        public readonly DataSet Data = new DataSet();
+        public readonly string Dir;
+
+        public ShapeFrameworkHost(Action<DataSet> edit = null, string dir = null)
+        {
+            Dir = dir ?? Path.Combine(Path.GetTempPath(), "sf" + Guid.NewGuid().ToString("N"));
+            Data.ReadXml(Example("shapeframework.xml"));
+            if (edit != null)
+                edit(Data);
+            Form.Size = new Size(1200, 800);
+            DevExpress.XtraTab.XtraTabPage page = new DevExpress.XtraTab.XtraTabPage();
+            page.Dock = DockStyle.Fill;
+            Form.Controls.Add(page);
+            Form.Show();
+            Map = new MainForm(page);
+            Map.Dock = DockStyle.Fill;
+            Map.SjyidToTableNameList = new Dictionary<string, string>();
+            foreach (DataTable table in Data.Tables)
+                Map.SjyidToTableNameList[table.TableName] = table.TableName;
+            Map.CurrentSelectorInfoXML = "DW=采油一厂;QK=样例区块;CW=萨一组;NY=2024年;JH=J1;YHM=admin;JDMC=油层有效厚度等值线";
+            Map.selector_info.Parameter = Path.Combine(Dir, "Parameter") + Path.DirectorySeparatorChar;
+            Map.selector_info.Image = Path.Combine(Dir, "image") + Path.DirectorySeparatorChar;
+            Map.CreateWorkPlace();
+            Map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu></Menus>");
+            Map.DataSet = Data;
+            Application.DoEvents();
+        }
+
+        /// <summary>example/ 下的样例文件</summary>
+        public static string Example(string name)
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "example", name)))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "example", name);
+        }
+
+        public ShapeManager SM { get { return Map.manager.ShapeManager; } }
+
+        public ShapeLayer Layer(string name) { return SM.GetShapeLayerByName(name); }
+
+        /// <summary>屏幕坐标（画布像素）</summary>
+        public System.Drawing.Point Screen(double x, double y)
+        {
+            Point p = new Point(x, y);
+            SM.Viewport.TransformMatrix.Physics_to_Logic(p);
+            return new System.Drawing.Point((int)Math.Round(p.X), (int)Math.Round(p.Y));
+        }
+
+        public System.Drawing.Point Screen(Shape well) { return Screen(well[0].X, well[0].Y); }
+
+        public void Mouse(string what, System.Drawing.Point p, int clicks = 1, int delta = 0)
+        {
+            MethodInfo m = typeof(Control).GetMethod("On" + what, BindingFlags.NonPublic | BindingFlags.Instance);
+            m.Invoke(Map.PictureBox, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, delta) });
+        }
+
+        public void Drag(System.Drawing.Point from, System.Drawing.Point to)
+        {
+            Mouse("MouseMove", from);
+            Mouse("MouseDown", from);
+            Mouse("MouseMove", new System.Drawing.Point((from.X + to.X) / 2, (from.Y + to.Y) / 2));
+            Mouse("MouseMove", to);
+            Mouse("MouseUp", to);
+        }
+
+        public void Tool(string button)
+        {
+            ToolStrip strip = Map.ToolContainer.Controls.OfType<ToolStrip>().First();
+            strip.Items[button].PerformClick();
+        }
+
+        public void Popup(string item)
+        {
+            object bar_item = typeof(MainForm).GetField(item, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Map);
+            bar_item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar_item, null);
+        }
+
+        public Well Well(string name)
+        {
+            return Layer("井位图").OfType<Well>().First(w => w.Name == name);
+        }
+
+        /// <summary>关掉随后弹出的消息框，返回弹出的个数</summary>
+        public static int CloseMessageBoxes(Action action)
+        {
+            int closed = 0;
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        closed++;
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return closed;
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+            if (Directory.Exists(Dir))
+                Directory.Delete(Dir, true);
+        }
+    }
+
+    // WinForms under mono wants one test at a time.
+    [CollectionDefinition("ShapeFramework", DisableParallelization = true)]
+    public class ShapeFrameworkCollection
+    {
+    }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkDataLayerTests
+    {
+        [Fact]
+        public void EveryTableBecomesItsLayerAndTheMapDraws()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                Assert.Equal(12, host.Layer("井位图").OfType<Well>().Count());
+                Assert.Equal(9, host.Layer("开采现状图").Count);
+                Assert.Equal(2, host.Layer("井位图标").Count);
+                Assert.Equal(2, host.Layer("井网图").Count);
+                Assert.Equal(2, host.Layer("文字批注").Count);
+                Assert.Single(host.Layer("图形批注"));
+                Assert.IsType<Fault>(host.Layer("断层线")[0]);
+                Assert.IsType<Boundary>(host.Layer("边界线")[0]);
+                Assert.IsType<BackGroundImage>(host.Layer("图片批注")[0]);
+                Assert.IsType<Contourmap>(host.Layer("等值线图")[0]);
+                Assert.IsType<Level>(host.Layer("等值线图")[1]);
+                Assert.IsType<Caption>(host.Layer("公共层")[0]);
+
+                // The contour map fills between the wells: a pixel between J6 and J7 is coloured.
+                host.SM.Draw(host.Map.BufferGraphics);
+                Bitmap bmp = new Bitmap(host.Map.PictureBox.Width, host.Map.PictureBox.Height);
+                using (Graphics g = Graphics.FromImage(bmp))
+                    host.SM.Draw(g);
+                System.Drawing.Point p = host.Screen(587000, 5485700);
+                Color c = bmp.GetPixel(p.X, p.Y);
+                Assert.NotEqual(Color.White.ToArgb(), c.ToArgb());
+            }
+        }
+
+        [Theory]
+        [InlineData("井位图", "JB")]
+        [InlineData("开采现状图", "Z1")]
+        [InlineData("井位图标", "TBM")]
+        [InlineData("井网图", "DD")]
+        [InlineData("文字批注", "JD")]
+        [InlineData("图形批注", "XID")]
+        [InlineData("断层线", "断层点")]
+        [InlineData("边界线", "bjd")]
+        [InlineData("背景图", "TPMC")]
+        [InlineData("等值线图", "Z")]
+        public void TableMissingARequiredFieldIsReportedAndGivesNoLayer(string table, string column)
+        {
+            ShapeFrameworkHost host = null;
+            int boxes = ShapeFrameworkHost.CloseMessageBoxes(() =>
+                host = new ShapeFrameworkHost(ds => ds.Tables[table].Columns.Remove(column)));
+            using (host)
+            {
+                Assert.Equal(1, boxes);
+                string layer = table == "背景图" ? "图片批注" : table;
+                DataLayer data_layer = host.Map.manager.DataManager.GetDataLayerByName(layer);
+                Assert.Null(data_layer.ShapeLayer);
+                Assert.Null(host.Layer(layer));
+            }
+        }
+
+        [Fact]
+        public void LayerParametersAreWrittenAndReadBack()
+        {
+            string dir;
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                dir = host.Dir;
+                ShapeLayerWell wells = (ShapeLayerWell)host.Layer("井位图");
+                wells.R = 9f;
+                wells.PropertyChanged("井圈半径");
+                Assert.All(wells.OfType<Well>(), w => Assert.Equal(18, w.Width, 3));
+
+                using (ShapeFrameworkHost again = new ShapeFrameworkHost(null, dir))
+                {
+                    Assert.Equal(9f, ((ShapeLayerWell)again.Layer("井位图")).R);
+                }
+            }
+        }
+    }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkToolTests
+    {
+        [Fact]
+        public void ClickRubberBandAndControlPointDrag()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.SM.SetActiveLayerByName("井位图");
+                Well j6 = host.Well("J6");
+                host.Mouse("MouseDown", host.Screen(j6));
+                host.Mouse("MouseUp", host.Screen(j6));
+                Assert.Equal(new Shape[] { j6 }, host.SM.SelectedShapeList);
+
+                // A band round J1, J2, J5 and J6 selects those wells (and their labels).
+                host.SM.ClearSelectShape();
+                host.Drag(host.Screen(584300, 5486900), host.Screen(586500, 5484500));
+                string[] names = host.SM.SelectedShapeList.OfType<Well>().Select(w => w.Name).OrderBy(n => n).ToArray();
+                Assert.Equal(new[] { "J1", "J2", "J5", "J6" }, names);
+
+                // Dragging a control point of the selected annotation line moves that point only.
+                host.SM.SetActiveLayerByName("图形批注");
+                Shape line = host.Layer("图形批注")[0];
+                Point first = line[0].Clone();
+                Point middle = line[1].Clone();
+                host.SM.ClearSelectShape();
+                host.SM.Select(line);
+                System.Drawing.Point from = host.Screen(middle.X, middle.Y);
+                host.Drag(from, new System.Drawing.Point(from.X, from.Y + 30));
+                Assert.True(line[1].Y < middle.Y - 100);
+                Assert.Equal(first.Y, line[0].Y, 3);
+            }
+        }
+
+        [Fact]
+        public void PanAndZoom()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                System.Drawing.Point before = host.Screen(587000, 5486600);
+                host.Tool("buttonDragView");
+                host.Drag(new System.Drawing.Point(300, 200), new System.Drawing.Point(350, 240));
+                System.Drawing.Point after = host.Screen(587000, 5486600);
+                Assert.InRange(after.X - before.X, 49, 51);
+                Assert.InRange(after.Y - before.Y, 39, 41);
+
+                int width = host.Map.PictureBox.Parent.Width;
+                host.Tool("buttonZoomIn");
+                Assert.True(host.Map.PictureBox.Parent.Width > width);
+                host.Tool("buttonZoomOut");
+                Assert.InRange(host.Map.PictureBox.Parent.Width, width - 2, width + 2);
+            }
+        }
+
+        [Theory]
+        [InlineData("buttonCreateLines", "Curve", false)]
+        [InlineData("buttonCreatePolygon", "Curve", true)]
+        public void CreateLinesAndPolygon(string button, string type, bool closed)
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.SM.SetActiveLayerByName("图形批注");
+                ShapeLayer layer = host.Layer("图形批注");
+                int count = layer.Count;
+                host.Tool(button);
+                host.Mouse("MouseDown", new System.Drawing.Point(200, 200));
+                host.Mouse("MouseUp", new System.Drawing.Point(200, 200));
+                host.Mouse("MouseMove", new System.Drawing.Point(300, 220));
+                host.Mouse("MouseDown", new System.Drawing.Point(300, 220));
+                host.Mouse("MouseUp", new System.Drawing.Point(300, 220));
+                host.Mouse("MouseMove", new System.Drawing.Point(260, 300));
+                host.Mouse("MouseDown", new System.Drawing.Point(260, 300));
+                host.Mouse("MouseUp", new System.Drawing.Point(260, 300));
+                host.Mouse("MouseDoubleClick", new System.Drawing.Point(260, 300), 2);
+                Assert.Equal(count + 1, layer.Count);
+                Curve curve = layer[layer.Count - 1] as Curve;
+                Assert.Equal(type, curve.GetType().Name);
+                Assert.Equal(closed, curve.Closed);
+                Assert.True(curve.Count >= 3);
+            }
+        }
+
+        [Theory]
+        [InlineData("buttonMeasureLength")]
+        [InlineData("buttonMeasureArea")]
+        public void MeasureEndsAndLeavesNoShape(string button)
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.SM.SetActiveLayerByName("图形批注");
+                ShapeLayer layer = host.Layer("图形批注");
+                int count = layer.Count;
+                host.Tool(button);
+                host.Mouse("MouseDown", new System.Drawing.Point(200, 200));
+                host.Mouse("MouseUp", new System.Drawing.Point(200, 200));
+                host.Mouse("MouseMove", new System.Drawing.Point(300, 200));
+                Assert.IsType<Measure>(layer[layer.Count - 1]);
+                host.Mouse("MouseDown", new System.Drawing.Point(300, 200));
+                host.Mouse("MouseUp", new System.Drawing.Point(300, 300));
+                host.Mouse("MouseDoubleClick", new System.Drawing.Point(300, 300), 2);
+                Assert.Equal(count, layer.Count);
+            }
+        }
+
+        [Fact]
+        public void WellNetIsDrawnInTheWellNetLayer()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.SM.SetActiveLayerByName("井网图");
+                host.Map.ToolContainer.UpdateButtonVisible();
+                ShapeLayer layer = host.Layer("井网图");
+                host.Tool("buttonCreateWellNet");
+                host.Drag(host.Screen(host.Well("J9")), host.Screen(host.Well("J10")));
+                Assert.Equal(3, layer.Count);
+                Assert.IsType<WellNet>(layer[2]);
+            }
+        }
+
+        [Fact]
+        public void SaveToDataBaseWritesNewShapesAndRaisesTheHostEvents()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                List<string> events = new List<string>();
+                host.Map.DatasourceManagerPreSaveAll += delegate { events.Add("pre"); };
+                host.Map.DatasourceManagerSaveAll += delegate { events.Add("save"); };
+                AuxiliaryLine line = new AuxiliaryLine((ShapeLayerAuxiliaryLine)host.Layer("图形批注"),
+                    new List<Point> { new Point(585000, 5485000), new Point(586000, 5485500) }, false);
+                line.Edited = true;
+                host.Tool("buttonSaveToDataBase");
+                Assert.Equal(new[] { "pre", "save" }, events);
+                DataTable table = host.Data.Tables["图形批注"];
+                Assert.Equal(2, table.Rows.Count);
+                Assert.Equal("585000.0 5485000.0 586000.0 5485500.0 ", table.Rows[1]["DD"]);
+            }
+        }
+
+        [Fact]
+        public void UndoAndRedoADeletion()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                ShapeLayer layer = host.Layer("井网图");
+                Shape net = layer[0];
+                host.SM.Select(net);
+                Keys key = Keys.Delete;
+                Message msg = new Message();
+                host.SM.OnKey(ref msg, key);
+                Assert.DoesNotContain(net, layer);
+                host.Map.ToolContainer.UpdateUndoRedoButtons();
+                host.Tool("buttonUndo");
+                Assert.Contains(net, layer);
+                host.Tool("buttonRedo");
+                Assert.DoesNotContain(net, layer);
+            }
+        }
+
+        [Fact]
+        public void FindWellCentresTheViewOnTheWellAndMarksIt()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.Map.FindWell("J12");
+                Point centre = host.SM.Canvas.GetRectangle().CentralPoint.Clone();
+                host.SM.Viewport.TransformMatrix.Logic_to_Physics(centre);
+                Assert.Equal(589700, centre.X, 0);
+                Assert.Equal(5488450, centre.Y, 0);
+                Assert.True(host.SM.CenterShape.Visible);
+            }
+        }
+    }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkPopupTests
+    {
+        [Fact]
+        public void BoundaryFromACurveClipsTheContours()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                Curve curve = new Curve(host.Layer("图形批注"), false);
+                curve.Add(new Point(585000, 5484500));
+                curve.Add(new Point(588000, 5484500));
+                curve.Add(new Point(588000, 5486800));
+                host.SM.Select(curve);
+                host.Popup("barButtonCreateBoundary");
+                Boundary boundary = (Boundary)host.Layer("边界线")[0];
+                Assert.Equal(3, boundary.Count);
+                Assert.True(boundary.Closed);
+                Assert.DoesNotContain(curve, host.Layer("图形批注"));
+
+                host.Popup("barButtonApplyBoundary");
+                Bitmap bmp = new Bitmap(host.Map.PictureBox.Width, host.Map.PictureBox.Height);
+                using (Graphics g = Graphics.FromImage(bmp))
+                    host.SM.Draw(g);
+                // Outside the new triangle the contour fill is gone.
+                System.Drawing.Point outside = host.Screen(585200, 5486500);
+                System.Drawing.Point inside = host.Screen(587800, 5484800);
+                Assert.NotEqual(bmp.GetPixel(inside.X, inside.Y).ToArgb(), bmp.GetPixel(outside.X, outside.Y).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void ContoursGoToTheDataBaseLayerAndCurvesBecomeAnnotations()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.SM.SetActiveLayerByName("等值线图");
+                host.Popup("barButtonIsoline2DB");
+                ShapeLayer bottom = host.Layer("底部构造");
+                Assert.NotEmpty(bottom);
+                Assert.All(bottom.Cast<AuxiliaryLine>(), l => Assert.Equal("底部构造", l.FL));
+
+                Curve curve = new Curve(host.Layer("图形批注"), false);
+                curve.Add(new Point(585000, 5484500));
+                curve.Add(new Point(588000, 5484500));
+                host.SM.Select(curve);
+                host.Popup("barButtonCreateTXPZ");
+                AuxiliaryLine note = (AuxiliaryLine)host.Layer("图形批注").Last();
+                Assert.Equal("新建图形批注", note.Name);
+                Assert.Equal(2, note.Count);
+            }
+        }
+
+        [Fact]
+        public void CreateIsolineDialogDrawsTheContourMapFromTextFiles()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                // The 浏览 buttons put each file's table into its grid; 确定 draws from the grids.
+                VELVEMEX.ConfigForm.CreateIsolineConfigForm form = new VELVEMEX.ConfigForm.CreateIsolineConfigForm(host.Map);
+                Grid(form, "dataGridView_SourceData").DataSource = ContourMap.SamplingData.Load(ShapeFrameworkHost.Example("等值线采样.txt"));
+                Grid(form, "dataGridView_Fault").DataSource = ContourMap.FaultLines.Load(ShapeFrameworkHost.Example("等值线断层.txt"));
+                Grid(form, "dataGridView_Boundary").DataSource = ContourMap.Boundary.Load(ShapeFrameworkHost.Example("等值线边界.txt"));
+                typeof(VELVEMEX.ConfigForm.CreateIsolineConfigForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Contourmap map = (Contourmap)host.Layer("等值线图")[0];
+                Assert.Equal(12, map.isolines.SamplingDataTable.Rows.Count);
+                Assert.True(map.isolines.levels.Count > 1);
+            }
+        }
+
+        private static DataGridView Grid(Form form, string name)
+        {
+            return (DataGridView)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+    }
+}
