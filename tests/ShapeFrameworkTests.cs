@@ -468,4 +468,235 @@ namespace VELVEMEX.Tests
             return (DataGridView)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
     }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkLayerTreeTests
+    {
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>右键点在该对象的节点上，再点菜单项</summary>
+        private static void Menu(TreeListShapeLayer tree, object tag, string item)
+        {
+            tree.UpdateNodes();
+            DevExpress.XtraTreeList.TreeList list = Field<DevExpress.XtraTreeList.TreeList>(tree, "treeList1");
+            DevExpress.XtraTreeList.Nodes.TreeListNode node = list.Nodes.Concat(list.Nodes.SelectMany(n => n.Nodes)).First(n => n.Tag == tag);
+            typeof(TreeListShapeLayer).GetField("mouse_up_node", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tree, node);
+            Field<ToolStripMenuItem>(tree, item).PerformClick();
+        }
+
+        /// <summary>在随后弹出的命名窗口里填入名称并确定</summary>
+        private static void Rename(string name, Action action)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                RenameForm form = Application.OpenForms.OfType<RenameForm>().FirstOrDefault();
+                if (form != null)
+                {
+                    Field<TextBox>(form, "textBox1").Text = name;
+                    Field<Button>(form, "button_ok").PerformClick();
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+        }
+
+        [Fact]
+        public void LayerTreeMenuAndStateImage()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                TreeListShapeLayer tree = Field<TreeListShapeLayer>(host.Map, "treeListShapeLayer1");
+                ShapeLayer wells = host.Layer("井位图");
+                Menu(tree, wells, "activeShapeLayerToolStripMenuItem");
+                Assert.Same(wells, host.SM.ActiveShapeLayer);
+
+                Rename("新图层", () => Menu(tree, wells, "createShapeLayerToolStripMenuItem"));
+                ShapeLayer created = host.Layer("新图层");
+                Assert.NotNull(created);
+                Rename("改名图层", () => Menu(tree, created, "renameShapeLayerToolStripMenuItem"));
+                Assert.Same(created, host.Layer("改名图层"));
+
+                Menu(tree, created, "sendTopShapeLayerToolStripMenuItem");
+                Assert.Same(created, host.SM[0]);
+                Menu(tree, created, "sendBottomShapeLayerToolStripMenuItem");
+                Assert.Same(created, host.SM[host.SM.Count - 1]);
+                Menu(tree, created, "deleteShapeLayerToolStripMenuItem");
+                Assert.DoesNotContain(host.SM, layer => layer == created);
+
+                Menu(tree, wells, "propertyShapeLayerToolStripMenuItem");
+                PropertyGrid grid = Field<PropertyGrid>(host.Map, "propertyGrid");
+                Assert.Same(wells, grid.SelectedObject);
+
+                // A click on the state image of the layer's node hides the layer and its shapes.
+                tree.UpdateNodes();
+                DevExpress.XtraTreeList.TreeList list = Field<DevExpress.XtraTreeList.TreeList>(tree, "treeList1");
+                System.Drawing.Point image = Enumerable.Range(0, list.Height).SelectMany(y => Enumerable.Range(0, 60).Select(x => new System.Drawing.Point(x, y)))
+                    .First(p => { DevExpress.XtraTreeList.TreeListHitInfo hit = list.CalcHitInfo(p); return hit.Node != null && hit.Node.Tag == host.SM[0] && hit.HitInfoType == DevExpress.XtraTreeList.HitInfoType.StateImage; });
+                ShapeLayer first = host.SM[0];
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, image.X, image.Y, 0) });
+                Assert.False(first.Visible);
+                Assert.All(first, shape => Assert.False(shape.Visible));
+
+                Well j1 = host.Well("J1");
+                Well j2 = host.Well("J2");
+                Menu(tree, j1, "deleteToolStripMenuItem");
+                Assert.DoesNotContain(wells, shape => shape == j1);
+                Menu(tree, j2, "propertyShapeToolStripMenuItem");
+                Assert.Same(j2, grid.SelectedObject);
+            }
+        }
+    }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkPropertyGridTests
+    {
+        /// <summary>在属性表里改一项（如用户所做），再撤销</summary>
+        private static void EditAndUndo(ShapeFrameworkHost host, string label, object value)
+        {
+            PropertyGrid grid = (PropertyGrid)typeof(MainForm).GetField("propertyGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Map);
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            Func<GridItem, IEnumerable<GridItem>> all = null;
+            all = g => new[] { g }.Concat(g.GridItems.Cast<GridItem>().SelectMany(c => all(c)));
+            GridItem item = all(root).First(g => g.Label == label);
+            object old = item.Value;
+            item.PropertyDescriptor.SetValue(grid.SelectedObject, value);
+            typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(item, old) });
+            host.Tool("buttonUndo");
+        }
+
+        [Fact]
+        public void EditingAShapeAndALayerIsUndone()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                AuxiliaryLine line = (AuxiliaryLine)host.Layer("图形批注")[0];
+                Assert.False(line.Closed);
+                host.SM.Select(line);
+                EditAndUndo(host, "是否闭合曲线", true);
+                Assert.False(line.Closed);
+
+                ShapeLayerWell wells = (ShapeLayerWell)host.Layer("井位图");
+                host.SM.SetActiveLayerByName("井位图");
+                host.SM.ClearSelectShape();
+                host.Map.UpdatePropertyGrid();
+                EditAndUndo(host, "井圈半径", 12f);
+                Assert.Equal(6f, wells.R);
+            }
+        }
+    }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkContourNoteTests
+    {
+        [Fact]
+        public void EditLinkNoteAddsANoteByDoubleClickAndDragsIt()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                host.SM.SetActiveLayerByName("等值线图");
+                Contourmap map = (Contourmap)host.Layer("等值线图")[0];
+                host.Popup("barCheckItemEditLinkNote");
+                Assert.True(map.isolines.IsEditLinkNote);
+                host.SM.Draw(host.Map.BufferGraphics);
+                host.SM.Select(map);
+
+                ContourMap.Isoline isoline = map.isolines.IsolineHashtable.Values.Cast<ContourMap.Isoline>().First(i => i.GetSubIsolineCount() > 0 && i.GetSubIsoline(0).Count > 4);
+                ContourMap.SubIsoline sub = isoline.GetSubIsoline(0);
+                List<Point> notes = (List<Point>)typeof(ContourMap.Isoline).GetField("notes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(isoline);
+                int count = notes.Count;
+                Point on = sub[sub.Count / 2].point;
+                host.Mouse("MouseDoubleClick", host.Screen(on.X, on.Y), 2);
+                Assert.Equal(count + 1, notes.Count);
+
+                Point note = notes[count].Clone();
+                Point next = sub[sub.Count / 2 + 2].point;
+                host.Mouse("MouseDown", host.Screen(note.X, note.Y));
+                host.Mouse("MouseMove", host.Screen(next.X, next.Y));
+                host.Mouse("MouseUp", host.Screen(next.X, next.Y));
+                Assert.NotEqual(note.X, notes[count].X, 3);
+            }
+        }
+    }
+
+    [Collection("ShapeFramework")]
+    public class ShapeFrameworkFileTests
+    {
+        [Fact]
+        public void SelectedShapesWithAWellGoThroughTheSobjFormatIntoTheActiveLayer()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                Well j3 = host.Well("J3");
+                host.SM.Select(j3);
+                host.SM.SelectedShapeList.Add(host.Layer("图形批注")[0]);
+                // SaveSelected and LoadObj write and read the selection with a BinaryFormatter.
+                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                MemoryStream stream = new MemoryStream();
+                bf.Serialize(stream, host.SM.SelectedShapeList);
+                stream.Position = 0;
+                List<Shape> loaded = (List<Shape>)bf.Deserialize(stream);
+                host.SM.SetActiveLayerByName("图形批注");
+                host.SM.ActiveShapeLayer.AddList(loaded);
+                Well copy = host.Layer("图形批注").OfType<Well>().Single();
+                Assert.Equal("J3", copy.Name);
+                Assert.Equal(j3[0].X, copy[0].X, 3);
+            }
+        }
+
+        [Fact]
+        public void GifOfSeveralFramesIsWrittenToTheCodesPath()
+        {
+            ImageGif gif = new ImageGif(60, 40);
+            foreach (Color color in new[] { Color.Red, Color.Green, Color.Blue })
+            {
+                Bitmap bmp = new Bitmap(120, 80);
+                using (Graphics g = Graphics.FromImage(bmp))
+                    g.Clear(color);
+                gif.AddImage(bmp, 150, true, ImageGif.DisposalMethod.NoDisposalImage);
+            }
+            // SaveToGif's path; here (MONO_IOMAP) a folder named "D:" under the current one.
+            gif.SaveFile("D:\\水淹图.gif");
+            try
+            {
+                using (FileStream file = File.OpenRead("D:\\水淹图.gif"))
+                using (Image image = Image.FromStream(file))
+                {
+                    Assert.Equal(3, image.GetFrameCount(System.Drawing.Imaging.FrameDimension.Time));
+                }
+            }
+            finally
+            {
+                File.Delete(Path.Combine(Environment.CurrentDirectory, "D:", "水淹图.gif"));
+            }
+        }
+
+        [Fact]
+        public void SamplingXlsLoadsAsTheSamplingTableAndDrawsTheContourMap()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                DataTable table = Utilities.DataConvert.Excell.ExcellToDataTable(ShapeFrameworkHost.Example("等值线采样.xls"));
+                Assert.Equal(12, table.Rows.Count);
+                Assert.All(new[] { "X", "Y", "Z" }, c => Assert.Equal(typeof(double), table.Columns[c].DataType));
+                VELVEMEX.ConfigForm.CreateIsolineConfigForm form = new VELVEMEX.ConfigForm.CreateIsolineConfigForm(host.Map);
+                DataGridView grid = (DataGridView)form.GetType().GetField("dataGridView_SourceData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                grid.DataSource = table;
+                typeof(VELVEMEX.ConfigForm.CreateIsolineConfigForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Contourmap map = (Contourmap)host.Layer("等值线图")[0];
+                Assert.Same(table, map.isolines.SamplingDataTable);
+                Assert.True(map.isolines.levels.Count > 1);
+            }
+        }
+    }
 }

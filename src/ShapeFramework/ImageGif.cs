@@ -77,6 +77,7 @@ namespace VELVEMEX.ShapeFramework
 
         public void SaveFile(string file_name)
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file_name)));
             gif.SaveAsGif(file_name);
         }
     }

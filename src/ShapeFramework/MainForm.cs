@@ -197,6 +197,12 @@ namespace VELVEMEX.ShapeFramework
                         {
                             object cur_val = pi.GetValue(shape, null);
                             object ori_val = e.OldValue;
+                            // The grid has already set the new value, so the snapshot takes the
+                            // old one back (not for an edit inside a sub-object such as a pen).
+                            if (e.ChangedItem.PropertyDescriptor.ComponentType.IsInstanceOfType(shape))
+                            {
+                                pi.SetValue(shape.UndoShape, ori_val, null);
+                            }
                         }
                     }
                     else if (obj is ShapeLayer)
@@ -205,6 +211,10 @@ namespace VELVEMEX.ShapeFramework
                         if (shapeLayer.UndoShapeLayer == null)
                         {
                             shapeLayer.UndoShapeLayer = shapeLayer.Clone();
+                        }
+                        if (e.ChangedItem.PropertyDescriptor.ComponentType.IsInstanceOfType(shapeLayer))
+                        {
+                            e.ChangedItem.PropertyDescriptor.SetValue(shapeLayer.UndoShapeLayer, e.OldValue);
                         }
                     }
                 }

@@ -9,6 +9,7 @@ using Point = Utilities.Geometry.Point;
 namespace VELVEMEX.ShapeFramework
 {
     //新建量测Shape类继承自Curve类。
+    [Serializable]
     public class Measure : Curve
     {
         private Image m_Image;

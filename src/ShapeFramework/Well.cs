@@ -10,6 +10,7 @@ using Point = Utilities.Geometry.Point;
 
 namespace VELVEMEX.ShapeFramework
 {
+    [Serializable]
     public class Well : RectangleBase
     {
         #region 井的参数界面的属性
