@@ -21,6 +21,11 @@ namespace VELVEMEX
             set 
             {
                 List<String> tmpList = value;
+                // Layers missing from the list are hidden, listed ones shown.
+                foreach (ContainerBase CB in this)
+                {
+                    CB.IsVisible = tmpList.Contains(CB.GraphicType);
+                }
                 this.Sort(
                 delegate(ContainerBase CB1, ContainerBase CB2)
                 {

@@ -154,6 +154,9 @@ namespace VELVEMEX
             set
             {
                 this._control_state = value;
+                // 进入这些状态时打开橡皮筋矩形或橡皮筋线，其它状态关闭
+                this.SetReversibleRectanglePause(!(value == ControlStates.psSelectRegion || value == ControlStates.psSelectWellID || value == ControlStates.psDrawRectangle || value == ControlStates.psDrawTextBorder));
+                this.SetReversibleLinePause(!(value == ControlStates.psDrawLine || value == ControlStates.psAddIsolineNote));
 
                 VelvemexMainForm MyMainForm = this.canvas.parent.Parent.Parent as VelvemexMainForm;
                 if (MyMainForm != null)
@@ -1477,6 +1480,8 @@ namespace VELVEMEX
                             break;
                         case OptionStates.OS_Select:
                             this.cur_select_shape = this.IsSelectShape(e.Location);
+                            if (this.cur_select_shape is ShapeWell)
+                                this.Selected_WellId = this.cur_select_shape.ShapeName;
                             if (this.cur_select_shape != null)
                             {
                                 this.sRec = new SelRect(this.cur_select_shape);
@@ -1798,7 +1803,7 @@ namespace VELVEMEX
                 }//endif
 
                 PropertyEventArgs ea = new PropertyEventArgs(this.getSelectedArray(), this.RedoEnabled(), this.UndoEnabled());
-                objectSelected(this, ea);
+                if (objectSelected != null) objectSelected(this, ea);
 
                 myPictureBox.Invalidate();
                 this.cur_mouse_down = false;
@@ -1806,7 +1811,7 @@ namespace VELVEMEX
             else
             {
                 PropertyEventArgs ea = new PropertyEventArgs(this.getSelectedArray(), this.RedoEnabled(), this.UndoEnabled());
-                objectSelected(this, ea);
+                if (objectSelected != null) objectSelected(this, ea);
             }
         }//endfunc
 
@@ -2321,6 +2326,22 @@ namespace VELVEMEX
                 return;
             }//endif
 
+            //放大、缩小：点击处移到中心后缩放一级
+            if (this.ControlState == ControlStates.psBlowup || this.ControlState == ControlStates.psReduce)
+            {
+                PointF click_point = new PointF(e.X, e.Y);
+                PointF center_point = new PointF((float)this.canvas.Width / 2f, (float)this.canvas.Height / 2f);
+                this.Logic_to_Physics(ref click_point);
+                this.Logic_to_Physics(ref center_point);
+                this.viewport.Translate(click_point.X - center_point.X, click_point.Y - center_point.Y);
+                if (this.ControlState == ControlStates.psBlowup)
+                    this.ZoomIn();
+                else
+                    this.ZoomOut();
+                this.canvas.parent.Invalidate();
+                return;
+            }//endif
+
             //多井对比图将节点设置为任意的是为了调整选中图素的，不需要调节底图节点时的处理
             if (GlobleManager.shape_manager.ControlState != ControlStates.psDrawCurve)
                 return;
@@ -2519,6 +2540,7 @@ namespace VELVEMEX
                 }//endif
             }//endfor
 
+            this.OptionState = OptionStates.OS_Select;
             this.ControlState = ControlStates.psSelectShape;
         }//endfunc
         #endregion

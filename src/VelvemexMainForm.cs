@@ -368,6 +368,7 @@ namespace VELVEMEX
             GlobleManager.shape_manager.Logic_to_Physics(ref p);
 
             TextInputBorderForm abbr = new TextInputBorderForm(null,null);
+            abbr.TextPoint = p;
             abbr.ShowDialog();
         }
         //----------------------------------------------------
@@ -772,6 +773,7 @@ namespace VELVEMEX
         {
             OwnerShapeManager.ResetControlState();
             OwnerShapeManager.ControlState = ControlStates.psDrawPolygon;
+            OwnerShapeManager.OptionState = OptionStates.OS_New;
         }
         //----------------------
         private void ToolStripMenuText_Click(object sender, System.EventArgs e)
@@ -1272,7 +1274,7 @@ namespace VELVEMEX
             {
                 // Only these three exception types are caught. Any other exception reaches the
                 // manager's caller.
-                e.Formatter.Serialize(e.SerializationStream, this.OwnerShapeManager.ContainerControl[5].ShapeControl);
+                e.Formatter.Serialize(e.SerializationStream, this.OwnerShapeManager.ActiveContainer.ShapeControl);
             }
             catch (ArgumentNullException ex1)
             {
