@@ -37,7 +37,10 @@ namespace VelvemexExample
             page.Text = "VelvemexMainForm";
             tabs.TabPages.Add(page);
             Load += delegate { AddVelvemexMainForm(page); };
-            AddPage("vectShapes");
+            DevExpress.XtraTab.XtraTabPage vectPage = new DevExpress.XtraTab.XtraTabPage();
+            vectPage.Text = "vectShapes";
+            tabs.TabPages.Add(vectPage);
+            Load += delegate { AddVectShapes(vectPage); };
             AddShapeFrameworkMainForm();
         }
 
@@ -62,6 +65,34 @@ namespace VelvemexExample
             foreach (DataTable table in ds.Tables)
                 map.TableNameToSjyidList[table.TableName] = table.TableName;
             map.SetParent(parent);
+            map.GraphicsType = graphicsType;
+            string jh = graphicsType == "多井对比图" || graphicsType == "连井栅状图" ? "W1-W2-W3" : "W1";
+            map.CurrentSelectNews = "DW=采油一厂;QC=示例区块;NY=202401;JH=" + jh + ";YHM=admin;JDMC=" + graphicsType;
+            map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu>" +
+                "<Menu Caption=\"生产曲线\"><Param Name=\"功能\">生产曲线</Param></Menu></Menus>");
+            map.WellInfo = ds;
+            return map;
+        }
+
+        // vectShapes sits in a panel on its XtraTabPage too, and is fed as VelvemexMainForm is.
+        void AddVectShapes(DevExpress.XtraTab.XtraTabPage page)
+        {
+            Panel panel = new Panel();
+            panel.Dock = DockStyle.Fill;
+            page.Controls.Add(panel);
+            DataSet ds = ReadData();
+            VELVEMEX.vectShapes map = CreateVectShapes(panel, graphicsType, ds);
+            map.DatasourceManagerSaveAll += delegate { WriteData(ds); };
+            map.Velvemex_PopupMenuClick2 += delegate { MessageBox.Show(map.CurrentSelectNews, "Velvemex_PopupMenuClick2"); };
+        }
+
+        public static VELVEMEX.vectShapes CreateVectShapes(Control parent, string graphicsType, DataSet ds)
+        {
+            VELVEMEX.vectShapes map = new VELVEMEX.vectShapes(parent);
+            map.Dock = DockStyle.Fill;
+            map.TableNameToSjyidList = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (DataTable table in ds.Tables)
+                map.TableNameToSjyidList[table.TableName] = table.TableName;
             map.GraphicsType = graphicsType;
             string jh = graphicsType == "多井对比图" || graphicsType == "连井栅状图" ? "W1-W2-W3" : "W1";
             map.CurrentSelectNews = "DW=采油一厂;QC=示例区块;NY=202401;JH=" + jh + ";YHM=admin;JDMC=" + graphicsType;
@@ -101,13 +132,6 @@ namespace VelvemexExample
             map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu></Menus>");
             map.DataSet = ds;
             return map;
-        }
-
-        TabPage AddPage(string title)
-        {
-            TabPage page = new TabPage(title);
-            tabs.TabPages.Add(page);
-            return page;
         }
 
         DataSet ReadData()

@@ -10,6 +10,12 @@ namespace VELVEMEX
     public class ToolContainer : UserControl
     {
         private MainForm main_form = null;
+        private vectShapes vect_shape = null;
+        private PropertyGrid property_grid = null;
+        private ToolStripButton buttonVectUndo;
+        private ToolStripButton buttonVectRedo;
+        private ToolStripButton buttonFilled;
+        private ToolStripComboBox comboWell;
 
         private ToolStrip toolStrip1;
         private ToolStripButton buttonSelect;
@@ -37,6 +43,123 @@ namespace VELVEMEX
             this.main_form = main_form;
             UpdateButtonVisible();
             UpdateUndoRedoButtons();
+        }
+
+        /// <summary>
+        /// vectShapes 的工具栏：绘图方式，撤销/重做，组合，复制、删除、层次，文件，打印，图片、入库、测量、定位，画笔和填充；
+        /// 选中的图形显示在属性表里
+        /// </summary>
+        public void setVectShape(vectShapes vect_shape, PropertyGrid property_grid)
+        {
+            this.vect_shape = vect_shape;
+            this.property_grid = property_grid;
+            vect_shape.objectSelected += new ObjectSelected(vect_shape_objectSelected);
+
+            this.buttonVectUndo = CreateButton("buttonVectUndo", "撤销", false, delegate { vect_shape.Undo(); UpdateVectUndoRedoButtons(); });
+            this.buttonVectRedo = CreateButton("buttonVectRedo", "重做", false, delegate { vect_shape.Redo(); UpdateVectUndoRedoButtons(); });
+            this.buttonFilled = CreateButton("buttonFilled", "填充", true, delegate { vect_shape.setFilled(buttonFilled.Checked); });
+            this.comboWell = new ToolStripComboBox();
+            this.comboWell.Name = "comboWell";
+            this.comboWell.ToolTipText = "定位井号";
+            this.comboWell.DropDown += new EventHandler(this.comboWell_DropDown);
+            this.comboWell.SelectedIndexChanged += new EventHandler(this.comboWell_SelectedIndexChanged);
+            ToolStripDropDownButton buttonPenWidth = new ToolStripDropDownButton("线宽");
+            buttonPenWidth.Name = "buttonPenWidth";
+            foreach (string width in new string[] { "1", "2", "4" })
+            {
+                buttonPenWidth.DropDownItems.Add(width, null, delegate (object sender, EventArgs e) { vect_shape.setPenWidth(float.Parse(((ToolStripItem)sender).Text)); });
+            }
+            this.buttonVectUndo.Enabled = false;
+            this.buttonVectRedo.Enabled = false;
+
+            this.toolStrip1.Items.Clear();
+            this.toolStrip1.LayoutStyle = ToolStripLayoutStyle.Flow;
+            this.toolStrip1.Items.AddRange(new ToolStripItem[] {
+            CreateButton("buttonVectSelect", "选择", false, delegate { vect_shape.setStatus(OptionStates.OS_Select, ControlStates.psSelectShape); }),
+            CreateButton("buttonRect", "矩形", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawRectangle); }),
+            CreateButton("buttonRRect", "圆角矩形", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawRRectangle); }),
+            CreateButton("buttonEllipse", "椭圆", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawEllipse); }),
+            CreateButton("buttonArc", "圆弧", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawArc); }),
+            CreateButton("buttonLine", "直线", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawLine); }),
+            CreateButton("buttonPolygon", "多边形", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawPolygon); }),
+            CreateButton("buttonTextBox", "文本框", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawText); }),
+            CreateButton("buttonImage", "图片", false, delegate { vect_shape.setStatus(OptionStates.OS_New, ControlStates.psDrawImage); }),
+            new ToolStripSeparator(),
+            this.buttonVectUndo,
+            this.buttonVectRedo,
+            new ToolStripSeparator(),
+            CreateButton("buttonGroup", "组合", false, delegate { vect_shape.groupSelected(); }),
+            CreateButton("buttonDeGroup", "取消组合", false, delegate { vect_shape.deGroupSelected(); }),
+            CreateButton("buttonCopy", "复制", false, delegate { vect_shape.cpSelected(); }),
+            CreateButton("buttonDelete", "删除", false, delegate { vect_shape.rmSelected(); }),
+            CreateButton("buttonToFront", "置于顶层", false, delegate { vect_shape.primoPiano(); }),
+            CreateButton("buttonToBack", "置于底层", false, delegate { vect_shape.secondoPiano(); }),
+            new ToolStripSeparator(),
+            CreateButton("buttonLoad", "打开", false, delegate { vect_shape.Loader(); }),
+            CreateButton("buttonSave", "保存", false, delegate { vect_shape.Saver(); }),
+            CreateButton("buttonSaveSelected", "保存选中", false, delegate { vect_shape.SaveSelected(); }),
+            CreateButton("buttonLoadObj", "导入选中", false, delegate { vect_shape.LoadObj(); }),
+            new ToolStripSeparator(),
+            CreateButton("buttonPrint", "打印", false, delegate { vect_shape.Stampa(); }),
+            CreateButton("buttonPreview", "打印预览", false, delegate { vect_shape.anteprimaStampa(1.0f); }),
+            new ToolStripSeparator(),
+            CreateButton("buttonVectSavePicture", "保存图片", false, delegate { vect_shape.SavePictureToFile(); }),
+            CreateButton("buttonVectSaveToDataBase", "保存数据", false, delegate { vect_shape.SaveDataToDataBase(); }),
+            CreateButton("buttonVectMeasureLength", "线段测量", false, delegate { vect_shape.ToolMenuItemMeasureLength(); }),
+            CreateButton("buttonVectMeasureArea", "面积测量", false, delegate { vect_shape.ToolMenuMeasureArea(); }),
+            this.comboWell,
+            new ToolStripSeparator(),
+            CreateButton("buttonPenColor", "线条颜色", false, this.buttonPenColor_Click),
+            CreateButton("buttonFillColor", "填充颜色", false, this.buttonFillColor_Click),
+            this.buttonFilled,
+            buttonPenWidth});
+        }
+
+        private void vect_shape_objectSelected(object sender, PropertyEventArgs e)
+        {
+            property_grid.SelectedObjects = e.ele;
+            UpdateVectUndoRedoButtons();
+        }
+
+        private void UpdateVectUndoRedoButtons()
+        {
+            buttonVectUndo.Enabled = vect_shape.UndoEnabled();
+            buttonVectRedo.Enabled = vect_shape.RedoEnabled();
+        }
+
+        private void comboWell_DropDown(object sender, EventArgs e)
+        {
+            comboWell.Items.Clear();
+            foreach (string well_id in vect_shape.OwnerShapeManager.WellsDataArray.Keys)
+            {
+                comboWell.Items.Add(well_id);
+            }
+        }
+
+        private void comboWell_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (comboWell.SelectedItem != null)
+            {
+                vect_shape.MoveCurrentWellToCenter(comboWell.SelectedItem.ToString());
+            }
+        }
+
+        private void buttonPenColor_Click(object sender, EventArgs e)
+        {
+            ColorDialog colorDialog = new ColorDialog();
+            if (colorDialog.ShowDialog() == DialogResult.OK)
+            {
+                vect_shape.setPenColor(colorDialog.Color);
+            }
+        }
+
+        private void buttonFillColor_Click(object sender, EventArgs e)
+        {
+            ColorDialog colorDialog = new ColorDialog();
+            if (colorDialog.ShowDialog() == DialogResult.OK)
+            {
+                vect_shape.setFillColor(colorDialog.Color);
+            }
         }
 
         /// <summary>

@@ -17,7 +17,6 @@ using System.Xml;
 using System.Collections.Generic;
 
 using VELVEMEX.ConfigForm;
-using CYMEVEL;
 using ParamParse;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors;
@@ -26,7 +25,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraTab;
 using PopupMenu;
 using System.Drawing.Drawing2D;
-using Isoline.ConfigForm;
 
 namespace VELVEMEX
 {
@@ -82,6 +80,9 @@ namespace VELVEMEX
         public vectShapes()
         {
             InitializeComponent();
+            string cp = Application.StartupPath + "\\CustomProperty.xml";
+            if (File.Exists(cp))
+                mXDoc.Load(cp);
             toolContainer1.setVectShape(this, propertyGrid1);
             myInit();
         }
