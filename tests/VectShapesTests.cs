@@ -1,0 +1,260 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace VELVEMEX.Tests
+{
+    /// <summary>
+    /// vectShapes in a panel on an XtraTabPage, fed with example/sample.xml as example/Program.cs
+    /// does. Its tools are pressed on the ToolContainer strip; mouse input goes through the
+    /// picture box's own On* methods.
+    /// </summary>
+    class VectShapesHost : IDisposable
+    {
+        public readonly Form Form = new Form();
+        public readonly vectShapes Map;
+        public readonly DataSet Data = new DataSet();
+        public int PreSaveAll, SaveAll;
+
+        public VectShapesHost()
+        {
+            Form.Size = new Size(1200, 800);
+            TabControl tabs = new TabControl();
+            tabs.Dock = DockStyle.Fill;
+            Form.Controls.Add(tabs);
+            DevExpress.XtraTab.XtraTabPage page = new DevExpress.XtraTab.XtraTabPage();
+            tabs.TabPages.Add(page);
+            Panel panel = new Panel();
+            panel.Dock = DockStyle.Fill;
+            page.Controls.Add(panel);
+            Form.Show();
+            Application.DoEvents();
+            Data.ReadXml(SamplePath());
+
+            Map = new vectShapes(panel);
+            Map.Dock = DockStyle.Fill;
+            Map.TableNameToSjyidList = new Dictionary<string, string>();
+            foreach (DataTable table in Data.Tables)
+                Map.TableNameToSjyidList[table.TableName] = table.TableName;
+            Map.GraphicsType = "井位图";
+            Map.CurrentSelectNews = "DW=采油一厂;QC=示例区块;NY=202401;JH=W1;YHM=admin;JDMC=井位图";
+            Map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu></Menus>");
+            Map.WellInfo = Data;
+            Map.DatasourceManagerPreSaveAll += delegate { PreSaveAll++; };
+            Map.DatasourceManagerSaveAll += delegate { SaveAll++; };
+            Application.DoEvents();
+        }
+
+        public static string SamplePath()
+        {
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "example", "sample.xml")))
+                dir = dir.Parent;
+            return Path.Combine(dir.FullName, "example", "sample.xml");
+        }
+
+        public static void Raise(Control c, string on, MouseEventArgs e)
+        {
+            typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(MouseEventArgs) }, null).Invoke(c, new object[] { e });
+        }
+
+        public ShapeManager Manager { get { return Map.OwnerShapeManager; } }
+        public PictureBox Picture { get { return Map.PictureBox2; } }
+        public List<ShapeBase> Drawn { get { return Manager.ActiveContainer.ShapeControl.ShapeList; } }
+
+        public T Get<T>(string field)
+        {
+            return (T)typeof(vectShapes).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Map);
+        }
+
+        /// <summary> 按 ToolContainer 上的按钮 </summary>
+        public void Press(string text)
+        {
+            ToolStrip strip = Get<ToolContainer>("toolContainer1").Controls.OfType<ToolStrip>().Single();
+            strip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+        }
+
+        public void Mouse(string on, Point p, int clicks = 1)
+        {
+            VectShapesHost.Raise(Picture, on, new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
+        }
+
+        public void Drag(Point from, Point to)
+        {
+            Mouse("OnMouseDown", from);
+            Mouse("OnMouseMove", to);
+            Mouse("OnMouseUp", to);
+        }
+
+        public void Click(Point p)
+        {
+            Mouse("OnMouseDown", p);
+            Mouse("OnMouseUp", p);
+        }
+
+        /// <summary> 选中 from..to 框住的图形（拖出选择框） </summary>
+        public void SelectIn(Point from, Point to)
+        {
+            Press("选择");
+            Drag(from, to);
+        }
+
+        public Point Well(string jh)
+        {
+            WellsDataRecord r = Manager.WellsDataArray[jh];
+            PointF p = new PointF(r.SJX, r.SJY);
+            Manager.Physics_to_Logic(ref p);
+            return Point.Round(p);
+        }
+
+        /// <summary> 在 action 打开的文件对话框里填上文件名并确认 </summary>
+        public static void WithFile(string path, Action action)
+        {
+            WithForm("DialogForm", action, delegate (Form dlg)
+            {
+                ComboBox name = Descendants(dlg).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                name.Text = path;
+                ((Button)dlg.AcceptButton).PerformClick();
+            });
+        }
+
+        /// <summary> 在 action 打开的某类模态窗口（按类型名找）里做 inDialog </summary>
+        public static void WithForm(string typeName, Action action, Action<Form> inDialog)
+        {
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
+                if (dlg != null)
+                {
+                    Application.Idle -= idle;
+                    inDialog(dlg);
+                }
+            };
+            Application.Idle += idle;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+        }
+
+        static IEnumerable<Control> Descendants(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control d in Descendants(child))
+                    yield return d;
+            }
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+        }
+
+        public static void Run(Action<VectShapesHost> test)
+        {
+            Exception error = null;
+            Thread thread = new Thread(delegate ()
+            {
+                try
+                {
+                    using (VectShapesHost host = new VectShapesHost())
+                        test(host);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                throw new Exception(error.ToString());
+        }
+    }
+
+    [Collection("VelvemexMainForm")]
+    public class VectShapesLayerTests
+    {
+        [Fact]
+        public void LayerCheckHidesAndGridShowsTheSelectedWell()
+        {
+            VectShapesHost.Run(host =>
+            {
+                DevExpress.XtraEditors.CheckedListBoxControl list = host.Get<DevExpress.XtraEditors.CheckedListBoxControl>("PictureLaysListControl");
+                int wells = host.Manager.PictureLaysList.IndexOf("井位图");
+                Rectangle r = list.GetItemRectangle(wells);
+                VectShapesHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0));
+                VectShapesHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0));
+                Assert.False(host.Manager.ContainerControl.GetCBbyName("井位图").IsVisible);
+                VectShapesHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0));
+                VectShapesHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, r.Top + r.Height / 2, 0));
+                Assert.True(host.Manager.ContainerControl.GetCBbyName("井位图").IsVisible);
+
+                host.Click(host.Well("W5"));
+                Assert.NotNull(host.Manager.cur_select_shape);
+                object shown = host.Get<PropertyGrid>("propertyGrid1").SelectedObject;
+                Assert.Same(host.Manager.cur_select_shape, shown is CustomProperty ? ((CustomProperty)shown).GetPropertyOwner(null) : shown);
+            });
+        }
+    }
+
+    [Collection("VelvemexMainForm")]
+    public class VectShapesSaveTests
+    {
+        [Fact]
+        public void SaveDataWritesRowsAndRaisesEvents()
+        {
+            VectShapesHost.Run(host =>
+            {
+                int rows = host.Data.Tables["图形批注"].Rows.Count;
+                host.Press("多边形");
+                host.Click(new Point(100, 300));
+                host.Click(new Point(200, 300));
+                host.Click(new Point(150, 380));
+                host.Mouse("OnMouseDoubleClick", new Point(150, 380), 2);
+                host.Press("保存数据");
+                Assert.Equal(1, host.PreSaveAll);
+                Assert.Equal(1, host.SaveAll);
+                Assert.Equal(rows + 1, host.Data.Tables["图形批注"].Rows.Count);
+            });
+        }
+
+        [Fact]
+        public void SavePictureMeasureAndCentreOnWell()
+        {
+            VectShapesHost.Run(host =>
+            {
+                string png = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
+                host.Picture.Refresh();
+                VectShapesHost.WithForm("MessageBoxForm", () => VectShapesHost.WithFile(png, () => host.Press("保存图片")), dlg => dlg.Close());
+                Assert.True(new FileInfo(png).Length > 0);
+                File.Delete(png);
+
+                host.Press("线段测量");
+                Assert.IsType<MeasureLength>(host.Manager.cur_select_shape);
+
+                host.Map.MoveCurrentWellToCenter("W5");
+                Point w5 = host.Well("W5");
+                Assert.InRange(w5.X, host.Picture.Width / 2 - 2, host.Picture.Width / 2 + 2);
+                Assert.NotNull(host.Manager.GetShapeObjByShapeName("CenterShape"));
+            });
+        }
+    }
+}
