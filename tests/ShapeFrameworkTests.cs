@@ -105,19 +105,21 @@ namespace VELVEMEX.Tests
             return Layer("井位图").OfType<Well>().First(w => w.Name == name);
         }
 
-        /// <summary>关掉随后弹出的消息框，返回弹出的个数</summary>
-        public static int CloseMessageBoxes(Action action)
+        /// <summary>关掉随后弹出的消息框，返回它们的文字（mono 的消息框把文字放在 msgbox_text 里）</summary>
+        public static List<string> CloseMessageBoxes(Action action)
         {
-            int closed = 0;
+            List<Form> closed = new List<Form>();
+            List<string> texts = new List<string>();
             Timer timer = new Timer();
             timer.Interval = 100;
             timer.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (f.GetType().Name == "MessageBoxForm")
+                    if (f.GetType().Name == "MessageBoxForm" && !closed.Contains(f))
                     {
-                        closed++;
+                        closed.Add(f);
+                        texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                         f.Close();
                     }
                 }
@@ -125,7 +127,7 @@ namespace VELVEMEX.Tests
             timer.Start();
             action();
             timer.Stop();
-            return closed;
+            return texts;
         }
 
         public void Dispose()
@@ -188,11 +190,11 @@ namespace VELVEMEX.Tests
         public void TableMissingARequiredFieldIsReportedAndGivesNoLayer(string table, string column)
         {
             ShapeFrameworkHost host = null;
-            int boxes = ShapeFrameworkHost.CloseMessageBoxes(() =>
+            List<string> boxes = ShapeFrameworkHost.CloseMessageBoxes(() =>
                 host = new ShapeFrameworkHost(ds => ds.Tables[table].Columns.Remove(column)));
             using (host)
             {
-                Assert.Equal(1, boxes);
+                Assert.Contains(boxes, text => text.Contains("缺少字段：" + column));
                 string layer = table == "背景图" ? "图片批注" : table;
                 DataLayer data_layer = host.Map.manager.DataManager.GetDataLayerByName(layer);
                 Assert.Null(data_layer.ShapeLayer);
