@@ -12,6 +12,7 @@ namespace VELVEMEX
     /// <summary>
     /// 背景图层
     /// </summary>
+    [Serializable]
     internal class BackgroundContainer : ContainerBase
     {
         public BackgroundContainer(string GraphicType)

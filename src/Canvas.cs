@@ -10,6 +10,7 @@ namespace VELVEMEX
     /// by 4 pixels. rect_inner is pulled in a further 25 pixels, and that 25-pixel band holds the
     /// rulers.
     /// </summary>
+    [Serializable]
     public class Canvas
     {
         /// <summary>

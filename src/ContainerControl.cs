@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 namespace VELVEMEX
 {
+    [Serializable]
     public class ContainerControl : List<ContainerBase>
     {
         // 开放给前台的图层列表

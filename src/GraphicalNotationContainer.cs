@@ -8,6 +8,7 @@ using System.Drawing.Drawing2D;     //自定义画笔 实现平行线用到
 
 namespace VELVEMEX
 {
+    [Serializable]
     class GraphicalNotationContainer : ContainerBase
     {
 

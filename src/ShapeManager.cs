@@ -36,14 +36,20 @@ namespace VELVEMEX
 
         private string _Selected_WellNet = "";
 
+        [NonSerialized]
         private richForm2 editorFrm;
+        [NonSerialized]
         public RichTextBox r;
         private Canvas _Canvas;
         private Viewport _viewport;
         public ShapeBase cur_select_shape;
+        [NonSerialized]
         public ReversibleRectangle reversible_rectangle;
+        [NonSerialized]
         public ReversibleLine reversible_line;
+        [NonSerialized]
         private PictureBox myPictureBox;
+        [NonSerialized]
         private cToolTip m_Tooltip;
         public bool IsUsing3D;
         private Bitmap offScreenBackBmp;
@@ -56,6 +62,7 @@ namespace VELVEMEX
         private bool _A4 = true;
         public int minDim = 15;
 
+        [field: NonSerialized]
         public event ObjectSelected objectSelected;
 
         #endregion
@@ -154,9 +161,9 @@ namespace VELVEMEX
             set
             {
                 this._control_state = value;
-                // 进入这些状态时打开橡皮筋矩形或橡皮筋线，其它状态关闭
-                this.SetReversibleRectanglePause(!(value == ControlStates.psSelectRegion || value == ControlStates.psSelectWellID || value == ControlStates.psDrawRectangle || value == ControlStates.psDrawTextBorder));
-                this.SetReversibleLinePause(!(value == ControlStates.psDrawLine || value == ControlStates.psAddIsolineNote));
+                // 进入这些状态时打开橡皮筋矩形或橡皮筋线，其它状态关闭（OS_New 下由 addRect、addLine 绘制）
+                this.SetReversibleRectanglePause(this.OptionState == OptionStates.OS_New || !(value == ControlStates.psSelectRegion || value == ControlStates.psSelectWellID || value == ControlStates.psDrawRectangle || value == ControlStates.psDrawTextBorder));
+                this.SetReversibleLinePause(this.OptionState == OptionStates.OS_New || !(value == ControlStates.psDrawLine || value == ControlStates.psAddIsolineNote));
 
                 VelvemexMainForm MyMainForm = this.canvas.parent.Parent.Parent as VelvemexMainForm;
                 if (MyMainForm != null)
@@ -351,6 +358,16 @@ namespace VELVEMEX
             this.canvas.parent = parent;
             this.canvas.graphics = graphics;
             this.viewport.ResetScale();
+            if (this.reversible_rectangle == null)//从 .shape 文件读回时界面部分未保存，在此重建
+            {
+                reversible_rectangle = new ReversibleRectangle(parent);
+                reversible_rectangle.Select_rectangle += new ReversibleRectangle.SelectRectange(OnSelectRectange);
+                reversible_line = new ReversibleLine(parent);
+                reversible_line.select_line += new ReversibleLine.SelectLine(OnSelectLine);
+                this.editorFrm = new richForm2();
+                this.r = this.editorFrm.richTextBox1;
+                this.InitialTooltip();
+            }
         }
         #endregion
 
@@ -459,8 +476,8 @@ namespace VELVEMEX
             foreach (ShapeBase shape in ar)
             {
                 shape.ObjectStates = "D";
-                if (shape.Container != null)
-                    shape.Container.ShapeControl.ShapeList.Remove(shape);
+                foreach (var Container in this.ContainerControl)
+                    Container.ShapeControl.ShapeList.Remove(shape);
                 storeDo("D", shape);
             }
         }//endfunc
@@ -1127,6 +1144,7 @@ namespace VELVEMEX
         }
         #endregion
 
+        [field: NonSerialized]
         public event EventHandler OnSaveRecordEvent;
 
         #region
@@ -2603,8 +2621,10 @@ namespace VELVEMEX
             return true;
         }//endfunc
 
+        [field: NonSerialized]
         public event SaveEventHandler SaveEvent;
         public delegate void SaveEventHandler(object sender, SerializationEventArgs e);
+        [field: NonSerialized]
         public event LoadEventHandler LoadEvent;
         public delegate void LoadEventHandler(object sender, SerializationEventArgs e);
         #endregion

@@ -21,6 +21,7 @@ namespace VELVEMEX
         }
         #endregion
         //点线数据结构
+        [Serializable]
         private struct PointLineRecord
         {
             public string LineType;

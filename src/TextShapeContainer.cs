@@ -2,6 +2,7 @@ using System.Data;
 
 namespace VELVEMEX
 {
+    [System.Serializable]
     class TextShapeContainer:ContainerBase
     {
         public TextShapeContainer(string vGraphicType)

@@ -11,6 +11,7 @@ namespace VELVEMEX
     /// 由窗口中心（物理坐标）、比例（每个物理单位的像素数）和旋转角确定；画布内边框的中心对准窗口中心。
     /// ZoomOut 缩小视见窗，地图放大显示；ZoomIn 放大视见窗，地图缩小显示。
     /// </summary>
+    [Serializable]
     public class Viewport
     {
         /// <summary> 每次缩放的倍数 </summary>

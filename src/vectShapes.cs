@@ -335,6 +335,11 @@ namespace VELVEMEX
                         //你保存完该打开的文件后记得关闭释放保存的文件的资源
                         myStream.Close();
 
+                        //读回的图元管理接到本控件的画布和事件上
+                        OwnerShapeManager.ResetShapeManager(pictureBox1, buffer_graphics);
+                        OwnerShapeManager.LoadEvent += new ShapeManager.LoadEventHandler(this.OpenFile_LoadEvent);
+                        OwnerShapeManager.SaveEvent += new ShapeManager.SaveEventHandler(this.SaveToMyselfFile_SaveEvent);
+                        OwnerShapeManager.objectSelected += objectSelected;
                         OwnerShapeManager.afterLoad();
                         RedrawAll = true;
                         pictureBox1.Invalidate();

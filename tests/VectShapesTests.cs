@@ -216,6 +216,158 @@ namespace VELVEMEX.Tests
     }
 
     [Collection("VelvemexMainForm")]
+    public class VectShapesDrawTests
+    {
+        [Fact]
+        public void EachDrawingModeAddsItsShape()
+        {
+            VectShapesHost.Run(host =>
+            {
+                string[] modes = { "矩形", "圆角矩形", "椭圆", "圆弧", "直线" };
+                Type[] types = { typeof(EditShapeRect), typeof(EditShapeRRect), typeof(EditShapeEll), typeof(EditShapeArc), typeof(EditShapeLinea) };
+                for (int i = 0; i < modes.Length; i++)
+                {
+                    host.Press(modes[i]);
+                    host.Drag(new Point(100 + 60 * i, 100), new Point(140 + 60 * i, 150));
+                    Assert.IsType(types[i], host.Drawn.Last());
+                }
+
+                host.Press("多边形");
+                host.Click(new Point(100, 300));
+                host.Click(new Point(200, 300));
+                host.Click(new Point(150, 380));
+                host.Mouse("OnMouseDoubleClick", new Point(150, 380), 2);
+                Assert.IsType<ShapeCurve_new>(host.Drawn.Last());
+
+                host.Press("文本框");
+                VectShapesHost.WithForm("richForm2", () => host.Drag(new Point(300, 300), new Point(400, 350)), dlg =>
+                {
+                    ((richForm2)dlg).richTextBox1.Text = "note";
+                    dlg.DialogResult = DialogResult.OK;
+                });
+                Assert.Contains("note", Assert.IsType<EditShapeBoxTesto>(host.Drawn.Last()).rtf);
+
+                string png = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
+                Bitmap red = new Bitmap(8, 8);
+                using (Graphics g = Graphics.FromImage(red))
+                    g.Clear(Color.Red);
+                red.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                host.Press("图片");
+                VectShapesHost.WithFile(png, () => host.Drag(new Point(450, 300), new Point(500, 350)));
+                Assert.Equal(8, Assert.IsType<EditShapeImgBox>(host.Drawn.Last()).图片.Width);
+                File.Delete(png);
+            });
+        }
+    }
+
+    [Collection("VelvemexMainForm")]
+    public class VectShapesEditTests
+    {
+        [Fact]
+        public void UndoRedoGroupCopyDeleteAndOrder()
+        {
+            VectShapesHost.Run(host =>
+            {
+                int n = host.Drawn.Count;
+                host.Press("矩形");
+                host.Drag(new Point(100, 100), new Point(150, 150));
+                host.Press("椭圆");
+                host.Drag(new Point(200, 100), new Point(250, 150));
+                ShapeBase rect = host.Drawn[n], ellipse = host.Drawn[n + 1];
+                host.Press("撤销");
+                Assert.DoesNotContain(ellipse, host.Drawn);
+                host.Press("重做");
+                Assert.Contains(ellipse, host.Drawn);
+
+                host.SelectIn(new Point(90, 90), new Point(260, 160));
+                host.Press("组合");
+                EditShapeGroup group = Assert.IsType<EditShapeGroup>(host.Drawn.Last());
+                Assert.DoesNotContain(rect, host.Drawn);
+                host.Press("取消组合");
+                Assert.DoesNotContain(group, host.Drawn);
+                Assert.Contains(rect, host.Drawn);
+
+                host.SelectIn(new Point(90, 90), new Point(160, 160));
+                host.Press("复制");
+                Assert.Equal(n + 3, host.Drawn.Count);
+                ShapeBase copy = host.Drawn.Last();
+                host.Press("删除");
+                Assert.DoesNotContain(copy, host.Drawn);
+
+                host.Press("选择");
+                host.Click(new Point(100, 125));
+                host.Press("置于顶层");
+                Assert.Same(rect, host.Drawn.Last());
+                host.Click(new Point(100, 125));
+                host.Press("置于底层");
+                Assert.Same(rect, host.Drawn[0]);
+            });
+        }
+    }
+
+    [Collection("VelvemexMainForm")]
+    public class VectShapesFileTests
+    {
+        [Fact]
+        public void ShapeFileAndSelectionLoadBack()
+        {
+            VectShapesHost.Run(host =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N"));
+                host.Press("矩形");
+                host.Drag(new Point(100, 100), new Point(150, 150));
+                VectShapesHost.WithFile(file + ".sobj", () => host.Press("保存选中"));
+                VectShapesHost.WithFile(file + ".shape", () => host.Press("保存"));
+                ShapeManager saved = host.Manager;
+                int wells = saved.ContainerControl.GetCBbyName("井位图").ShapeControl.ShapeList.Count;
+
+                VectShapesHost.WithFile(file + ".shape", () => host.Press("打开"));
+                Assert.NotSame(saved, host.Manager);
+                Assert.Equal(wells, host.Manager.ContainerControl.GetCBbyName("井位图").ShapeControl.ShapeList.Count);
+                Assert.IsType<EditShapeRect>(host.Drawn.Last());
+                host.Picture.Refresh();
+                host.Press("椭圆");
+                host.Drag(new Point(200, 100), new Point(250, 150));
+                Assert.IsType<EditShapeEll>(host.Drawn.Last());
+
+                int n = host.Drawn.Count;
+                VectShapesHost.WithFile(file + ".sobj", () => host.Press("导入选中"));
+                Assert.Equal(n + 1, host.Drawn.Count);
+                Assert.IsType<EditShapeRect>(host.Drawn.Last());
+                File.Delete(file + ".shape");
+                File.Delete(file + ".sobj");
+            });
+        }
+    }
+
+    [Collection("VelvemexMainForm")]
+    public class VectShapesPrintTests
+    {
+        /// <summary>
+        /// 打印预览打开 Anteprima；没有打印机时预览控件生成不了页面（Mono 提示 No printers are installed），
+        /// 所以这里让预览文档在位图上印一页：docToPrint 的 PrintPage 画出整张图
+        /// </summary>
+        [Fact]
+        public void PreviewDocumentPrintsTheMap()
+        {
+            VectShapesHost.Run(host =>
+            {
+                Bitmap page = new Bitmap(host.Picture.Width, host.Picture.Height);
+                VectShapesHost.WithForm("MessageBoxForm", () => VectShapesHost.WithForm("Anteprima", () => host.Press("打印预览"), dlg =>
+                {
+                    System.Drawing.Printing.PrintDocument doc = ((Anteprima)dlg).PrintPreviewControl1.Document;
+                    typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(doc,
+                        new object[] { new System.Drawing.Printing.PrintPageEventArgs(Graphics.FromImage(page), Rectangle.Empty, Rectangle.Empty, new System.Drawing.Printing.PageSettings()) });
+                    dlg.Close();
+                }), box => box.Close());
+                Point w5 = host.Well("W5");
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(1, 1).ToArgb());
+                Assert.NotEqual(Color.White.ToArgb(), page.GetPixel(w5.X, w5.Y).ToArgb());
+            });
+        }
+    }
+
+    [Collection("VelvemexMainForm")]
     public class VectShapesSaveTests
     {
         [Fact]

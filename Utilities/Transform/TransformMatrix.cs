@@ -8,11 +8,13 @@ namespace Utilities.Transform
     /// 坐标转换矩阵：物理坐标（地图单位）到逻辑坐标（屏幕像素）及其逆变换。
     /// 各转换方法就地修改传入的点或矩形。
     /// </summary>
+    [Serializable]
     public class TransformMatrix
     {
         /// <summary>
-        /// 物理坐标 -> 逻辑坐标的矩阵，可直接用作 Graphics.Transform、Region.Transform
+        /// 物理坐标 -> 逻辑坐标的矩阵，可直接用作 Graphics.Transform、Region.Transform（不保存，视见窗重算）
         /// </summary>
+        [NonSerialized]
         public Matrix matrix;
 
         public TransformMatrix()
