@@ -127,7 +127,6 @@ namespace VELVEMEX
                  Pen PenLine = new Pen(PenColor, PenWidth);
                  Graphic.DrawLine(PenLine, _tmpP1, _tmpP2);
                  PaintSelectBorder();
-                 Invalidate();
              }
          }
 
