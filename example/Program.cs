@@ -57,19 +57,35 @@ namespace VelvemexExample
             map.Velvemex_PopupMenuClick2 += delegate { MessageBox.Show(map.CurrentSelectNews, "Velvemex_PopupMenuClick2"); };
         }
 
+        // The host's popup items, each with its parameters.
+        const string PopupMenuInit = "<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu>" +
+            "<Menu Caption=\"生产曲线\"><Param Name=\"功能\">生产曲线</Param></Menu></Menus>";
+
+        // The selection: for 多井对比图 and 连井栅状图, JH is the well chain.
+        static string SelectNews(string graphicsType)
+        {
+            string jh = graphicsType == "多井对比图" || graphicsType == "连井栅状图" ? "W1-W2-W3" : "W1";
+            return "DW=采油一厂;QC=示例区块;NY=202401;JH=" + jh + ";YHM=admin;JDMC=" + graphicsType;
+        }
+
+        // Every table of the data set is a layer of the same name.
+        static System.Collections.Generic.Dictionary<string, string> TableNames(DataSet ds)
+        {
+            System.Collections.Generic.Dictionary<string, string> names = new System.Collections.Generic.Dictionary<string, string>();
+            foreach (DataTable table in ds.Tables)
+                names[table.TableName] = table.TableName;
+            return names;
+        }
+
         public static VELVEMEX.VelvemexMainForm CreateVelvemexMainForm(Control parent, string graphicsType, DataSet ds)
         {
             VELVEMEX.VelvemexMainForm map = new VELVEMEX.VelvemexMainForm(parent);
             map.Dock = DockStyle.Fill;
-            map.TableNameToSjyidList = new System.Collections.Generic.Dictionary<string, string>();
-            foreach (DataTable table in ds.Tables)
-                map.TableNameToSjyidList[table.TableName] = table.TableName;
+            map.TableNameToSjyidList = TableNames(ds);
             map.SetParent(parent);
             map.GraphicsType = graphicsType;
-            string jh = graphicsType == "多井对比图" || graphicsType == "连井栅状图" ? "W1-W2-W3" : "W1";
-            map.CurrentSelectNews = "DW=采油一厂;QC=示例区块;NY=202401;JH=" + jh + ";YHM=admin;JDMC=" + graphicsType;
-            map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu>" +
-                "<Menu Caption=\"生产曲线\"><Param Name=\"功能\">生产曲线</Param></Menu></Menus>");
+            map.CurrentSelectNews = SelectNews(graphicsType);
+            map.setPopupMenu(PopupMenuInit);
             map.WellInfo = ds;
             return map;
         }
@@ -90,14 +106,10 @@ namespace VelvemexExample
         {
             VELVEMEX.vectShapes map = new VELVEMEX.vectShapes(parent);
             map.Dock = DockStyle.Fill;
-            map.TableNameToSjyidList = new System.Collections.Generic.Dictionary<string, string>();
-            foreach (DataTable table in ds.Tables)
-                map.TableNameToSjyidList[table.TableName] = table.TableName;
+            map.TableNameToSjyidList = TableNames(ds);
             map.GraphicsType = graphicsType;
-            string jh = graphicsType == "多井对比图" || graphicsType == "连井栅状图" ? "W1-W2-W3" : "W1";
-            map.CurrentSelectNews = "DW=采油一厂;QC=示例区块;NY=202401;JH=" + jh + ";YHM=admin;JDMC=" + graphicsType;
-            map.setPopupMenu("<Menus><Menu Caption=\"井史查询\"><Param Name=\"功能\">井史</Param></Menu>" +
-                "<Menu Caption=\"生产曲线\"><Param Name=\"功能\">生产曲线</Param></Menu></Menus>");
+            map.CurrentSelectNews = SelectNews(graphicsType);
+            map.setPopupMenu(PopupMenuInit);
             map.WellInfo = ds;
             return map;
         }
@@ -121,9 +133,7 @@ namespace VelvemexExample
             VELVEMEX.ShapeFramework.MainForm map = new VELVEMEX.ShapeFramework.MainForm(parent);
             map.Dock = DockStyle.Fill;
             map.GraphicsType = graphicsType;
-            map.SjyidToTableNameList = new System.Collections.Generic.Dictionary<string, string>();
-            foreach (DataTable table in ds.Tables)
-                map.SjyidToTableNameList[table.TableName] = table.TableName;
+            map.SjyidToTableNameList = TableNames(ds);
             map.CurrentSelectorInfoXML = "DW=采油一厂;QK=样例区块;CW=萨一组;NY=2024年;JH=J1;YHM=admin;JDMC=油层有效厚度等值线";
             // There is no drive D: here, so the parameter files and pictures live beside the program.
             map.selector_info.Parameter = Path.Combine(Application.StartupPath, "Parameter") + Path.DirectorySeparatorChar;
