@@ -145,7 +145,9 @@ namespace VELVEMEX
                 //设置曲线参数
                 myCureObject.PenColor = _CureDataArray[i.ToString()].PenColor;
                 myCureObject.PenWidth = _CureDataArray[i.ToString()].PenWidth;
+                // The curve fills with FillColor (getBrush) and writes BrushColor back to TCYS, so both carry the fill colour.
                 myCureObject.BrushColor = _CureDataArray[i.ToString()].FillColor;
+                myCureObject.FillColor = _CureDataArray[i.ToString()].FillColor;
                 myCureObject.Filled = _CureDataArray[i.ToString()].Filled;
 
                 this.ShapeControl.AddShapeList(myCureObject);//保存到ShapeControl的图形列表中

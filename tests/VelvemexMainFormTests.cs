@@ -261,7 +261,14 @@ namespace VELVEMEX.Tests
                 // 图层列表列出管理器的全部图层
                 DevExpress.XtraEditors.CheckedListBoxControl list = host.Get<DevExpress.XtraEditors.CheckedListBoxControl>("PictureLaysListControl");
                 Assert.Equal(lays.Count, list.Items.Count);
-                Assert.True(VelvemexMainFormHost.InkPixels(host.Paint()) > 200);
+                Bitmap map = host.Paint();
+                Assert.True(VelvemexMainFormHost.InkPixels(map) > 200);
+                // 图形批注的闭合曲线按 TCYS 填色
+                if (graphicsType == "井位图" || graphicsType == "开采现状图")
+                {
+                    Point c = host.ToScreen(1200, 2340);
+                    Assert.Equal(int.Parse(host.Data.Tables["图形批注"].Rows[0]["TCYS"].ToString()), map.GetPixel(c.X, c.Y).ToArgb());
+                }
             });
         }
     }
@@ -518,6 +525,27 @@ namespace VELVEMEX.Tests
                 string text = (string)typeof(MeasureLength).GetField("m_Length", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(length);
                 Assert.EndsWith("米", text);
                 Assert.InRange(double.Parse(text.TrimEnd('米')), 395, 405);
+            });
+        }
+
+        [Fact]
+        public void MeasureAreaShowsTheAreaOfTheClickedPolygon()
+        {
+            VelvemexMainFormHost.Run("井位图", host =>
+            {
+                host.Press("ToolMenuMeasureArea", "ToolMenuMeasureArea_Click");
+                ShapeBase area = host.Manager.cur_select_shape;
+                // 边长 200 米的正方形，面积 40000 平方米（点击取整到像素）
+                Point a = host.ToScreen(1000, 2000), b = host.ToScreen(1200, 2000), c = host.ToScreen(1200, 2200), d = host.ToScreen(1000, 2200);
+                host.Click(a);
+                host.Click(b);
+                host.Click(c);
+                host.Click(d);
+                host.Mouse("OnMouseMove", d, 0);
+                host.Paint();
+                string text = (string)typeof(MeasureArea).GetField("m_Area", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(area);
+                Assert.EndsWith("㎡", text);
+                Assert.InRange(double.Parse(text.TrimEnd('㎡')), 39000, 41000);
             });
         }
     }
