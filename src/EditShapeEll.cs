@@ -26,7 +26,7 @@ namespace VELVEMEX
 		public override ShapeBase Copy()
 		{
 			// The constructor marks the copy selected whatever this shape's state.
-			EditShapeEll r = new EditShapeEll(X, Y, X1, Y1
+			EditShapeEll r = NewShape(X, Y, X1, Y1
 				);
 			r.PenColor=PenColor;
 			r.PenWidth=PenWidth;
@@ -73,13 +73,29 @@ namespace VELVEMEX
 		}
 
 
+		/// <summary>
+		/// 同类的新图形；矩形、圆角矩形、圆弧由此派生，各自改写
+		/// </summary>
+		protected virtual EditShapeEll NewShape(float x,float y,float x1,float y1)
+		{
+			return new EditShapeEll(x, y, x1, y1);
+		}
+
+		/// <summary>
+		/// 图形的轮廓
+		/// </summary>
+		protected virtual void AddFigure(GraphicsPath gp,float x,float y,float w,float h)
+		{
+			gp.AddEllipse(x, y, w, h);
+		}
+
 		public override void Select()
 		{
 			undoEle=Copy();
 		}
 		public override void AddGp(GraphicsPath gp)
 		{
-			gp.AddEllipse(X,Y,X1-X,Y1-Y);
+			AddFigure(gp,X,Y,X1-X,Y1-Y);
 		}
 
 		public override void Repaint(Graphics g)
@@ -96,7 +112,7 @@ namespace VELVEMEX
 				P.Width = P.Width + 1;
 			}
 			GraphicsPath path = new GraphicsPath();
-			path.AddEllipse(X, Y1, X1 - X, Y - Y1);
+			AddFigure(path, X, Y1, X1 - X, Y - Y1);
 			// Cloned so RotateAt leaves the shared viewport matrix unchanged; the default prepend
 			// order rotates about the bounds' centre before the viewport transform.
 			Matrix matrix= GlobleManager.shape_manager.viewport.TransformMatrix.matrix.Clone();
