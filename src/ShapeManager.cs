@@ -1497,6 +1497,9 @@ namespace VELVEMEX
                             this.ContainerControl.ClearSelectStatus();
                             break;
                         case OptionStates.OS_Select:
+                            // 橡皮筋打开时（画线、画矩形等）按下只开始橡皮筋，不选取、不拖动图形
+                            if (!this.reversible_line.IsPause || !this.reversible_rectangle.IsPause)
+                                break;
                             this.cur_select_shape = this.IsSelectShape(e.Location);
                             if (this.cur_select_shape is ShapeWell)
                                 this.Selected_WellId = this.cur_select_shape.ShapeName;
@@ -1736,6 +1739,9 @@ namespace VELVEMEX
                 switch (this.OptionState)
                 {
                     case OptionStates.OS_Select: //selezione elemento
+                        // 橡皮筋打开时放开只结束橡皮筋，不框选图形
+                        if (!this.reversible_line.IsPause || !this.reversible_rectangle.IsPause)
+                            break;
                         if (Math.Abs(start_mouse_x - _Start_mousedown_point.X) + Math.Abs(start_mouse_y - _Start_mousedown_point.Y) > 12)
                         {
                             SelectRect = new RectangleF(_Start_mousedown_point.X, _Start_mousedown_point.Y, start_mouse_x - _Start_mousedown_point.X, start_mouse_y - _Start_mousedown_point.Y);

@@ -397,6 +397,7 @@ namespace VELVEMEX
             }
             if (OwnerShapeManager != null)
                 OwnerShapeManager.OnMouseMove(sender, e);
+            ShowText(e);
         }
         //----------------------------------------------------
         // 鼠标信息显示为Hint
@@ -469,6 +470,7 @@ namespace VELVEMEX
             }
             if (OwnerShapeManager != null)
                 OwnerShapeManager.OnMouseWheel(sender, e);
+            myPicture.Invalidate();
         }
         //---------------------------------------
         // 键盘响应函数
@@ -1242,7 +1244,7 @@ namespace VELVEMEX
 
         private void barButtonCreateIsoline_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            CreateIsolineConfigForm isolineForm = new CreateIsolineConfigForm(null);
+            CreateIsolineConfigForm isolineForm = new CreateIsolineConfigForm(OwnerShapeManager);
             isolineForm.ShowDialog();
         }
 

@@ -1314,7 +1314,7 @@ namespace VELVEMEX
         private void barButtonCreateIsoline_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             //等值线参数设置窗口
-            ConfigForm.CreateIsolineConfigForm frm = new ConfigForm.CreateIsolineConfigForm(null);
+            ConfigForm.CreateIsolineConfigForm frm = new ConfigForm.CreateIsolineConfigForm(OwnerShapeManager);
             frm.ShowDialog();
         }
 

@@ -332,8 +332,13 @@ namespace VELVEMEX.Tests
             {
                 Viewport view = host.Manager.viewport;
                 int scale = view.GetShapeScale();
+                int paints = 0;
+                host.Picture.Paint += delegate { paints++; };
                 host.Mouse("OnMouseWheel", new Point(300, 300), 0, -120);
                 Assert.True(view.GetShapeScale() < scale);
+                // 滚轮一转即按新比例重画
+                VelvemexMainFormHost.Pump(100);
+                Assert.True(paints > 0);
                 host.Mouse("OnMouseWheel", new Point(300, 300), 0, 120);
                 Assert.Equal(scale, view.GetShapeScale());
 
@@ -379,6 +384,14 @@ namespace VELVEMEX.Tests
                 host.Drag(c, new Point(c.X - 100, c.Y + 60));
                 Assert.Equal(c.X - 100, compass.ControlPoint.X, 0);
 
+                // 鼠标停在井上显示其备注，离开图形即隐藏
+                host.Mouse("OnMouseMove", host.Well("W5"), 0, 0, MouseButtons.None);
+                Form hint = Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "HintWindow");
+                Assert.True(hint.Visible);
+                Assert.Contains("W5", hint.Controls[0].Text);
+                host.Mouse("OnMouseMove", new Point(3, 300), 0, 0, MouseButtons.None);
+                Assert.False(hint.Visible);
+
                 // 双击井：井信息提示
                 host.DoubleClick(host.Well("W6"));
                 ToolTip tip = (ToolTip)typeof(ShapeManager).GetField("m_Tooltip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Manager);
@@ -405,6 +418,23 @@ namespace VELVEMEX.Tests
     [Collection("VelvemexMainForm")]
     public class VelvemexMainFormDrawTests
     {
+        [Fact]
+        public void WellNetLineJoinsTwoWellsAndSaveAppendsTheLink()
+        {
+            VelvemexMainFormHost.Run("井网图", host =>
+            {
+                // 从 W8 画线到 W6：按下只开始橡皮筋，W8 不被拖走
+                ShapeBase w8 = host.Shapes("井位图").Find(s => s.ShapeName == "W8");
+                PointF at = w8.ControlPoint;
+                host.Press("ToolStripMenuLine", "ToolStripMenuLine_Click");
+                host.Drag(host.Well("W8"), host.Well("W6"));
+                Assert.Equal(at, w8.ControlPoint);
+                host.Press("toolStripButton8", "toolStripButton8_Click");
+                DataRow row = host.Data.Tables["井网图"].Select("JH='W8'")[0];
+                Assert.Equal("W7,W6", row["LTJH"]);
+            });
+        }
+
         [Fact]
         public void LineRectanglePolygonAndTextAreAdded()
         {
@@ -598,11 +628,20 @@ namespace VELVEMEX.Tests
                 host.BarClick("barCheckItem_EditLinkNote");
                 Assert.True(isoline.isolines.IsEditLinkNote);
 
-                bool shown = false;
+                // 创建等值线图：确定按所选文件重画本图的等值线
                 VelvemexMainFormHost.WithDialog<VELVEMEX.ConfigForm.CreateIsolineConfigForm>(
                     () => host.BarClick("barButtonCreateIsoline"),
-                    dlg => { shown = true; dlg.Close(); });
-                Assert.True(shown);
+                    dlg =>
+                    {
+                        string dir = Path.GetDirectoryName(VelvemexMainFormHost.SamplePath());
+                        Func<string, DataGridView> grid = name => (DataGridView)dlg.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                        grid("dataGridView_SourceData").DataSource = ContourMap.SamplingData.Load(Path.Combine(dir, "等值线采样.txt"));
+                        grid("dataGridView_Fault").DataSource = ContourMap.FaultLines.Load(Path.Combine(dir, "等值线断层.txt"));
+                        grid("dataGridView_Boundary").DataSource = ContourMap.Boundary.Load(Path.Combine(dir, "等值线边界.txt"));
+                        dlg.Controls.OfType<Button>().Single(b => b.Text == "确定").PerformClick();
+                    });
+                Assert.Equal(584500.0, Convert.ToDouble(isoline.isolines.SamplingDataTable.Rows[0]["X"]));
+                Assert.True(isoline.isolines.levels.Count > 1);
             });
         }
     }

@@ -19,6 +19,14 @@ namespace VELVEMEX.ConfigForm
             this.main_form = main_form;
         }
 
+        // VelvemexMainForm、vectShapes 的作业图：确定时重画其等值线图层
+        private ShapeManager shape_manager;
+        public CreateIsolineConfigForm(ShapeManager shape_manager)
+        {
+            InitializeComponent();
+            this.shape_manager = shape_manager;
+        }
+
         private void btn_SourceData_Click(object sender, EventArgs e)
         {
             OpenFileDialog ofd = new OpenFileDialog();
@@ -137,6 +145,19 @@ namespace VELVEMEX.ConfigForm
 
         private void button1_Click(object sender, EventArgs e)
         {
+            if (shape_manager != null)
+            {
+                ContainerBase isoline_cb = shape_manager.ContainerControl.GetCBbyName("等值线图");
+                ShapeIsoline isoline = isoline_cb == null ? null : isoline_cb.ShapeControl.ShapeList.Find(s => s is ShapeIsoline) as ShapeIsoline;
+                if (isoline != null)
+                {
+                    isoline.CreateIsoline(this.dataGridView_SourceData.DataSource as System.Data.DataTable,
+                    this.dataGridView_Fault.DataSource as System.Data.DataTable,
+                    this.dataGridView_Boundary.DataSource as System.Data.DataTable);
+                    shape_manager.canvas.parent.Invalidate();
+                }
+                return;
+            }
             VELVEMEX.ShapeFramework.ShapeLayerContourMap contourmapLayer = main_form.manager.ShapeManager.GetShapeLayerByName("等值线图")as VELVEMEX.ShapeFramework.ShapeLayerContourMap;
             if (contourmapLayer != null)
             {
