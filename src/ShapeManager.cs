@@ -883,6 +883,7 @@ namespace VELVEMEX
             s.PenColor = penC;
             s.PenWidth = penW;
             s.BrushColor = fillC;
+            s.FillColor = fillC;
             s.Filled = filled;
             this.addEle(s);
         }//endfunc

@@ -239,6 +239,18 @@ namespace VELVEMEX.Tests
                 host.Mouse("OnMouseDoubleClick", new Point(150, 380), 2);
                 Assert.IsType<ShapeCurve_new>(host.Drawn.Last());
 
+                // 填充的多边形用所选填充颜色
+                host.Map.setFillColor(Color.Orange);
+                host.Press("填充");
+                host.Press("多边形");
+                host.Click(new Point(600, 300));
+                host.Click(new Point(700, 300));
+                host.Click(new Point(650, 380));
+                host.Mouse("OnMouseDoubleClick", new Point(650, 380), 2);
+                Bitmap map = new Bitmap(host.Picture.Width, host.Picture.Height);
+                host.Drawn.Last().Repaint(Graphics.FromImage(map));
+                Assert.Equal(Color.Orange.ToArgb(), map.GetPixel(650, 330).ToArgb());
+
                 host.Press("文本框");
                 VectShapesHost.WithForm("richForm2", () => host.Drag(new Point(300, 300), new Point(400, 350)), dlg =>
                 {
@@ -301,6 +313,24 @@ namespace VELVEMEX.Tests
                 host.Click(new Point(100, 125));
                 host.Press("置于底层");
                 Assert.Same(rect, host.Drawn[0]);
+            });
+        }
+
+        [Fact]
+        public void DeleteEnablesUndoAtOnce()
+        {
+            VectShapesHost.Run(host =>
+            {
+                // 新图上选中一个图形，删除后撤销即可用，撤销把它放回
+                Func<int> shapes = () => host.Manager.ContainerControl.Cast<ContainerBase>().Sum(c => c.ShapeControl.ShapeList.Count);
+                int n = shapes();
+                host.Click(host.Well("W5"));
+                host.Press("删除");
+                Assert.Equal(n - 1, shapes());
+                ToolStrip strip = host.Get<ToolContainer>("toolContainer1").Controls.OfType<ToolStrip>().Single();
+                Assert.True(strip.Items["buttonVectUndo"].Enabled);
+                host.Press("撤销");
+                Assert.Equal(n, shapes());
             });
         }
     }
