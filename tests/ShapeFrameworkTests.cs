@@ -368,29 +368,12 @@ namespace VELVEMEX.Tests
                 ShapeLayer layer = host.Layer("井网图");
                 Shape net = layer[0];
                 host.SM.Select(net);
-                Keys key = Keys.Delete;
-                Message msg = new Message();
-                host.SM.OnKey(ref msg, key);
+                host.Popup("barButtonDelete");
                 Assert.DoesNotContain(net, layer);
-                host.Map.ToolContainer.UpdateUndoRedoButtons();
                 host.Tool("buttonUndo");
                 Assert.Contains(net, layer);
                 host.Tool("buttonRedo");
                 Assert.DoesNotContain(net, layer);
-            }
-        }
-
-        [Fact]
-        public void FindWellCentresTheViewOnTheWellAndMarksIt()
-        {
-            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
-            {
-                host.Map.FindWell("J12");
-                Point centre = host.SM.Canvas.GetRectangle().CentralPoint.Clone();
-                host.SM.Viewport.TransformMatrix.Logic_to_Physics(centre);
-                Assert.Equal(589700, centre.X, 0);
-                Assert.Equal(5488450, centre.Y, 0);
-                Assert.True(host.SM.CenterShape.Visible);
             }
         }
     }
@@ -552,6 +535,14 @@ namespace VELVEMEX.Tests
                 Assert.DoesNotContain(wells, shape => shape == j1);
                 Menu(tree, j2, "propertyShapeToolStripMenuItem");
                 Assert.Same(j2, grid.SelectedObject);
+
+                // 定位：图的中心移到该井并标出
+                Menu(tree, host.Well("J12"), "locateToolStripMenuItem");
+                Point centre = host.SM.Canvas.GetRectangle().CentralPoint.Clone();
+                host.SM.Viewport.TransformMatrix.Logic_to_Physics(centre);
+                Assert.Equal(589700, centre.X, 0);
+                Assert.Equal(5488450, centre.Y, 0);
+                Assert.True(host.SM.CenterShape.Visible);
             }
         }
     }
@@ -559,8 +550,8 @@ namespace VELVEMEX.Tests
     [Collection("ShapeFramework")]
     public class ShapeFrameworkPropertyGridTests
     {
-        /// <summary>在属性表里改一项（如用户所做），再撤销</summary>
-        private static void EditAndUndo(ShapeFrameworkHost host, string label, object value)
+        /// <summary>在属性表里改一项：经属性表自己的表项设值（如用户所做）</summary>
+        private static void Edit(ShapeFrameworkHost host, string label, object value)
         {
             PropertyGrid grid = (PropertyGrid)typeof(MainForm).GetField("propertyGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Map);
             GridItem root = grid.SelectedGridItem;
@@ -569,11 +560,8 @@ namespace VELVEMEX.Tests
             Func<GridItem, IEnumerable<GridItem>> all = null;
             all = g => new[] { g }.Concat(g.GridItems.Cast<GridItem>().SelectMany(c => all(c)));
             GridItem item = all(root).First(g => g.Label == label);
-            object old = item.Value;
-            item.PropertyDescriptor.SetValue(grid.SelectedObject, value);
-            typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(item, old) });
-            host.Tool("buttonUndo");
+            object[] args = { value, null };
+            Assert.True((bool)item.GetType().GetMethod("SetValue", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(item, args), (string)args[1]);
         }
 
         [Fact]
@@ -581,17 +569,22 @@ namespace VELVEMEX.Tests
         {
             using (ShapeFrameworkHost host = new ShapeFrameworkHost())
             {
-                AuxiliaryLine line = (AuxiliaryLine)host.Layer("图形批注")[0];
-                Assert.False(line.Closed);
-                host.SM.Select(line);
-                EditAndUndo(host, "是否闭合曲线", true);
-                Assert.False(line.Closed);
+                Well well = host.Well("J3");
+                double width = well.Width;
+                host.SM.Select(well);
+                Edit(host, "宽", 40.0);
+                Assert.Equal(40.0, well.Width);
+                host.Tool("buttonUndo");
+                Assert.Equal(width, well.Width);
+                host.Tool("buttonRedo");
+                Assert.Equal(40.0, well.Width);
 
                 ShapeLayerWell wells = (ShapeLayerWell)host.Layer("井位图");
                 host.SM.SetActiveLayerByName("井位图");
                 host.SM.ClearSelectShape();
                 host.Map.UpdatePropertyGrid();
-                EditAndUndo(host, "井圈半径", 12f);
+                Edit(host, "井圈半径", 12f);
+                host.Tool("buttonUndo");
                 Assert.Equal(6f, wells.R);
             }
         }

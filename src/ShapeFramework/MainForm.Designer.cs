@@ -185,6 +185,7 @@ namespace VELVEMEX.ShapeFramework
             this.propertyGrid.Size = new System.Drawing.Size(194, 554);
             this.propertyGrid.TabIndex = 0;
             this.propertyGrid.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.propertyGrid_PropertyValueChanged);
+            this.propertyGrid.SelectedObjectsChanged += new System.EventHandler(this.propertyGrid_SelectedObjectsChanged);
             // 
             // mainPopupMenu
             // 
@@ -230,6 +231,7 @@ namespace VELVEMEX.ShapeFramework
             this.barButtonDelete.Caption = "删除图形";
             this.barButtonDelete.Id = 1;
             this.barButtonDelete.Name = "barButtonDelete";
+            this.barButtonDelete.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonDelete_ItemClick);
             // 
             // barButtonCreateIsoline
             // 

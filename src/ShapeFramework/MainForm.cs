@@ -170,56 +170,25 @@ namespace VELVEMEX.ShapeFramework
             panelContainer1.ActiveChild = dockPanel2;
             propertyGrid.SelectedObject = obj;
         }
-        private void propertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+        private void propertyGrid_SelectedObjectsChanged(object sender, EventArgs e)
         {
-            PropertyGrid grid = s as PropertyGrid;
-            if (grid != null)
+            // 撤销的快照在编辑之前取：对象放进属性表时，还没有快照的先克隆一份
+            foreach (object obj in propertyGrid.SelectedObjects)
             {
-                for (int i = 0; i < grid.SelectedObjects.Length; i++)
+                Shape shape = obj as Shape;
+                if (shape != null && shape.UndoShape == null)
                 {
-                    object obj = grid.SelectedObjects[i];
-                    if (obj is Shape)
-                    {
-                        Shape shape = obj as Shape;
-                        // Only the first edit stores a snapshot, so undo returns to the state
-                        // before any grid edits, not just the last one.
-                        if (shape.UndoShape == null)
-                        {
-                            shape.UndoShape = shape.Clone();
-                        }
-                        Type type = shape.GetType();
-
-                        // Reflection looks the property up by its real name. The PropertyChanged
-                        // calls below receive the grid label, which can differ when a display name
-                        // is set.
-                        System.Reflection.PropertyInfo pi = type.GetProperty(e.ChangedItem.PropertyDescriptor.Name);
-                        if (pi != null)
-                        {
-                            object cur_val = pi.GetValue(shape, null);
-                            object ori_val = e.OldValue;
-                            // The grid has already set the new value, so the snapshot takes the
-                            // old one back (not for an edit inside a sub-object such as a pen).
-                            if (e.ChangedItem.PropertyDescriptor.ComponentType.IsInstanceOfType(shape))
-                            {
-                                pi.SetValue(shape.UndoShape, ori_val, null);
-                            }
-                        }
-                    }
-                    else if (obj is ShapeLayer)
-                    {
-                        ShapeLayer shapeLayer = obj as ShapeLayer;
-                        if (shapeLayer.UndoShapeLayer == null)
-                        {
-                            shapeLayer.UndoShapeLayer = shapeLayer.Clone();
-                        }
-                        if (e.ChangedItem.PropertyDescriptor.ComponentType.IsInstanceOfType(shapeLayer))
-                        {
-                            e.ChangedItem.PropertyDescriptor.SetValue(shapeLayer.UndoShapeLayer, e.OldValue);
-                        }
-                    }
+                    shape.UndoShape = shape.Clone();
+                }
+                ShapeLayer shapeLayer = obj as ShapeLayer;
+                if (shapeLayer != null && shapeLayer.UndoShapeLayer == null)
+                {
+                    shapeLayer.UndoShapeLayer = shapeLayer.Clone();
                 }
             }
-
+        }
+        private void propertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+        {
             // The undo target matches UpdatePropertyGrid: the selected shapes when there are any,
             // otherwise the active layer.
             if (manager.ShapeManager.SelectedShapeList.Count!=0)
@@ -763,6 +732,14 @@ namespace VELVEMEX.ShapeFramework
             }
         }
         
+        private void barButtonDelete_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            // 与 Delete 键同一路径，撤销可以恢复
+            Message message = new Message();
+            manager.ShapeManager.OnKey(ref message, Keys.Delete);
+            pictureBox1.Invalidate();
+        }
+
         private void barButtonApplyBoundary_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             ShapeFramework.ShapeLayerBoundary boundaryShapeLayer = manager.ShapeManager.GetShapeLayerByName ("边界线") as ShapeLayerBoundary;

@@ -377,7 +377,7 @@ namespace VELVEMEX.ShapeFramework
 
         private void locateToolStripMenuItem_Click(object sender, EventArgs e)
         {
-
+            this.shape_manager.Manager.MainForm.FindWell(this.GetCurShape().Name);
         }
 
         private void TreeListShapeLayer_MouseUp(object sender, MouseEventArgs e)
