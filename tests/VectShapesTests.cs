@@ -373,26 +373,66 @@ namespace VELVEMEX.Tests
     [Collection("VelvemexMainForm")]
     public class VectShapesPrintTests
     {
+        /// <summary> 非白像素数（每 3 点取一点） </summary>
+        static int Ink(Bitmap b)
+        {
+            int n = 0;
+            for (int x = 0; x < b.Width; x += 3)
+                for (int y = 0; y < b.Height; y += 3)
+                    if (b.GetPixel(x, y).GetBrightness() < 0.9f)
+                        n++;
+            return n;
+        }
+
         /// <summary>
-        /// 打印预览打开 Anteprima；没有打印机时预览控件生成不了页面（Mono 提示 No printers are installed），
-        /// 所以这里让预览文档在位图上印一页：docToPrint 的 PrintPage 画出整张图
+        /// 默认打印机是 cups-pdf（.ci/run 装好）：打印把整张图写成 ~/PDF 下的一个新 PDF
         /// </summary>
         [Fact]
-        public void PreviewDocumentPrintsTheMap()
+        public void PrintWritesTheMapToAPdf()
         {
             VectShapesHost.Run(host =>
             {
-                Bitmap page = new Bitmap(host.Picture.Width, host.Picture.Height);
-                VectShapesHost.WithForm("MessageBoxForm", () => VectShapesHost.WithForm("Anteprima", () => host.Press("打印预览"), dlg =>
+                string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+                DateTime start = DateTime.Now.AddSeconds(-1);
+                host.Press("打印");
+                string pdf = null;
+                long size = -1;
+                for (int i = 0; i < 600; i++)
+                {
+                    Thread.Sleep(100);
+                    pdf = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.pdf").FirstOrDefault(f => File.GetLastWriteTime(f) >= start) : null;
+                    if (pdf != null && new FileInfo(pdf).Length > 0 && new FileInfo(pdf).Length == size)
+                        break;
+                    size = pdf == null ? -1 : new FileInfo(pdf).Length;
+                }
+                Assert.NotNull(pdf);
+                string png = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
+                System.Diagnostics.Process gs = System.Diagnostics.Process.Start("gs", "-q -dBATCH -dNOPAUSE -sDEVICE=png16m -r30 -o \"" + png + "\" \"" + pdf + "\"");
+                gs.WaitForExit();
+                using (Bitmap page = new Bitmap(png))
+                    Assert.True(Ink(page) > 200, "ink " + Ink(page));
+                File.Delete(png);
+                File.Delete(pdf);
+            });
+        }
+
+        /// <summary> 打印预览打开 Anteprima，预览控件经打印机生成的页面上画出整张图 </summary>
+        [Fact]
+        public void PreviewRendersTheMapPage()
+        {
+            VectShapesHost.Run(host =>
+            {
+                Bitmap page = null;
+                VectShapesHost.WithForm("Anteprima", () => host.Press("打印预览"), dlg =>
                 {
                     System.Drawing.Printing.PrintDocument doc = ((Anteprima)dlg).PrintPreviewControl1.Document;
-                    typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(doc,
-                        new object[] { new System.Drawing.Printing.PrintPageEventArgs(Graphics.FromImage(page), Rectangle.Empty, Rectangle.Empty, new System.Drawing.Printing.PageSettings()) });
+                    System.Drawing.Printing.PreviewPrintController preview = new System.Drawing.Printing.PreviewPrintController();
+                    doc.PrintController = preview;
+                    doc.Print();
+                    page = new Bitmap(preview.GetPreviewPageInfo()[0].Image);
                     dlg.Close();
-                }), box => box.Close());
-                Point w5 = host.Well("W5");
-                Assert.Equal(Color.White.ToArgb(), page.GetPixel(1, 1).ToArgb());
-                Assert.NotEqual(Color.White.ToArgb(), page.GetPixel(w5.X, w5.Y).ToArgb());
+                });
+                Assert.True(Ink(page) > 200, "ink " + Ink(page));
             });
         }
     }
