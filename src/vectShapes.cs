@@ -198,8 +198,6 @@ namespace VELVEMEX
                 g.DrawImage(this.BackgroundImage, 0, 0);
 
             OwnerShapeManager.Repaint(g);
-
-            g.Dispose();
         }
 
         public bool UndoEnabled()
