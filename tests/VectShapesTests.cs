@@ -373,17 +373,6 @@ namespace VELVEMEX.Tests
     [Collection("VelvemexMainForm")]
     public class VectShapesPrintTests
     {
-        /// <summary> 非白像素数（每 3 点取一点） </summary>
-        static int Ink(Bitmap b)
-        {
-            int n = 0;
-            for (int x = 0; x < b.Width; x += 3)
-                for (int y = 0; y < b.Height; y += 3)
-                    if (b.GetPixel(x, y).GetBrightness() < 0.9f)
-                        n++;
-            return n;
-        }
-
         /// <summary>
         /// 默认打印机是 cups-pdf（.ci/run 装好）：打印把整张图写成 ~/PDF 下的一个新 PDF
         /// </summary>
@@ -410,7 +399,7 @@ namespace VELVEMEX.Tests
                 System.Diagnostics.Process gs = System.Diagnostics.Process.Start("gs", "-q -dBATCH -dNOPAUSE -sDEVICE=png16m -r30 -o \"" + png + "\" \"" + pdf + "\"");
                 gs.WaitForExit();
                 using (Bitmap page = new Bitmap(png))
-                    Assert.True(Ink(page) > 200, "ink " + Ink(page));
+                    Assert.True(VelvemexMainFormHost.InkPixels(page) > 200, "ink " + VelvemexMainFormHost.InkPixels(page));
                 File.Delete(png);
                 File.Delete(pdf);
             });
@@ -432,7 +421,7 @@ namespace VELVEMEX.Tests
                     page = new Bitmap(preview.GetPreviewPageInfo()[0].Image);
                     dlg.Close();
                 });
-                Assert.True(Ink(page) > 200, "ink " + Ink(page));
+                Assert.True(VelvemexMainFormHost.InkPixels(page) > 200, "ink " + VelvemexMainFormHost.InkPixels(page));
             });
         }
     }
