@@ -1498,9 +1498,13 @@ namespace VELVEMEX
                             this.ContainerControl.ClearSelectStatus();
                             break;
                         case OptionStates.OS_Select:
-                            // 橡皮筋打开时（画线、画矩形等）按下只开始橡皮筋，不选取、不拖动图形
+                            // 橡皮筋打开时（画线、画矩形等）按下只开始橡皮筋，不拖动图形；增加标注时选取按下处要标注的等值线图
                             if (!this.reversible_line.IsPause || !this.reversible_rectangle.IsPause)
+                            {
+                                if (this.ControlState == ControlStates.psAddIsolineNote)
+                                    this.cur_select_shape = this.IsSelectShape(e.Location);
                                 break;
+                            }
                             this.cur_select_shape = this.IsSelectShape(e.Location);
                             if (this.cur_select_shape is ShapeWell)
                                 this.Selected_WellId = this.cur_select_shape.ShapeName;

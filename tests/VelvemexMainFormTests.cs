@@ -607,12 +607,15 @@ namespace VELVEMEX.Tests
                 host.BarClick("barButtonItem1");
                 Assert.Equal(ControlStates.psEditCurve, host.Manager.ControlState);
 
-                host.Call("mainPopupMenu_Popup", host.Get<object>("mainPopupMenu"), EventArgs.Empty);
-                Assert.Equal(DevExpress.XtraBars.BarItemVisibility.Always, host.Map.IsolineNote_MenuItem.Visibility);
+                // 在等值线网格外右键，弹出菜单里点 增加标注
+                Point outside = host.ToScreen(850, 2200);
+                host.Mouse("OnMouseDown", outside, button: MouseButtons.Right);
+                host.Mouse("OnMouseUp", outside, button: MouseButtons.Right);
+                ContextMenuStrip strip = (ContextMenuStrip)typeof(DevExpress.XtraBars.PopupMenu).GetField("strip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Get<object>("mainPopupMenu"));
+                strip.Items.OfType<ToolStripItem>().Single(i => i.Text == "增加标注").PerformClick();
+                strip.Close();
 
                 ShapeIsoline isoline = (ShapeIsoline)host.Shapes("等值线图")[0];
-                host.Manager.cur_select_shape = isoline;
-                host.BarClick("barButtonIsolinesNote");
                 Func<int> notes = () =>
                 {
                     System.Collections.IDictionary lines = (System.Collections.IDictionary)typeof(ContourMap.Isolines).GetField("isoline_hashtable", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(isoline.isolines);
@@ -622,7 +625,8 @@ namespace VELVEMEX.Tests
                     return n;
                 };
                 int before = notes();
-                host.Drag(host.Well("W1"), host.Well("W3"));
+                // 按在网格上、离井远处，拉线横过等值线
+                host.Drag(host.ToScreen(950, 2120), host.ToScreen(1340, 2120));
                 Assert.True(notes() > before);
 
                 host.BarClick("barCheckItem_EditLinkNote");
