@@ -168,13 +168,22 @@ namespace VELVEMEX.Tests
 
         public static void Run(Action<VectShapesHost> test)
         {
+            InSta(delegate ()
+            {
+                using (VectShapesHost host = new VectShapesHost())
+                    test(host);
+            });
+        }
+
+        /// <summary> WinForms 测试在一个 STA 线程里跑 </summary>
+        public static void InSta(ThreadStart body)
+        {
             Exception error = null;
             Thread thread = new Thread(delegate ()
             {
                 try
                 {
-                    using (VectShapesHost host = new VectShapesHost())
-                        test(host);
+                    body();
                 }
                 catch (Exception e)
                 {

@@ -36,7 +36,7 @@ namespace VELVEMEX.Tests
             page.Controls.Add(panel);
             Form.Show();
             Application.DoEvents();
-            Data.ReadXml(SamplePath());
+            Data.ReadXml(VectShapesHost.SamplePath());
 
             Map = new VelvemexMainForm(panel);
             Map.Dock = DockStyle.Fill;
@@ -53,14 +53,6 @@ namespace VELVEMEX.Tests
             Map.DatasourceManagerSaveAll += delegate { SaveAll++; };
             Map.Velvemex_PopupMenuClick2 += delegate { PopupClicks++; };
             Application.DoEvents();
-        }
-
-        public static string SamplePath()
-        {
-            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "example", "sample.xml")))
-                dir = dir.Parent;
-            return Path.Combine(dir.FullName, "example", "sample.xml");
         }
 
         public ShapeManager Manager { get { return Get<ShapeManager>("OwnerShapeManager"); } }
@@ -88,14 +80,9 @@ namespace VELVEMEX.Tests
             bar_item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar_item, null);
         }
 
-        public static void Raise(Control c, string on, MouseEventArgs e)
-        {
-            typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { on.StartsWith("OnMouse") && on != "OnMouseClick" && on != "OnMouseDoubleClick" ? typeof(MouseEventArgs) : typeof(MouseEventArgs) }, null).Invoke(c, new object[] { e });
-        }
-
         public void Mouse(string on, Point p, int clicks = 1, int delta = 0, MouseButtons button = MouseButtons.Left)
         {
-            Raise(Picture, on, new MouseEventArgs(button, clicks, p.X, p.Y, delta));
+            VectShapesHost.Raise(Picture, on, new MouseEventArgs(button, clicks, p.X, p.Y, delta));
         }
 
         /// <summary> 按下、移到、放开：一次拖动 </summary>
@@ -156,30 +143,6 @@ namespace VELVEMEX.Tests
             return Get<Bitmap>("buffer_bitmap");
         }
 
-        /// <summary> 在 action 打开的模态窗口里做 inDialog </summary>
-        public static void WithDialog<TForm>(Action action, Action<TForm> inDialog) where TForm : Form
-        {
-            EventHandler idle = null;
-            idle = delegate
-            {
-                TForm dlg = Application.OpenForms.OfType<TForm>().FirstOrDefault();
-                if (dlg != null && dlg.Visible)
-                {
-                    Application.Idle -= idle;
-                    inDialog(dlg);
-                }
-            };
-            Application.Idle += idle;
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Application.Idle -= idle;
-            }
-        }
-
         public static void Pump(int ms)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
@@ -195,27 +158,13 @@ namespace VELVEMEX.Tests
             Form.Dispose();
         }
 
-        /// <summary> WinForms 测试在一个 STA 线程里跑 </summary>
         public static void Run(string graphicsType, Action<VelvemexMainFormHost> test)
         {
-            Exception error = null;
-            Thread thread = new Thread(delegate()
+            VectShapesHost.InSta(delegate()
             {
-                try
-                {
-                    using (VelvemexMainFormHost host = new VelvemexMainFormHost(graphicsType))
-                        test(host);
-                }
-                catch (Exception e)
-                {
-                    error = e;
-                }
+                using (VelvemexMainFormHost host = new VelvemexMainFormHost(graphicsType))
+                    test(host);
             });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null)
-                throw new Exception(error.ToString());
         }
 
         public static int InkPixels(Bitmap b)
@@ -290,8 +239,8 @@ namespace VELVEMEX.Tests
                 DevExpress.XtraEditors.CheckedListBoxControl list = host.Get<DevExpress.XtraEditors.CheckedListBoxControl>("PictureLaysListControl");
                 // 拖动：第 0 项放到第 2 项上
                 string first = list.Items[0].Value.ToString();
-                VelvemexMainFormHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 40, Item(list, 0, 40).Y, 0));
-                VelvemexMainFormHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 40, Item(list, 2, 40).Y, 0));
+                VectShapesHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 40, Item(list, 0, 40).Y, 0));
+                VectShapesHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 40, Item(list, 2, 40).Y, 0));
                 Assert.Equal(first, list.Items[2].Value.ToString());
                 Assert.Equal(2, host.Manager.PictureLaysList.IndexOf(first));
 
@@ -300,14 +249,14 @@ namespace VELVEMEX.Tests
                 while (list.Items[cake].Value.ToString() != "开采现状图")
                     cake--;
                 Point box = Item(list, cake, 5);
-                VelvemexMainFormHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
-                VelvemexMainFormHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
+                VectShapesHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
+                VectShapesHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
                 Assert.Equal(CheckState.Unchecked, list.Items[cake].CheckState);
                 Assert.False(host.Manager.ContainerControl.GetCBbyName("开采现状图").IsVisible);
 
                 // 选中图层显示其参数面板；面板上的改动重建该图层
-                VelvemexMainFormHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
-                VelvemexMainFormHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
+                VectShapesHost.Raise(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
+                VectShapesHost.Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0));
                 list.SelectedIndex = cake;
                 Panel panel2 = host.Get<Panel>("panel2");
                 SetCakeParamsForm form = panel2.Controls.OfType<SetCakeParamsForm>().Single();
@@ -456,7 +405,7 @@ namespace VELVEMEX.Tests
                 Assert.Single(own.OfType<ShapeCurve_new>());
 
                 host.Press("ToolStripMenuText", "ToolStripMenuText_Click");
-                VelvemexMainFormHost.WithDialog<TextInputBorderForm>(
+                VectShapesHost.WithForm("TextInputBorderForm",
                     () => host.Drag(new Point(400, 300), new Point(480, 340)),
                     dlg =>
                     {
@@ -633,11 +582,11 @@ namespace VELVEMEX.Tests
                 Assert.True(isoline.isolines.IsEditLinkNote);
 
                 // 创建等值线图：确定按所选文件重画本图的等值线
-                VelvemexMainFormHost.WithDialog<VELVEMEX.ConfigForm.CreateIsolineConfigForm>(
+                VectShapesHost.WithForm("CreateIsolineConfigForm",
                     () => host.BarClick("barButtonCreateIsoline"),
                     dlg =>
                     {
-                        string dir = Path.GetDirectoryName(VelvemexMainFormHost.SamplePath());
+                        string dir = Path.GetDirectoryName(VectShapesHost.SamplePath());
                         Func<string, DataGridView> grid = name => (DataGridView)dlg.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
                         grid("dataGridView_SourceData").DataSource = ContourMap.SamplingData.Load(Path.Combine(dir, "等值线采样.txt"));
                         grid("dataGridView_Fault").DataSource = ContourMap.FaultLines.Load(Path.Combine(dir, "等值线断层.txt"));
