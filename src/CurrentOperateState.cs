@@ -50,6 +50,7 @@ namespace VELVEMEX
             {
                 _lineWidth = value;
                 // The pen is kept in step with the stored width.
+                if (_pen == null) _pen = new Pen(_color, value);
                 _pen.Width = value;
             }
         }
@@ -62,6 +63,7 @@ namespace VELVEMEX
             set
             {
                 _color = value;
+                if (_pen == null) _pen = new Pen(_color, _lineWidth);
                 _pen.Color = _color;
                 // A new brush is made on each colour change so the fill matches the pen.
                 _shapebrush = new SolidBrush(_color);
