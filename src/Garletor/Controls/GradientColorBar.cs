@@ -68,6 +68,7 @@ namespace Garletor.Controls
         }
         public void Initialize(GradientColor gradient_color)
         {
+            Unselect();
             this.gradient_color = gradient_color;
             Refresh();
         }
@@ -80,7 +81,8 @@ namespace Garletor.Controls
             if ((cur_selected_color > 0) && (cur_selected_color < gradient_color.Count - 1))
             {
                 gradient_color.RemoveAt(cur_selected_color);
-                cur_selected_color = -1;
+                Unselect();
+                if (Changed != null) Changed(this, EventArgs.Empty);
             }
         }
         protected override void OnPaint(PaintEventArgs e)
@@ -235,9 +237,10 @@ namespace Garletor.Controls
                 float width = WorkRectangle.Width; //工作区域的width
                 //当前坐标离工作区间的百分比
                 float pos = (point.X - left) / width;
-                // Positions are kept within 0..1, so dragging past either edge of the work area is
-                // ignored.
-                if (pos >= 0 && pos <= 1)
+                // Positions are kept between the neighbouring stops, so dragging past either
+                // neighbour is ignored.
+                if (pos > gradient_color[cur_selected_color - 1].position
+                    && pos < gradient_color[cur_selected_color + 1].position)
                 {
                     // Changed fires before the new position is stored.
                     if (Changed!=null) Changed(this, EventArgs.Empty);
@@ -278,6 +281,8 @@ namespace Garletor.Controls
         }
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
+            Invalidate();
         }
     }
 }
