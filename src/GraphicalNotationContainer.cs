@@ -63,6 +63,7 @@ namespace VELVEMEX
                     MyCureRecord.ObjectID = sortRows[i]["XH"].ToString();
                     MyCureRecord.LineType = "";//线型
                     fVal = GlobleManager.MyStringToFloat(sortRows[i]["XKD"].ToString(), 1f);
+                    MyCureRecord.PenWidth = fVal;
                     MyCureRecord.PenColor = GlobleManager.ToColor(sortRows[i]["XYS"].ToString());
                     MyCureRecord.DashStyle = (int)GlobleManager.MyStringToFloat(sortRows[i]["XLB"].ToString(), 0f);
                     MyCureRecord.FillType = "颜色";
@@ -135,10 +136,10 @@ namespace VELVEMEX
 
             for (int i = 0; i < _CureDataArray.Count; i++)
             {
-                // The first record with fewer than three points ends the loop, so no later record
-                // gets a shape even when it has enough points.
+                // A record with fewer than three points is skipped; later records with enough
+                // points still get a shape.
                 if (_CureDataArray[i.ToString()].PointFList.Count < 3)
-                    return;
+                    continue;
                 // Only pen colour, pen width, fill colour and filled are copied onto the curve;
                 // the text, font and dash fields of the record are not used here.
                 ShapeCurve_new myCureObject = new ShapeCurve_new(this, _CureDataArray[i.ToString()].PointFList.ToArray(), 0, -1);
