@@ -86,9 +86,8 @@ namespace VELVEMEX
 
         private void CreateHistogram()
         {
-            for (int i = 0; i < HistogramDataList.Count; i++)
+            foreach (string strWellName in HistogramDataList.Keys)
             {
-                string strWellName = DataTable.Rows[i]["井号"].ToString();
 
                 if (HistogramDataList.ContainsKey(strWellName))
                 {
