@@ -126,7 +126,7 @@ namespace VELVEMEX
                 _ConnectStr = _ConnectStr.Substring(0, _ConnectStr.Length - 1);//去除Str的最后一个字符
             }
             //截取主体，将分组的连通信息，截成一个个连通对儿分别存储
-            NetList = _ConnectStr.Split(new char[] { ',' });
+            NetList = _ConnectStr.Split(new char[] { ',', ';' });
             for (int i = 0; i < NetList.Length; i++)
             {
                 NetList[i] = NetList[i].Trim();
