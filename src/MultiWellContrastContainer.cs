@@ -245,14 +245,15 @@ namespace VELVEMEX
             string[] contrased_string = contected_string.Split(',');
             for (int j = 0; j < contrased_string.Length; j++)
             {
-                string[] allwellname = contected_string.Split('-');
+                string[] allwellname = contrased_string[j].Split('-');
                 for (int i = 0; i < allwellname.Length - 1; i++)
                 {
                     // A chain is split into neighbouring pairs, e.g. "A-B-C" gives "A-B,B-C".
                     _WellsOrder = _WellsOrder + allwellname[i] + "-" + allwellname[i + 1] + ",";
                 }
             }
-            _WellsOrder = _WellsOrder.Substring(0, _WellsOrder.Length - 1);
+            if (_WellsOrder.Length > 0)
+                _WellsOrder = _WellsOrder.Substring(0, _WellsOrder.Length - 1);
             _TwoWellsList = _WellsOrder.Split(',');
             for (int i = 0; i < _TwoWellsList.Length; i++)
             {
