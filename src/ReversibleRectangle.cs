@@ -30,6 +30,13 @@ namespace VELVEMEX
                     {
                         parent_control.Capture = false;
                     }
+                    if (is_mousedown)
+                    {
+                        Cursor.Clip = Rectangle.Empty;
+                        is_mousedown = false;
+                        DrawRectangle();
+                        rect = Rectangle.Empty;
+                    }
                 }
             }
 
