@@ -1078,7 +1078,7 @@ namespace VELVEMEX
         {
             int color = info.GetInt32(String.Format(CultureInfo.InvariantCulture, "{0}{1}", entryColor, orderNumber));
             this.FillColor = Color.FromArgb(color);
-            this.PenWidth = info.GetInt32(String.Format(CultureInfo.InvariantCulture, "{0}{1}", entryPenWidth, orderNumber));
+            this.PenWidth = info.GetSingle(String.Format(CultureInfo.InvariantCulture, "{0}{1}", entryPenWidth, orderNumber));
             this.id = this.GetHashCode();
         }
         //----------------------------------------
