@@ -295,31 +295,31 @@ namespace VELVEMEX
             datarow["XGSJ"] = DateTime.Today.ToString();
             datarow["SFBH"] = this.PolygonType.ToString();
             datarow["SFTC"] = Filled ? "是" : "否";
-            // Every type writes the same values here, overriding the SFBH and SFTC values set just
-            // above.
+            // Each type writes its own closed and filled state here, overriding the SFBH and SFTC
+            // values set just above.
             switch (PolygonType)
             {
                 case 0:
                     datarow["SFBH"] = "是";
-                    datarow["SFTC"] = "是";
+                    datarow["SFTC"] = Filled ? "是" : "否";
                     datarow["TCYS"] = this.BrushColor.ToArgb().ToString();
                     datarow["TCLX"] = "颜色";
                     break;
                 case 1:
-                    datarow["SFBH"] = "是";
-                    datarow["SFTC"] = "是";
+                    datarow["SFBH"] = "否";
+                    datarow["SFTC"] = "否";
                     datarow["TCYS"] = this.BrushColor.ToArgb().ToString();
                     datarow["TCLX"] = "颜色";
                     break;
                 case 2:
                     datarow["SFBH"] = "是";
-                    datarow["SFTC"] = "是";
+                    datarow["SFTC"] = Filled ? "是" : "否";
                     datarow["TCYS"] = this.BrushColor.ToArgb().ToString();
                     datarow["TCLX"] = "颜色";
                     break;
                 case 3:
-                    datarow["SFBH"] = "是";
-                    datarow["SFTC"] = "是";
+                    datarow["SFBH"] = "否";
+                    datarow["SFTC"] = "否";
                     datarow["TCYS"] = this.BrushColor.ToArgb().ToString();
                     datarow["TCLX"] = "颜色";
                     break;
@@ -348,9 +348,24 @@ namespace VELVEMEX
             // empty list.
             if (LogicEditPoints.Count == 0) return false;
 
-            // The cheap bounds test runs first, but it uses the edit-point bounds, so curve parts
-            // bulging outside them cannot be hit.
-            if (!Rectangle.Contains(P)) return false;
+            // The cheap bounds test runs first, but it uses the edit-point bounds widened by the hit
+            // distance, so curve parts bulging further outside them cannot be hit.
+            RectangleF hitBounds = Rectangle;
+            hitBounds.Inflate(minDis, minDis);
+            if (!hitBounds.Contains(P)) return false;
+            // 折线类型按实际绘制的直线段判断
+            if (PolygonType == 2 || PolygonType == 3)
+            {
+                for (int i = 0; i < LogicEditPoints.Count; i++)
+                {
+                    PointF a = LogicEditPoints[i];
+                    if (Math.Sqrt(Math.Pow(P.X - a.X, 2) + Math.Pow(P.Y - a.Y, 2)) < minDis)
+                        return true;
+                    if ((PolygonType == 2 || i < LogicEditPoints.Count - 1) && GlobleManager.IsSelectedLine(P, a, LogicEditPoints[(i + 1) % LogicEditPoints.Count], minDis))
+                        return true;
+                }
+                return false;
+            }
             //把所有将曲线离散化得到的点来与鼠标命中点做最小距离比较
             ChangeLogicEditPointsToBCurePoints(LogicEditPoints, LogicCurePoints);
             foreach (PointF pf in LogicCurePoints)
