@@ -46,8 +46,8 @@ namespace VELVEMEX.ShapeFramework
             get
             {
                 // Built lazily from the gridded extent and rebuilt only when marked dirty;
-                // isolines must exist before this is read.
-                if (border_rectangle == null || border_rectangle_dirty)
+                // without isolines there is no border.
+                if (null != isolines && (border_rectangle == null || border_rectangle_dirty))
                 {
                     border_rectangle = Utilities.Geometry.Rectangle.FromLTRB(
                         isolines.GriddingGeometrization.XMin,
@@ -234,7 +234,8 @@ namespace VELVEMEX.ShapeFramework
             if (visible)
             {
                 BeforeDraw(graphics, matrix);
-                isolines.Draw(graphics, matrix);
+                if (null != isolines)
+                    isolines.Draw(graphics, matrix);
                 AfterDraw(graphics, matrix);
             }
         }
@@ -273,7 +274,7 @@ namespace VELVEMEX.ShapeFramework
             Utilities.Geometry.Point source_location = e.SourceLocation;
             Utilities.Geometry.Point location = e.Location;
 
-            return isolines.OnMouseDown(location, source_location);
+            return null != isolines && isolines.OnMouseDown(location, source_location);
         }
         /// <summary>
         /// 鼠标移动消息响应
@@ -288,7 +289,7 @@ namespace VELVEMEX.ShapeFramework
 
             if (e.Button == MouseButtons.Left)
             {
-                if (!isolines.OnMouseMove(location, source_location))
+                if (null == isolines || !isolines.OnMouseMove(location, source_location))
                 {
                     // 计算视口偏移量，采用类似地图拖动的器件
                     double x_offset = location.X - shape_layer.ShapeManager.LastMouseDownPoint.X;
@@ -315,7 +316,7 @@ namespace VELVEMEX.ShapeFramework
             Utilities.Geometry.Point source_location = e.SourceLocation;
             Utilities.Geometry.Point location = e.Location;
 
-            return isolines.OnMouseDoubleClick(location, source_location);
+            return null != isolines && isolines.OnMouseDoubleClick(location, source_location);
         }
 
         #region 主菜单弹出消息响应
