@@ -157,7 +157,7 @@ namespace VELVEMEX.ShapeFramework
                 }
                 catch (Exception e)
                 {
-
+                    Utilities.Log.Logger.Instance.PrintLine("DataLayerAuxiliaryLine row " + index + " skipped: " + e.Message);
                 }
             }
 
