@@ -97,8 +97,8 @@ namespace VELVEMEX.ShapeFramework
                     }
                 }
 
-                // mc is not in the required field list, so a table without it throws here.
-                single_record.name =  data_table.Rows[index]["mc"].ToString();
+                // mc is not in the required field list, so a table without it leaves the name empty.
+                single_record.name = data_table.Columns.Contains("mc") ? data_table.Rows[index]["mc"].ToString() : String.Empty;
                 // The first boundary with a given xid is kept.
                 if (!boundary_info.ContainsKey(id))
                 {
