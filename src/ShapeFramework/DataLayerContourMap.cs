@@ -110,8 +110,9 @@ namespace VELVEMEX.ShapeFramework
                 data_table_isoline = new DataTable("等值线图");               
             }
             data_table_isoline.Clear();
-            // Columns are added after every Clear; a second call on the same table throws because
-            // JH already exists.
+            data_table_isoline.Columns.Clear();
+            // Columns are removed and added again after every Clear, so a second call on the same
+            // table rebuilds the same columns.
             data_table_isoline.Columns.Add("JH", typeof(String));
             data_table_isoline.Columns.Add("X", typeof(double));
             data_table_isoline.Columns.Add("Y", typeof(double));
