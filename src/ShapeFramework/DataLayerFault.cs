@@ -70,12 +70,12 @@ namespace VELVEMEX.ShapeFramework
 
                 string point = data_table.Rows[i]["断层点"].ToString();
                 // Coordinates come in x,y pairs split on space, comma, newline or tab. Repeated
-                // separators give empty entries that double.Parse rejects, and an odd count
+                // separators are skipped, and an odd count
                 // overruns the array.
                 if (point != "")
                 {
                     char[] ch = " ,\n\t".ToCharArray();
-                    string[] xyz = point.Split(ch);
+                    string[] xyz = point.Split(ch, StringSplitOptions.RemoveEmptyEntries);
                     for (int j = 0; j < xyz.Length; j += 2)
                     {
                         double x = double.Parse(xyz[j]);
