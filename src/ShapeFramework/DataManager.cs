@@ -120,9 +120,11 @@ namespace VELVEMEX.ShapeFramework
             foreach (DataTable data_table in data_set.Tables)
             {
                 String sjyid = data_table.TableName;
-                // Table names are data-source ids; an id missing from the mapping makes the
-                // indexer throw and aborts layer creation.
-                String layer_name = this.manager.SjyidToTableNameList[sjyid];
+                // Table names are data-source ids; without a mapping the id is used directly, and an
+                // id missing from a present mapping creates no layer.
+                String layer_name = this.manager.SjyidToTableNameList.Count == 0 ? sjyid : "";
+                if (this.manager.SjyidToTableNameList.ContainsKey(sjyid))
+                    layer_name = this.manager.SjyidToTableNameList[sjyid];
                 CreateDataLayerByLayerName(layer_name, data_table);
             }
 
