@@ -35,7 +35,7 @@ namespace VELVEMEX.ShapeFramework
                     try
                     {
                         System.IO.Stream stream = this.GetType().Assembly.GetManifestResourceStream(path);
-                        this.emf = new Metafile(stream);
+                        this.emf = new Metafile(path);
                         if (stream != null) stream.Close();
                     }
                     catch
