@@ -89,13 +89,16 @@ namespace VELVEMEX.ShapeFramework
 			return isoline;
 		}
 		/// <summary>
-		/// Only base fields are copied; a clone has no isolines and its drawing or mouse handling
-		/// would dereference null.
+		/// Base fields are copied, and the clone takes the source's data tables and isolines.
 		/// </summary>
 		public override void Copy(Shape other)
 		{
 			Isoline isoline = other as Isoline;
 			base.Copy(isoline);
+			this.source_datatable = isoline.source_datatable;
+			this.fault_datatable = isoline.fault_datatable;
+			this.boundary_datatable = isoline.boundary_datatable;
+			this.isolines = isoline.isolines;
 		}
 		public override bool OnMouseDown(object sender, MouseEventArgument e)
 		{
