@@ -112,7 +112,7 @@ namespace VELVEMEX.ShapeFramework
                 temp_image.ID = var.Value.XH;
                 temp_image.FromTable = true;
             }
-            return false;
+            return true;
         }
 
         /// <summary>
