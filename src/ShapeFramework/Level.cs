@@ -93,7 +93,7 @@ namespace VELVEMEX.ShapeFramework
 
             // Bands are drawn only for levels 1 to Count-2, each lr.Height/(Count-2) tall, stacked
             // upward from the bottom. With 6 levels that gives 4 bands.
-            if (isolines.levels != null)
+            if (isolines != null && isolines.levels != null)
                 for (int i = 1; i < isolines.levels.Count-1; i++)
                 {
                     Utilities.Geometry.Rectangle rectangleTemp = new Rectangle();
