@@ -206,10 +206,13 @@ namespace VELVEMEX.ShapeFramework
                 shapelayer.PropertyChanged(name);
             }
 
-            Shape shape1 = propertyGrid.SelectedObject as Shape;
-            if (shape1 != null)
+            foreach (object selected in propertyGrid.SelectedObjects)
             {
-                shape1.PropertyChanged(name);
+                Shape shape1 = selected as Shape;
+                if (shape1 != null)
+                {
+                    shape1.PropertyChanged(name);
+                }
             }
             pictureBox1.Invalidate();
         }
@@ -285,7 +288,7 @@ namespace VELVEMEX.ShapeFramework
             {
                 manager.ShapeManager.Draw(graphics);
             }
-            graphics.Save();
+            graphics.Dispose();
             vector_image.Dispose();
             tmp_Graphics.Dispose();
         }
