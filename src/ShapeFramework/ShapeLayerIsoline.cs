@@ -45,8 +45,9 @@ namespace VELVEMEX.ShapeFramework
 				// 创建等级图
 				Level level = new Level(this, "颜色等级图");
 				level.LinkIsolines(isoline.isolines);
+				return true;
 			}
-			// Returns false even after building the shapes.
+			// Returns false when the base creation fails.
 			return false;
 		}
 		public override bool OnMainMenuPopup(object sender, EventArgs e)
