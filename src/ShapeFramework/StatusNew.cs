@@ -101,6 +101,10 @@ namespace VELVEMEX.ShapeFramework
                 string result = "";
                 for (int i = 0; i < brush_list.Count; i++)
                 {
+                    if (i > 0)
+                    {
+                        result = result + ";";
+                    }
                     result = result + Utilities.StringFormat.StringFormat.FromColor(brush_list[i].Color);
                 }
                 return result;
@@ -336,12 +340,20 @@ namespace VELVEMEX.ShapeFramework
         /// <param name="other">现状图源</param>
         public override void Copy(Shape other)
         {
-            // Beyond the base shape, only the two angles are copied; type, K, colours and values
-            // keep their defaults.
+            // Beyond the base shape, the angles, type, K, colours, ratios and values are copied.
             StatusNew sm = other as StatusNew;
             base.Copy(sm);
             this.StartAngle = sm.start_angle;
             this.RotateAngle = sm.rotate_angle;
+            this.draw_type = sm.draw_type;
+            this.k = sm.k;
+            this.brush_list = new List<SolidBrush>();
+            for (int i = 0; i < sm.brush_list.Count; i++)
+            {
+                this.brush_list.Add(new SolidBrush(sm.brush_list[i].Color));
+            }
+            this.list_z = new List<double>(sm.list_z);
+            this.k_list = new List<float>(sm.k_list);
         }
 
         #endregion
