@@ -159,10 +159,16 @@ namespace VELVEMEX.ShapeFramework
         /// <param name="other">图形源</param>
         public override void Copy(Shape other)
         {
-            // Only the base shape is copied; a clone has no isolines until CreateIsoline runs on
-            // it.
+            // The base shape and the data tables are copied; the clone shares the source's isolines.
             Tectonicmap g = other as Tectonicmap;
             base.Copy(g);
+            if (null != g)
+            {
+                source_datatable = g.source_datatable;
+                fault_datatable = g.fault_datatable;
+                boundary_datatable = g.boundary_datatable;
+                isolines = g.isolines;
+            }
         }
 
         /// <summary>
