@@ -92,6 +92,7 @@ namespace VELVEMEX.ShapeFramework
                     if (old_shape != null)
                     {
                         current_shape.Copy(old_shape);
+                        current_shape.UndoShape = current_shape.Clone();
                     }
                     break;
             }
@@ -111,6 +112,7 @@ namespace VELVEMEX.ShapeFramework
                     // new_shape was cloned when the change was stored, so Redo restores exactly
                     // the state recorded then, not whatever came later.
                     current_shape.Copy(new_shape);
+                    current_shape.UndoShape = current_shape.Clone();
                     break;
             }
         }
