@@ -28,7 +28,7 @@ namespace VELVEMEX.ShapeFramework
         public string PictureName
         {
             get { return picture_name; }
-            set { picture_name = value; }
+            set { picture_name = value; LoadFile(); }
         }
         bool use_default_size = true;
         [DisplayName("使用默认大小"), Category("Warning")]
@@ -58,6 +58,7 @@ namespace VELVEMEX.ShapeFramework
         {
             if (!File.Exists(picture_name))
             {
+                if (shape_layer == null) return;
                 string full_name = shape_layer.ShapeManager.Manager.SelectorInfo.Image + picture_name;
                 if (!File.Exists(full_name)) return;
                 picture_name = full_name;
