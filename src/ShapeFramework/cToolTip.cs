@@ -116,13 +116,12 @@ namespace VELVEMEX.ShapeFramework
             Rectangle TitleImageRectangle = Rectangle.Empty;
             if (ToolTipIcon == ToolTipIcon.None)
             {
-                TitleImageRectangle = new Rectangle(
-                    Bounds.X + offsetX - (m_TitleImage.Width - 16) / 2,
-                    Bounds.Y + (offsetY - m_TitleImage.Height) / 2,
-                    m_TitleImage.Width, m_TitleImage.Height);
-
                 if (m_TitleImage != null)
                 {
+                    TitleImageRectangle = new Rectangle(
+                        Bounds.X + offsetX - (m_TitleImage.Width - 16) / 2,
+                        Bounds.Y + (offsetY - m_TitleImage.Height) / 2,
+                        m_TitleImage.Width, m_TitleImage.Height);
                     g.DrawImage(m_TitleImage, TitleImageRectangle, 0, 0, m_TitleImage.Width, m_TitleImage.Height, GraphicsUnit.Pixel);
                     // LineY marks the bottom of the title image. It stays 0 when no title image is
                     // drawn.
@@ -147,6 +146,8 @@ namespace VELVEMEX.ShapeFramework
 
             // 绘制文本
             LineY = LineY + 12;
+            int TextImageWidth = m_TextImage != null ? m_TextImage.Width : 0;
+            int TitleImageHeight = m_TitleImage != null ? m_TitleImage.Height : 0;
 
             //绘制表标题
             for (int i = 0; i <= m_Text.GetLength(0) - 1; i++)
@@ -157,16 +158,16 @@ namespace VELVEMEX.ShapeFramework
                     g.DrawImage(m_TextImage, TextImageRectangle, 0, 0, m_TextImage.Width, m_TextImage.Height, GraphicsUnit.Pixel);
                 }
                 // The name column starts just right of the row image.
-                g.DrawString(m_Text[i, 0], m_TextFont, TextBrush, m_TextImage.Width + 2, LineY + 16 * i);
+                g.DrawString(m_Text[i, 0], m_TextFont, TextBrush, TextImageWidth + 2, LineY + 16 * i);
                 g.DrawLine(SystemPens.ButtonFace, new Point(0, (16 * (i + 1) - 1) + LineY), new Point(Bounds.Width, (16 * (i + 1) - 1) + LineY));
             }
             //绘制纵分割线
-            g.DrawLine(SystemPens.ButtonFace, new Point(m_TextImage.Width + m_TextWidth, m_TitleImage.Height + Bounds.Y + (offsetY - m_TitleImage.Height) / 2 + 2), new Point((m_TextImage.Width + m_TextWidth), Bounds.Height));
+            g.DrawLine(SystemPens.ButtonFace, new Point(TextImageWidth + m_TextWidth, TitleImageHeight + Bounds.Y + (offsetY - TitleImageHeight) / 2 + 2), new Point((TextImageWidth + m_TextWidth), Bounds.Height));
             //绘制表文本
             for (int i = 0; i <= m_Text.GetLength(0) - 1; i++)
             {
                 // The value column starts after the widest name, as computed by getTooltipSize.
-                g.DrawString(m_Text[i, 1], m_TextFont, TextBrush, m_TextImage.Width + m_TextWidth + 2, LineY + 16 * i);
+                g.DrawString(m_Text[i, 1], m_TextFont, TextBrush, TextImageWidth + m_TextWidth + 2, LineY + 16 * i);
             }
         }
 
@@ -177,6 +178,7 @@ namespace VELVEMEX.ShapeFramework
         {
             //计算提示标题的长度    
             int Title_Width = 0;
+            T_Height = 0;
             // A 4-character title gives a title width of 4 * 7 + 20 = 48 and a title strip height
             // of 32.
             if (ToolTipTitle != string.Empty)
