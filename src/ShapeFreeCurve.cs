@@ -76,9 +76,9 @@ namespace VELVEMEX
 
         private void DrawSmallRect()
         {
-            // Only the location of the rect is converted; width and height stay in physical units.
-            ConvertPhysics_to_Logic(rect.Location, lineSeg_list[lineSeg_list.Count - 1].pt2);
-            tmpRect = new Rectangle((int)tmpPt1.X - 5, (int)tmpPt1.Y - 7,
+            // The box is centred on the start point on screen; width and height stay those of rect.
+            ConvertPhysics_to_Logic(lineSeg_list[0].pt1, lineSeg_list[lineSeg_list.Count - 1].pt2);
+            tmpRect = new Rectangle((int)tmpPt1.X - rect.Width / 2, (int)tmpPt1.Y - rect.Height / 2,
                 rect.Width, rect.Height);
             // The dashed box shows only while the pen end is inside it, signalling that releasing
             // will close the curve.
