@@ -198,6 +198,7 @@ namespace VELVEMEX
             // because later indexes have shifted.
             point_list.RemoveAt(CurrentSelectedPointIndex);
             CurrentSelectedPointIndex = -1;
+            isEditStates = true;
         }
 
         /// <summary>
@@ -214,10 +215,17 @@ namespace VELVEMEX
             // 如果不存在，那么为新增记录
             if (_CureDataRecord.ObjectID == "")
             {
-                DataRow myrow = _DataTable.NewRow();
-                this.EditDataRow(myrow,true);
-                //将数据加入表中
-                _DataTable.Rows.Add(myrow);
+                if (IsDelete)
+                {
+                    GlobleManager.shape_manager.DeleteShape(this, GraphicsType);
+                }
+                else
+                {
+                    DataRow myrow = _DataTable.NewRow();
+                    this.EditDataRow(myrow,true);
+                    //将数据加入表中
+                    _DataTable.Rows.Add(myrow);
+                }
             }
             else
             {                             
@@ -273,12 +281,12 @@ namespace VELVEMEX
             EditDataRowByFieldName(datarow, "SFTC", this._CureDataRecord.Filled ? "是" : "否");
             EditDataRowByFieldName(datarow, "BZZTYS", _CureDataRecord.TextFontColor.ToArgb().ToString());
             EditDataRowByFieldName(datarow, "BZZTYS", _CureDataRecord.TextFontColor.ToArgb().ToString());
-            // This runs after the generic writes, so for a closed shape SFBH and SFTC always end
-            // up as 是 and 否, whatever was written above.
+            // This runs after the generic writes, so for a closed shape SFBH always ends up as 是,
+            // and SFTC follows the fill flag.
             if (this._CureDataRecord.IsClose)
             {
                 datarow["SFBH"]="是";
-                datarow["SFTC"]="否";
+                datarow["SFTC"] = this._CureDataRecord.Filled ? "是" : "否";
             }
             else
             {
@@ -321,10 +329,12 @@ namespace VELVEMEX
         {
             // The logic lists are rebuilt first so that both the rectangle test and the line test
             // use current screen positions.
-            ChangePhysicsPointsToLogicPoints();
+            ResetRectangle();
             // The bounding box is a cheap reject before the per-segment distance test against the
             // curve points.
-            if (!this.Rectangle.Contains(P))
+            RectangleF hitRect = this.Rectangle;
+            hitRect.Inflate(minDis, minDis);
+            if (!hitRect.Contains(P))
             {//没有进入矩形区域
                 return false;
             }
