@@ -651,7 +651,10 @@ namespace VELVEMEX
                         this.ActiveContainer.ShapeControl.ShapeList.Remove(redoEle.objRef);
                         break;
                     case "D":
-                        this.ActiveContainer.ShapeControl.ShapeList.Add(redoEle.objRef);
+                        if (redoEle.objRef.Container != null)
+                            redoEle.objRef.Container.ShapeControl.ShapeList.Add(redoEle.objRef);
+                        else
+                            this.ActiveContainer.ShapeControl.ShapeList.Add(redoEle.objRef);
                         break;
                 }
                 return;
@@ -675,7 +678,10 @@ namespace VELVEMEX
                         this.ActiveContainer.ShapeControl.ShapeList.Add(undoEle.objRef);
                         break;
                     case "D":
-                        this.ActiveContainer.ShapeControl.ShapeList.Remove(undoEle.objRef);
+                        if (undoEle.objRef.Container != null)
+                            undoEle.objRef.Container.ShapeControl.ShapeList.Remove(undoEle.objRef);
+                        else
+                            this.ActiveContainer.ShapeControl.ShapeList.Remove(undoEle.objRef);
                         break;
                 }
                 return;
@@ -797,6 +803,7 @@ namespace VELVEMEX
         /// <param name="g"></param>
         public void DrawUnselected(Graphics g)
         {
+            float oldPageScale = g.PageScale;
             g.PageScale = 10; //ScaleToFit
             foreach (ShapeBase src in this.ActiveContainer.ShapeControl.ShapeList)
             {
@@ -805,6 +812,7 @@ namespace VELVEMEX
                     src.Repaint(g);
                 }
             }
+            g.PageScale = oldPageScale;
         }//endfunc
 
         public void DrawSelected(Graphics g)
@@ -1750,7 +1758,7 @@ namespace VELVEMEX
                         if (Math.Abs(start_mouse_x - _Start_mousedown_point.X) + Math.Abs(start_mouse_y - _Start_mousedown_point.Y) > 12)
                         {
                             SelectRect = new RectangleF(_Start_mousedown_point.X, _Start_mousedown_point.Y, start_mouse_x - _Start_mousedown_point.X, start_mouse_y - _Start_mousedown_point.Y);
-                            this.multiSelect(pp.X, logic_point.Y, logic_point.X, pp.Y, this.r);
+                            this.multiSelect(Math.Min(pp.X, logic_point.X), Math.Min(pp.Y, logic_point.Y), Math.Max(pp.X, logic_point.X), Math.Max(pp.Y, logic_point.Y), this.r);
 
                             this.OptionState = OptionStates.OS_Drag;
                         }
@@ -1926,13 +1934,11 @@ namespace VELVEMEX
             {
                 if (this._ContainerControl != null)
                 {
-                    this._ContainerControl.Clear();
+                    foreach (ContainerBase cb in this._ContainerControl)
+                    {
+                        cb.Repaint(this.Graphic);
+                    }//endforeach
                 }//endif
-
-                foreach (ContainerBase cb in this._ContainerControl)
-                {
-                    cb.Repaint(this.Graphic);
-                }//endforeach
             }
             else
             {
@@ -2017,7 +2023,7 @@ namespace VELVEMEX
             CreateMainShape("自定义层");
             for (int measuereResultIndex = 0; measuereResultIndex < arrGraphicsColl.Length; measuereResultIndex++)
             {
-                if (arrGraphicsColl[measuereResultIndex] == "背景图" || GlobleManager.TableNameToSjyidList.ContainsKey(arrGraphicsColl[measuereResultIndex]))
+                if (arrGraphicsColl[measuereResultIndex] != null && (arrGraphicsColl[measuereResultIndex] == "背景图" || GlobleManager.TableNameToSjyidList.ContainsKey(arrGraphicsColl[measuereResultIndex])))
                 {
                     CreateMainShape(arrGraphicsColl[measuereResultIndex]);
                 }//endif
@@ -2610,7 +2616,7 @@ namespace VELVEMEX
                     }//endif
                 }//endusing
             }//endtry
-            catch (Exception) { }//endtry
+            catch (Exception) { return false; }//endtry
 
             return true;
         }//endfunc
