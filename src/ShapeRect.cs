@@ -645,6 +645,8 @@ namespace VELVEMEX
                 SetFillTypeForm aSetFillTypeForm = new SetFillTypeForm(_CureDataRecord, this );
                 aSetFillTypeForm.ShowDialog();
                 _CureDataRecord = aSetFillTypeForm.CureParams;
+                this.BrushColor = _CureDataRecord.brushColor;
+                Filled = _CureDataRecord.Filled;
             }
             base.OnMouseDoubleClick(sender, e);
         }
@@ -658,13 +660,16 @@ namespace VELVEMEX
             _CureDataRecord.FillType = "颜色";
 
             _CureDataRecord.Filled = this.Filled;
-            _CureDataRecord.IsShowText =false ;
+            if (_CureDataRecord.TextFont == null)
+            {
+                _CureDataRecord.IsShowText = false;
+                _CureDataRecord.TextFont = new Font("宋体", 22);
+                _CureDataRecord.TextFontColor = Color.Red;
+            }
             _CureDataRecord.LineType = "";
             _CureDataRecord.ObjectID = this.ObjectID.ToString(); ;
       
             _CureDataRecord.HintRemarks =HintRemarks;
-            _CureDataRecord.TextFont = new Font("宋体", 22);
-            _CureDataRecord.TextFontColor = Color.Red;
 
         }
 
