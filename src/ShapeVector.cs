@@ -35,13 +35,13 @@ namespace VELVEMEX
         public override bool IsEnterShape(PointF P)
         {
             
-            // The box is padded only by minDis on the right and bottom edges. A point just left of
-            // or above the line can be inside the tolerance and still miss this box.
+            // The box is padded by minDis on every edge, so any point within the tolerance
+            // of the line lies inside this box.
             float Xmin =(_tmpP1.X > _tmpP2.X)?_tmpP2.X:_tmpP1.X; ;
             float Xmax =(_tmpP1.X > _tmpP2.X)? _tmpP1.X:_tmpP2.X;
             float Ymin = (_tmpP1.Y > _tmpP2.Y) ? _tmpP2.Y : _tmpP1.Y;
             float Ymax = (_tmpP1.Y > _tmpP2.Y) ? _tmpP1.Y : _tmpP2.Y;
-            Rectangle = new RectangleF(Xmin, Ymin, Xmax - Xmin + minDis, Ymax - Ymin+ minDis);
+            Rectangle = new RectangleF(Xmin - minDis, Ymin - minDis, Xmax - Xmin + 2 * minDis, Ymax - Ymin + 2 * minDis);
             if (Rectangle.Contains(P))
             {
                 double lenTmp = Math.Sqrt(Math.Pow(_tmpP2.X - _tmpP1.X, 2) + Math.Pow(_tmpP2.Y - _tmpP1.Y, 2));
