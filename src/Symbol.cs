@@ -137,9 +137,13 @@ namespace VELVEMEX
         }
         public Symbol Clone()
         {
-            // The copy carries id, name, text and other; symbol type, pen settings, image and
-            // parent_symbol keep their defaults.
+            // The copy carries id, name, text, other, symbol type, pen settings and image;
+            // parent_symbol keeps its default.
             Symbol newSymbol= new Symbol(id,name,text,other);
+            newSymbol.symbol_type = this.symbol_type;
+            newSymbol.image = this.image;
+            newSymbol.pen_color = this.pen_color;
+            newSymbol.pen_width = this.pen_width;
             return newSymbol;
         }
         #region ICloneable 成员
