@@ -7,7 +7,7 @@ namespace VELVEMEX
     {
         public TextShapeContainer(string vGraphicType)
         {
-            this.GraphicType = GraphicType;
+            this.GraphicType = vGraphicType;
             // One text shape is created per row, in table order; a missing or empty table gives a
             // container with no shapes.
             DataTable = GlobleManager.Data_Manage.GetDataTableByName(vGraphicType);
