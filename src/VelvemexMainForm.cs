@@ -255,6 +255,7 @@ namespace VELVEMEX
             // 数据初始化
             OwnerShapeManager.GraphicsType = GraphicsType;
             OwnerShapeManager.DataSet = _Dataset;
+            _WellsDataArray = null;
             // 所有形状初始化
             InitShape();
         }
@@ -479,13 +480,15 @@ namespace VELVEMEX
         protected override bool ProcessCmdKey(ref Message message, Keys keyData)
         {
             // ProcessCmdKey also runs for keys pressed in child controls, the well combo box
-            // included. Delete there removes the selected shape too. The key is still passed on to
+            // included. Delete there is left to the combo box text. The key is still passed on to
             // base afterwards.
             Keys keyCode = keyData;
             switch (keyCode)
             {
                 //// 删除图形
                 case Keys.Delete:
+                    if (OwnerShapeManager == null || toolStripWell.Focused)
+                        break;
 
                     // The host hears PreSaveAll before the shape is removed.
                     if (DatasourceManagerPreSaveAll != null)
@@ -754,9 +757,12 @@ namespace VELVEMEX
         // 按指北针方向做单步旋转
         private void toolStripClockWise_Click(object sender, System.EventArgs e)
         {
-            float f = GlobleManager.shape_manager.AllParamsSet.CompassParams.PerAngle;
-            OwnerShapeManager.Rotate((float)(f));
-            myPicture.Invalidate();
+            if (GlobleManager.shape_manager.AllParamsSet != null)
+            {
+                float f = GlobleManager.shape_manager.AllParamsSet.CompassParams.PerAngle;
+                OwnerShapeManager.Rotate((float)(f));
+                myPicture.Invalidate();
+            }
         }
         //-------------------------------------
         private void ToolStripMenuLine_Click(object sender, System.EventArgs e)
@@ -812,8 +818,8 @@ namespace VELVEMEX
         // 井网定位函数，将所选井移至中心
         private void MoveCurrentWellToCenter(string WellNo)
         {
-            // The well dictionary is taken from the manager on first use and kept. Data loaded
-            // later does not replace it here. Lookup is by exact key.
+            // The well dictionary is taken from the manager on first use and kept until new data
+            // is loaded. Lookup is by exact key.
             if (_WellsDataArray == null)
             {
                 _WellsDataArray = OwnerShapeManager.WellsDataArray;
@@ -1054,13 +1060,16 @@ namespace VELVEMEX
             // buffer.
             RectangleF fRect = new RectangleF(0, 0,
                 this.myPicture.Width, this.myPicture.Height);
+            IntPtr hdc = this.win_graphics.GetHdc();
             System.Drawing.Imaging.Metafile metaobject = new System.Drawing.Imaging.Metafile(
-                saveFileDialog.FileName, this.win_graphics.GetHdc(), fRect,
+                saveFileDialog.FileName, hdc, fRect,
                 System.Drawing.Imaging.MetafileFrameUnit.Pixel);
+            this.win_graphics.ReleaseHdc(hdc);
             Graphics g = Graphics.FromImage(metaobject);
             if (OwnerShapeManager != null)
                 OwnerShapeManager.RepaintShapeList(g);
             g.Save();
+            g.Dispose();
             metaobject.Dispose();
         }
 
