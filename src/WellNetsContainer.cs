@@ -17,7 +17,7 @@ namespace VELVEMEX
         /// <param name="vGraphicType">井位类型</param>
         public WellNetsContainer(string vGraphicType)
         {
-            this.GraphicType = GraphicType;
+            this.GraphicType = vGraphicType;
             // When the data source fails to verify, no lines are built and the container stays
             // empty.
             if (!VerifyDataSource(vGraphicType))
@@ -191,13 +191,13 @@ namespace VELVEMEX
                                         dr.BeginEdit();
                                         // Only the first row whose well number matches the start
                                         // well is updated. The new well is appended to that row's
-                                        // comma list, and the colour and width are overwritten for
-                                        // the whole row.
+                                        // comma list unless it is already there, and the colour and
+                                        // width are overwritten for the whole row.
                                         if (dr["JH"].ToString() == strwell1)
                                         {
                                             if (dr["LTJH"].ToString() == "")
                                                 dr["LTJH"] = strwell2;
-                                            else
+                                            else if (Array.IndexOf(dr["LTJH"].ToString().Split(','), strwell2) < 0)
                                                 dr["LTJH"] = dr["LTJH"] + "," + strwell2;
                                             dr["LXYS"] = lColor.ToString();
                                             dr["LXKD"] = lWidth.ToString();
