@@ -74,8 +74,8 @@ namespace VELVEMEX
                         }
                         well.Text = DataTable.Rows[i]["备注"].ToString();
                         picurl = DataTable.Rows[i]["井号"].ToString();
-                        // Dictionary.Add throws when a well number appears twice with an icon.
-                        WellWarningDataList.Add(well.WellID, well);
+                        // A later row for the same well number replaces the earlier one.
+                        WellWarningDataList[well.WellID] = well;
                     }
                 }
             }
