@@ -41,7 +41,7 @@ namespace VELVEMEX.全局管理
             {
                 case CoordType.BeiJing54:
                     a = 6378245;
-                    alpha = 0.004205214465937763;
+                    alpha = 1 / 298.3;
                     b = a - a * alpha;
                     break;
                 case CoordType.XiAn80:
