@@ -117,9 +117,9 @@ namespace VELVEMEX
             // bottom edge, and the separator goes 2 pixels below it.
             if (ToolTipIcon == ToolTipIcon.None)
             {
-                imgRectangle = new Rectangle(bounds.X + textOffset - (m_TitleImage.Width - 16) / 2, bounds.Y + (ty - m_TitleImage.Height) / 2, m_TitleImage.Width, m_TitleImage.Height);
                 if (m_TitleImage != null)
                 {
+                    imgRectangle = new Rectangle(bounds.X + textOffset - (m_TitleImage.Width - 16) / 2, bounds.Y + (ty - m_TitleImage.Height) / 2, m_TitleImage.Width, m_TitleImage.Height);
                     g.DrawImage(m_TitleImage, imgRectangle, 0, 0,
                         m_TitleImage.Width, m_TitleImage.Height, GraphicsUnit.Pixel);
                     h = m_TitleImage.Height + bounds.Y + (ty - m_TitleImage.Height) / 2;
@@ -144,6 +144,7 @@ namespace VELVEMEX
             // Body rows start 12 pixels below h and are 16 pixels apart. Each row ends with a
             // light line on its last pixel.
             h += 12;
+            int textImageWidth = m_TextImage != null ? m_TextImage.Width : 0;
             //正文
             for (int i = 0; i < m_Text.GetLength(0); i++)
             {
@@ -157,19 +158,19 @@ namespace VELVEMEX
 
                 // Labels start 2 pixels right of the text image, so its width sets the label
                 // column's left edge.
-                g.DrawString(m_Text[i, 0], m_TextFont, b, (float)(m_TextImage.Width + 2), (float)(h + 16 * i));
+                g.DrawString(m_Text[i, 0], m_TextFont, b, (float)(textImageWidth + 2), (float)(h + 16 * i));
 
                 g.DrawLine(SystemPens.ButtonFace, new Point(0, h + 16 * i + 16 - 1), new Point(bounds.Width, h + 16 * i + 16 - 1));
             }
             //竖线
-            g.DrawLine(SystemPens.ButtonFace, new Point(m_TextImage.Width + m_TextWidth, m_TitleImage.Height + bounds.Y + (ty - m_TitleImage.Height) / 2 + 2), new Point(m_TextImage.Width + m_TextWidth, bounds.Height));
+            g.DrawLine(SystemPens.ButtonFace, new Point(textImageWidth + m_TextWidth, m_TitleImage != null ? m_TitleImage.Height + bounds.Y + (ty - m_TitleImage.Height) / 2 + 2 : h - 10), new Point(textImageWidth + m_TextWidth, bounds.Height));
 
             //正文
             for (int i = 0; i < m_Text.GetLength(0); i++)
             {
                 // Values start 2 pixels past the label column, whose width m_TextWidth comes from
                 // getTooltipSize.
-                g.DrawString(m_Text[i, 1], m_TextFont, b, (float)(m_TextImage.Width + m_TextWidth + 2), (float)(h + 16 * i));
+                g.DrawString(m_Text[i, 1], m_TextFont, b, (float)(textImageWidth + m_TextWidth + 2), (float)(h + 16 * i));
             }
         }
         //得到tooltip的宽高
