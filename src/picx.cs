@@ -47,6 +47,15 @@ namespace VELVEMEX
             //	Draw the next frame in the animation.
             e.Graphics.DrawImage(this.animatedImage, PicPoint);
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && currentlyAnimating)
+            {
+                ImageAnimator.StopAnimate(animatedImage, new EventHandler(this.OnFrameChanged));
+                currentlyAnimating = false;
+            }
+            base.Dispose(disposing);
+        }
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);
