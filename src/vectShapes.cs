@@ -949,6 +949,7 @@ namespace VELVEMEX
                 OwnerShapeManager.RepaintShapeList(gMeta);
             }
             gMeta.Save();
+            gMeta.Dispose();
             metaFile.Dispose();
             g.Dispose();
         }
@@ -1225,11 +1226,11 @@ namespace VELVEMEX
         {
             if (StateCanChange == false)
             {
-                PictureLaysListControl.Items[_tmpStartIndex].CheckState = CurrentCheckState;
+                PictureLaysListControl.Items[e.Index].CheckState = CurrentCheckState;
             }
-            object objv = PictureLaysListControl.Items[_tmpStartIndex].Value;
+            object objv = PictureLaysListControl.Items[e.Index].Value;
             string key = objv.ToString();
-            bool boolv = (PictureLaysListControl.Items[_tmpStartIndex].CheckState != CheckState.Unchecked) ? true : false;
+            bool boolv = (PictureLaysListControl.Items[e.Index].CheckState != CheckState.Unchecked) ? true : false;
             OwnerShapeManager.setContainerBaseVisible(key, boolv);
             pictureBox1.Invalidate();
         }
