@@ -1181,7 +1181,7 @@ namespace VELVEMEX
             // The state restored is the one recorded on MouseDown for the pressed item.
             if (!StateCanChange)
             {
-                this.PictureLaysListControl.Items[_tmpStartIndex].CheckState = CurrentCheckState;
+                this.PictureLaysListControl.Items[e.Index].CheckState = CurrentCheckState;
             }
             RePainPictureList();
         }
