@@ -202,6 +202,8 @@ namespace VELVEMEX.ShapeFramework
                     DataRow row = dt.NewRow();
                     this.ToDataRow(dt, row, false);
                     dt.Rows.Add(row);
+                    this.ID = Convert.ToInt32(row["XID"]);
+                    this.fromtable = true;
 
                 }
             }
