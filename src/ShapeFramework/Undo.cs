@@ -218,6 +218,7 @@ namespace VELVEMEX.ShapeFramework
                     if (old_shape_layer != null)
                     {
                         current_shape_layer.Copy(old_shape_layer);
+                        current_shape_layer.UndoShapeLayer = current_shape_layer.Clone();
                     }
                     break;
             }
@@ -235,6 +236,7 @@ namespace VELVEMEX.ShapeFramework
                     break;
                 case Operation.Update:
                     current_shape_layer.Copy(new_shape_layer);
+                    current_shape_layer.UndoShapeLayer = current_shape_layer.Clone();
                     break;
             }
         }
