@@ -55,8 +55,8 @@ namespace VELVEMEX.ShapeFramework
 
         protected override void InitializeFiledNameArray()
         {
-            // "名称" is read during parsing but is not listed here, so a table without it passes the
-            // check and then throws in ParseDataTable.
+            // "名称" is read during parsing but is not listed here; a table without it gives faults
+            // with no name.
             field_name_array = new string[] { "线ID", "断层点" };
         }
 
@@ -83,7 +83,7 @@ namespace VELVEMEX.ShapeFramework
                         fr.point_list.Add(new Point(x, y));
                     }
                 }
-                fr.name = data_table.Rows[i]["名称"].ToString();
+                fr.name = data_table.Columns.Contains("名称") ? data_table.Rows[i]["名称"].ToString() : String.Empty;
 
                 // For a duplicate 线ID the first row is kept; later rows are parsed and then
                 // dropped.
