@@ -34,7 +34,7 @@ namespace VELVEMEX
 
         public GraphicalNotationContainer(string vGraphicType, bool isBFit)
         {
-            GraphicType = GraphicType;
+            GraphicType = vGraphicType;
             if (!VerifyDataSource(vGraphicType))
                 return;
 

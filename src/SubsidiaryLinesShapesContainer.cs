@@ -35,7 +35,7 @@ namespace VELVEMEX
 
         public SubsidiaryLinesShapesContainer(string vGraphicType)
         {
-            GraphicType = GraphicType;
+            GraphicType = vGraphicType;
             if (!VerifyDataSource(vGraphicType))
                 return;
             DoConversion();
