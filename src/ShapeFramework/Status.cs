@@ -109,6 +109,7 @@ namespace VELVEMEX.ShapeFramework
             base.Copy(status);
             this.StartAngle = status.start_angle;
             this.RotateAngle = status.rotate_angle;
+            this.k = status.k;
         }
     }
 }
