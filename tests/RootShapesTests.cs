@@ -149,6 +149,14 @@ namespace VELVEMEX.Tests
             Point w1 = map.At(1000, 1000);
             Assert.True(map.CountPixels(RootShapesMap.Around(w1, 8), c => RootShapesMap.Near(c, Color.Red)) > 150);
             Assert.Equal(0, map.Painted(RootShapesMap.Around(map.At(2000, 2000), 8)));
+
+            // 同一口井两行有图标时取后一行，其余井照样有图标
+            warning = RootShapesMap.Table("井位预警图", new[] { "井号", "图标名", "备注", "宽度", "高度" },
+                new object[] { "W1", name, "含水上升", "20", "20" }, new object[] { "W1", name, "产量下降", "20", "20" },
+                new object[] { "W2", name, "", "20", "20" });
+            new RootShapesMap(warning);
+            container = new WellWarningShapeContainer("井位预警图");
+            Assert.Equal(new[] { "产量下降", "" }, container.ShapeControl.ShapeList.Select(s => s.HintRemarks));
         }
 
         [Fact]
@@ -169,6 +177,14 @@ namespace VELVEMEX.Tests
             Assert.Equal(6 * 26, map.CountPixels(new Rectangle(w1.X + 1, w1.Y - 28, 6, 26), c => c.ToArgb() == oil.ToArgb()));
             Assert.Equal(0, map.Painted(new Rectangle(w1.X + 1, w1.Y + 3, 6, 20)));
             Assert.Equal(0, map.Painted(new Rectangle(w1.X + 10, w1.Y - 28, 6, 20)));
+
+            // 同一口井两行时后一行为准，其后的井照样有柱
+            values = RootShapesMap.Table("开采现状图_柱状图", new[] { "井号", "值1", "值2", "值3" },
+                new object[] { "W1", "100", "50", "10" }, new object[] { "W1", "300", "50", "10" }, new object[] { "W2", "300", "50", "10" });
+            new RootShapesMap(values);
+            container = new HistogramShapeContainer("开采现状图_柱状图");
+            Assert.Equal(new[] { "W1", "W1", "W2", "W2" }, container.ShapeControl.ShapeList.Select(s => s.ShapeName));
+            Assert.Equal(30, ((ShapeRectangle)container.ShapeControl.ShapeList[0]).height, 3);
         }
 
         [Fact]
