@@ -381,6 +381,9 @@ namespace VELVEMEX.Tests
                 host.Press("toolStripButton8", "toolStripButton8_Click");
                 DataRow row = host.Data.Tables["井网图"].Select("JH='W8'")[0];
                 Assert.Equal("W7,W6", row["LTJH"]);
+                // 再存一次，已有的连通井不重复
+                host.Press("toolStripButton8", "toolStripButton8_Click");
+                Assert.Equal("W7,W6", row["LTJH"]);
             });
         }
 
@@ -438,6 +441,16 @@ namespace VELVEMEX.Tests
                 Assert.NotNull(host.Manager.ActiveContainer.ShapeControl.ShapeList.Find(s => s.ShapeName == "CenterShape"));
                 VelvemexMainFormHost.Pump(1800);
                 Assert.Null(host.Manager.ActiveContainer.ShapeControl.ShapeList.Find(s => s.ShapeName == "CenterShape"));
+
+                // 换图种再换一份井位数据后，下拉列表列的是新数据的井
+                DataSet renamed = host.Data.Copy();
+                renamed.Tables["井位图"].Select("井号='W8'")[0]["井号"] = "W9";
+                host.Map.GraphicsType = "井网图";
+                host.Map.WellInfo = renamed;
+                box.DroppedDown = true;
+                box.DroppedDown = false;
+                Assert.Contains("W9", box.Items.Cast<string>());
+                Assert.DoesNotContain("W8", box.Items.Cast<string>());
             });
         }
     }
