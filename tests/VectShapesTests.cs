@@ -315,6 +315,10 @@ namespace VELVEMEX.Tests
                 host.Press("删除");
                 Assert.DoesNotContain(copy, host.Drawn);
 
+                // 从右下往左上拖出的框一样选中框里的图形
+                host.SelectIn(new Point(260, 160), new Point(190, 90));
+                Assert.Equal(new[] { host.Drawn.Last() }, host.Drawn.Where(s => s.IsSelected));
+
                 host.Press("选择");
                 host.Click(new Point(100, 125));
                 host.Press("置于顶层");
