@@ -338,6 +338,18 @@ namespace VELVEMEX.Tests
                 host.Drag(host.Screen(host.Well("J9")), host.Screen(host.Well("J10")));
                 Assert.Equal(3, layer.Count);
                 Assert.IsType<WellNet>(layer[2]);
+                // 存了再拖它的一端再存，新井网只占一行
+                DataTable table = host.Data.Tables["井网图"];
+                int rows = table.Rows.Count;
+                host.Tool("buttonSaveToDataBase");
+                host.Tool("buttonSelect");
+                System.Drawing.Point end = host.Screen(host.Well("J10"));
+                host.Mouse("MouseDown", end);
+                host.Mouse("MouseUp", end);
+                host.Drag(end, new System.Drawing.Point(end.X + 20, end.Y));
+                Assert.True(layer[2].Edited);
+                host.Tool("buttonSaveToDataBase");
+                Assert.Equal(rows + 1, table.Rows.Count);
             }
         }
 
@@ -357,6 +369,10 @@ namespace VELVEMEX.Tests
                 DataTable table = host.Data.Tables["图形批注"];
                 Assert.Equal(2, table.Rows.Count);
                 Assert.Equal("585000.0 5485000.0 586000.0 5485500.0 ", table.Rows[1]["DD"]);
+                // 再改再存，改的是同一行
+                line.Edited = true;
+                host.Tool("buttonSaveToDataBase");
+                Assert.Equal(2, table.Rows.Count);
             }
         }
 
