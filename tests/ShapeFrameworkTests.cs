@@ -594,6 +594,13 @@ namespace VELVEMEX.Tests
                 Assert.Equal(width, well.Width);
                 host.Tool("buttonRedo");
                 Assert.Equal(40.0, well.Width);
+                // 撤销后再改再撤销，回到再改之前
+                host.Tool("buttonUndo");
+                host.SM.Select(well);
+                host.Map.UpdatePropertyGrid();
+                Edit(host, "宽", 50.0);
+                host.Tool("buttonUndo");
+                Assert.Equal(width, well.Width);
 
                 ShapeLayerWell wells = (ShapeLayerWell)host.Layer("井位图");
                 host.SM.SetActiveLayerByName("井位图");
