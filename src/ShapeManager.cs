@@ -1092,9 +1092,9 @@ namespace VELVEMEX
                     edges.Add(new PointF(e.X + e.Width, e.Y + e.Height));
 
                     GlobleManager.shape_manager.Logic_to_Physics(edges);
-                    GlobleManager.GetMaxRectangle(edges[0], edges[1], edges[2], edges[3], out xmin, out ymin, out xmax, out ymax);
+                    GlobleManager.GetMaxRectangle(edges[0], edges[1], edges[2], edges[3], out xmin, out xmax, out ymin, out ymax);
 
-                    GlobleManager.shape_manager.viewport.DefaultViewport(xmin, ymin, xmax, ymax);
+                    GlobleManager.shape_manager.viewport.DefaultViewport(xmin, xmax, ymin, ymax);
 
                     this.canvas.parent.Invalidate();
                     break;
