@@ -2021,11 +2021,11 @@ namespace VELVEMEX
 
             //-----------------------------------------------------------------------
             CreateMainShape("自定义层");
-            for (int measuereResultIndex = 0; measuereResultIndex < arrGraphicsColl.Length; measuereResultIndex++)
+            for (int graphicsIndex = 0; graphicsIndex < arrGraphicsColl.Length; graphicsIndex++)
             {
-                if (arrGraphicsColl[measuereResultIndex] != null && (arrGraphicsColl[measuereResultIndex] == "背景图" || GlobleManager.TableNameToSjyidList.ContainsKey(arrGraphicsColl[measuereResultIndex])))
+                if (arrGraphicsColl[graphicsIndex] != null && (arrGraphicsColl[graphicsIndex] == "背景图" || GlobleManager.TableNameToSjyidList.ContainsKey(arrGraphicsColl[graphicsIndex])))
                 {
-                    CreateMainShape(arrGraphicsColl[measuereResultIndex]);
+                    CreateMainShape(arrGraphicsColl[graphicsIndex]);
                 }//endif
             }//endfor
             this.ActiveContainer = this.ContainerControl[0];
