@@ -29,14 +29,12 @@ namespace VELVEMEX.ShapeFramework
         {
             set
             {
-                string path = (string)value;
+                string path = value;
                 if (System.IO.File.Exists(path))
                 {
                     try
                     {
-                        System.IO.Stream stream = this.GetType().Assembly.GetManifestResourceStream(path);
                         this.emf = new Metafile(path);
-                        if (stream != null) stream.Close();
                     }
                     catch
                     { }
