@@ -749,7 +749,7 @@ namespace VELVEMEX
                 // PerAngle is the step per click. The minus sign turns the other way, for example
                 // -15 for a PerAngle of 15.
                 float f = GlobleManager.shape_manager.AllParamsSet.CompassParams.PerAngle;
-                OwnerShapeManager.Rotate((float)(-f));
+                OwnerShapeManager.Rotate(-f);
                 myPicture.Invalidate();
             }
         }
@@ -760,7 +760,7 @@ namespace VELVEMEX
             if (GlobleManager.shape_manager.AllParamsSet != null)
             {
                 float f = GlobleManager.shape_manager.AllParamsSet.CompassParams.PerAngle;
-                OwnerShapeManager.Rotate((float)(f));
+                OwnerShapeManager.Rotate(f);
                 myPicture.Invalidate();
             }
         }
