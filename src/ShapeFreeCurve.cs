@@ -132,7 +132,9 @@ namespace VELVEMEX
 
         public override bool IsEnterShape(PointF P)
         {
-            if (!Rectangle.Contains(P)) return false;
+            RectangleF hitBounds = Rectangle;
+            hitBounds.Inflate(minDis, minDis);
+            if (!hitBounds.Contains(P)) return false;
 
             foreach (PointF pf in curve_pt_arry)
             {

@@ -451,7 +451,9 @@ namespace VELVEMEX
             {
                 return false;
             }
-            if (!Rectangle.Contains(P))
+            RectangleF hitBounds = Rectangle;
+            hitBounds.Inflate(minDis, minDis);
+            if (!hitBounds.Contains(P))
             {
                 return false ;
             }
