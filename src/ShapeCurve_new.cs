@@ -356,15 +356,10 @@ namespace VELVEMEX
             // 折线类型按实际绘制的直线段判断
             if (PolygonType == 2 || PolygonType == 3)
             {
-                for (int i = 0; i < LogicEditPoints.Count; i++)
-                {
-                    PointF a = LogicEditPoints[i];
-                    if (Math.Sqrt(Math.Pow(P.X - a.X, 2) + Math.Pow(P.Y - a.Y, 2)) < minDis)
-                        return true;
-                    if ((PolygonType == 2 || i < LogicEditPoints.Count - 1) && GlobleManager.IsSelectedLine(P, a, LogicEditPoints[(i + 1) % LogicEditPoints.Count], minDis))
-                        return true;
-                }
-                return false;
+                List<PointF> edges = new List<PointF>(LogicEditPoints);
+                if (PolygonType == 2)
+                    edges.Add(LogicEditPoints[0]);
+                return GlobleManager.IsSelectedLines(P, edges, minDis);
             }
             //把所有将曲线离散化得到的点来与鼠标命中点做最小距离比较
             ChangeLogicEditPointsToBCurePoints(LogicEditPoints, LogicCurePoints);
