@@ -651,10 +651,7 @@ namespace VELVEMEX
                         this.ActiveContainer.ShapeControl.ShapeList.Remove(redoEle.objRef);
                         break;
                     case "D":
-                        if (redoEle.objRef.Container != null)
-                            redoEle.objRef.Container.ShapeControl.ShapeList.Add(redoEle.objRef);
-                        else
-                            this.ActiveContainer.ShapeControl.ShapeList.Add(redoEle.objRef);
+                        (redoEle.objRef.Container ?? this.ActiveContainer).ShapeControl.ShapeList.Add(redoEle.objRef);
                         break;
                 }
                 return;
@@ -678,10 +675,7 @@ namespace VELVEMEX
                         this.ActiveContainer.ShapeControl.ShapeList.Add(undoEle.objRef);
                         break;
                     case "D":
-                        if (undoEle.objRef.Container != null)
-                            undoEle.objRef.Container.ShapeControl.ShapeList.Remove(undoEle.objRef);
-                        else
-                            this.ActiveContainer.ShapeControl.ShapeList.Remove(undoEle.objRef);
+                        (undoEle.objRef.Container ?? this.ActiveContainer).ShapeControl.ShapeList.Remove(undoEle.objRef);
                         break;
                 }
                 return;
