@@ -156,13 +156,10 @@ namespace VELVEMEX.ShapeFramework
         {
             Fault f_other = other as Fault;
             base.Copy(f_other);
-            if (f_other != null)
-            {
-                this.direction = f_other.direction;
-                this.type = f_other.type;
-                this.space = f_other.space;
-                this.position_pencent = f_other.position_pencent;
-            }
+            this.direction = f_other.direction;
+            this.type = f_other.type;
+            this.space = f_other.space;
+            this.position_pencent = f_other.position_pencent;
         }
     }
 }

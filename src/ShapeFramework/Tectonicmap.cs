@@ -162,13 +162,10 @@ namespace VELVEMEX.ShapeFramework
             // The base shape and the data tables are copied; the clone shares the source's isolines.
             Tectonicmap g = other as Tectonicmap;
             base.Copy(g);
-            if (null != g)
-            {
-                source_datatable = g.source_datatable;
-                fault_datatable = g.fault_datatable;
-                boundary_datatable = g.boundary_datatable;
-                isolines = g.isolines;
-            }
+            source_datatable = g.source_datatable;
+            fault_datatable = g.fault_datatable;
+            boundary_datatable = g.boundary_datatable;
+            isolines = g.isolines;
         }
 
         /// <summary>
