@@ -86,16 +86,11 @@ namespace VELVEMEX
 
         private void CreateHistogram()
         {
-            foreach (string strWellName in HistogramDataList.Keys)
+            foreach (KeyValuePair<string, HistogramDataRecord> well in HistogramDataList)
             {
-
-                if (HistogramDataList.ContainsKey(strWellName))
-                {
-                    HistogramDataRecord Data = HistogramDataList[strWellName];
-                    CreateRect("oil", strWellName, Data);
-                    CreateRect("water", strWellName, Data);
-                    CreateRect("gas", strWellName, Data);
-                }
+                CreateRect("oil", well.Key, well.Value);
+                CreateRect("water", well.Key, well.Value);
+                CreateRect("gas", well.Key, well.Value);
             }
         }
 
