@@ -2602,6 +2602,7 @@ namespace VELVEMEX
                 using (Stream steam = new FileStream(newFileName, FileMode.Open, FileAccess.Read))
                 {
                     IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    formatter.Binder = new ShapeFileBinder();
 
                     if (LoadEvent != null)
                     {

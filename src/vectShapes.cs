@@ -328,6 +328,7 @@ namespace VELVEMEX
                     if ((myStream = openFileDialog1.OpenFile()) != null)
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new ShapeFileBinder();
                         OwnerShapeManager = (ShapeManager)formatter.Deserialize(myStream);
 
                         //你保存完该打开的文件后记得关闭释放保存的文件的资源
@@ -437,6 +438,7 @@ namespace VELVEMEX
                     if ((myStream = openFileDialog1.OpenFile()) != null)
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new ShapeFileBinder();
                         ArrayList arr_tmp = (ArrayList)formatter.Deserialize(myStream);
                         OwnerShapeManager.setList(arr_tmp);
                         //你保存完该打开的文件后记得关闭释放保存的文件的资源

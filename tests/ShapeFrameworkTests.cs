@@ -657,17 +657,18 @@ namespace VELVEMEX.Tests
                 Well j3 = host.Well("J3");
                 host.SM.Select(j3);
                 host.SM.SelectedShapeList.Add(host.Layer("图形批注")[0]);
-                // SaveSelected and LoadObj write and read the selection with a BinaryFormatter.
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                MemoryStream stream = new MemoryStream();
-                bf.Serialize(stream, host.SM.SelectedShapeList);
-                stream.Position = 0;
-                List<Shape> loaded = (List<Shape>)bf.Deserialize(stream);
+                string file = Path.Combine(host.Dir, "selected.sobj");
+                Directory.CreateDirectory(host.Dir);
+                VectShapesHost.WithFile(file, () => Assert.True(host.Map.SaveSelected()));
                 host.SM.SetActiveLayerByName("图形批注");
-                host.SM.ActiveShapeLayer.AddList(loaded);
+                VectShapesHost.WithFile(file, () => Assert.True(host.Map.LoadObj()));
                 Well copy = host.Layer("图形批注").OfType<Well>().Single();
                 Assert.Equal("J3", copy.Name);
                 Assert.Equal(j3[0].X, copy[0].X, 3);
+
+                NotAShape.WriteTo(file);
+                ShapeFrameworkHost.CloseMessageBoxes(() => VectShapesHost.WithFile(file, () => Assert.False(host.Map.LoadObj())));
+                Assert.False(NotAShape.Made);
             }
         }
 

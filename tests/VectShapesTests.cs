@@ -348,6 +348,26 @@ namespace VELVEMEX.Tests
         }
     }
 
+    /// <summary> 不是图形的类型：文件里写的是它时，打开不应把它还原出来 </summary>
+    [Serializable]
+    public class NotAShape
+    {
+        public static bool Made;
+
+        [System.Runtime.Serialization.OnDeserialized]
+        private void Deserialized(System.Runtime.Serialization.StreamingContext context)
+        {
+            Made = true;
+        }
+
+        public static void WriteTo(string path)
+        {
+            Made = false;
+            using (FileStream stream = File.Create(path))
+                new BinaryFormatter().Serialize(stream, new NotAShape());
+        }
+    }
+
     [Collection("VelvemexMainForm")]
     public class VectShapesFileTests
     {
@@ -377,6 +397,15 @@ namespace VELVEMEX.Tests
                 VectShapesHost.WithFile(file + ".sobj", () => host.Press("导入选中"));
                 Assert.Equal(n + 1, host.Drawn.Count);
                 Assert.IsType<EditShapeRect>(host.Drawn.Last());
+
+                // 别处来的文件里不是图形的类型不还原
+                NotAShape.WriteTo(file + ".shape");
+                NotAShape.WriteTo(file + ".sobj");
+                foreach (string kind in new[] { "打开", "导入选中" })
+                {
+                    ShapeFrameworkHost.CloseMessageBoxes(() => VectShapesHost.WithFile(file + (kind == "打开" ? ".shape" : ".sobj"), () => host.Press(kind)));
+                    Assert.False(NotAShape.Made, kind);
+                }
                 File.Delete(file + ".shape");
                 File.Delete(file + ".sobj");
             });

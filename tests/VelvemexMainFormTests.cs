@@ -493,6 +493,9 @@ namespace VELVEMEX.Tests
                 }
                 host.Manager.ActiveContainer.ShapeControl.ShapeList.Clear();
                 Assert.True(host.Manager.OpenFile(Path.Combine(dir, "map.hyrj")));
+                NotAShape.WriteTo(Path.Combine(dir, "other.hyrj"));
+                ShapeFrameworkHost.CloseMessageBoxes(() => host.Manager.OpenFile(Path.Combine(dir, "other.hyrj")));
+                Assert.False(NotAShape.Made);
                 Directory.Delete(dir, true);
             });
         }

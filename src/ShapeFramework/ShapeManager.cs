@@ -881,6 +881,7 @@ namespace VELVEMEX.ShapeFramework
                     if ((myStream = openFileDialog1.OpenFile()) != null)
                     {
                         BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new ShapeFileBinder();
                         List<Shape> shapelist = (List<Shape>)bf.Deserialize(myStream);
                         ActiveShapeLayer.AddList(shapelist);
                         myStream.Close();
