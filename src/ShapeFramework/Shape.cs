@@ -410,7 +410,7 @@ namespace VELVEMEX.ShapeFramework
 
         public void Invalidate()
         {
-            Invalidate(border_rectangle);
+            Invalidate(BorderRectangle.Clone());
         }
 
         public void Invalidate(Rectangle rect)
@@ -446,21 +446,21 @@ namespace VELVEMEX.ShapeFramework
         public void SendToUp()
         {
             int index = shape_layer.IndexOf(this);
-            if (index > 0)
+            // Moving up means a higher index; the last item is left in place.
+            if (shape_layer.Count > 1 && index < shape_layer.Count - 1)
             {
                 shape_layer.RemoveAt(index);
-                shape_layer.Insert(index - 1, this);
+                shape_layer.Insert(index + 1, this);
             }
         }
 
         public void SendToDown()
         {
             int index = shape_layer.IndexOf(this);
-            // Moving down means a higher index; the last item is left in place.
-            if (shape_layer.Count > 1 && index < shape_layer.Count - 1)
+            if (index > 0)
             {
                 shape_layer.RemoveAt(index);
-                shape_layer.Insert(index + 1, this);
+                shape_layer.Insert(index - 1, this);
             }
         }
 
