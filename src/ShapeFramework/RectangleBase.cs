@@ -399,6 +399,7 @@ namespace VELVEMEX.ShapeFramework
             this.Width = temp_shape.width;
             this.Height = temp_shape.height;
             this.Brush = temp_shape.brush.Clone() as Utilities.Drawing.SolidBrush;
+            this.Filled = temp_shape.filled;
             this.ShowBorder = temp_shape.show_border;
             this.BorderPen = temp_shape.border_pen.Clone();
             this.DashStyle = temp_shape.dash_style;
