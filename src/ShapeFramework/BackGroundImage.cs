@@ -192,10 +192,18 @@ namespace VELVEMEX.ShapeFramework
             }
             else
             {
-                // A picture not from the table is always appended as a new row.
+                // A picture not from the table is appended as a new row, which becomes the record it
+                // is from, so the next save updates that row.
                 DataRow row = table.NewRow();
                 ToDataRow(table, row, false);
                 table.Rows.Add(row);
+                BackGroundRecord record = new BackGroundRecord();
+                record.XH = ID = Convert.ToInt32(row["XH"]);
+                record.PictureName = PictureName;
+                record.LeftTopPoint = this[0].Clone();
+                record.RightBottomPoint = this[1].Clone();
+                (shape_layer.DataLayer as DataLayerBackGround).BackGroundInfo[ID.ToString()] = record;
+                fromtable = true;
             }
             
         }

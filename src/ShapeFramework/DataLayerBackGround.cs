@@ -70,8 +70,9 @@ namespace VELVEMEX.ShapeFramework
                 try
                 {
                     BackGroundRecord background_record = new BackGroundRecord();
-                    // Without an XH column every record gets key "0", so only the first picture is
-                    // kept; later Adds throw and are swallowed.
+                    // Without an XH column the records are keyed by row number; a repeated XH makes
+                    // Add throw, so only the first row with that XH is kept.
+                    background_record.XH = index + 1;
                     if (data_table.Columns.Contains("XH"))
                     {
                         background_record.XH = StringFormat.ToInt(data_table.Rows[index]["XH"].ToString(), 0);
@@ -111,7 +112,7 @@ namespace VELVEMEX.ShapeFramework
                 }
                 catch (Exception e)
                 {
-                	
+                    Utilities.Log.Logger.Instance.PrintLine("DataLayerBackGround row " + index + " skipped: " + e.Message);
                 }
 
             }
