@@ -333,7 +333,8 @@ namespace VELVEMEX.ShapeFramework
                 // This stops shape painting until a DataSet is assigned again.
                 showGifOnly = true;
                 pictureBox1.Image = gif_image.Image;
-                gif_image.SaveFile("D:\\水淹图.gif");
+                // The animation is written beside the first selected picture.
+                gif_image.SaveFile(Path.Combine(Path.GetDirectoryName(fd.FileNames[0]), "水淹图.gif"));
            }
         }
         public void ZoomIn()
