@@ -46,10 +46,10 @@ namespace VELVEMEX.ShapeFramework
         public Emf(ShapeLayer shape_layer, Utilities.Geometry.Point point, string text)
             : base(shape_layer, point, text)
 	    {
-            string s_path =@"E:\JC_VELVEMEX\新源码\VELVEMEX\Resources\"+text;
+            string s_path = shape_layer.ShapeManager.Manager.SelectorInfo.Image + text;
             if (System.IO.File.Exists(s_path))
             {
-                this.emf = new Metafile(@"E:\JC_VELVEMEX\新源码\VELVEMEX\Resources\" + text);
+                this.emf = new Metafile(s_path);
             }
         }
         #endregion
