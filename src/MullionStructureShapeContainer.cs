@@ -580,12 +580,15 @@ namespace VELVEMEX
                 tmpWell.ArrayLaysData[k].xcID = k;
                 string tmpLayName = tmpWell.ArrayLaysData[k].xcname;
 
-                // The counter resets unless the previous layer has the same base name with the
-                // current count. For example, two consecutive "S1" layers become S1_1 and S1_2,
-                // but an "S1" after a different layer starts again at S1_1.
-                if (k == 0 || tmpLayName + "_" + cs.ToString() != WellsConnectData.ArrayLaysData[k - 1].xcname)
+                // The counter starts from the number of shallower layers with the same name, so
+                // "S1", "S2", "S1" become S1_1, S2_1 and S1_2.
+                cs = 0;
+                for (int i0 = 0; i0 < k; i0++)
                 {
-                    cs = 0;
+                    if (tmpWell.ArrayLaysData[i0].tsxx == tmpLayName)
+                    {
+                        cs = cs + 1;
+                    }
                 }
                 for (int i1 = 0; i1 < j; i1++)
                 {
