@@ -203,6 +203,20 @@ namespace VELVEMEX.Tests
         }
 
         [Fact]
+        public void BackgroundTableWithoutXhKeepsEveryPicture()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost(ds =>
+            {
+                DataTable pictures = ds.Tables["背景图"];
+                pictures.Rows.Add(pictures.Rows[0].ItemArray);
+                pictures.Columns.Remove("XH");
+            }))
+            {
+                Assert.Equal(2, host.Layer("图片批注").Count);
+            }
+        }
+
+        [Fact]
         public void LayerParametersAreWrittenAndReadBack()
         {
             string dir;
@@ -236,6 +250,14 @@ namespace VELVEMEX.Tests
                 host.Mouse("MouseUp", host.Screen(j6));
                 Assert.Equal(new Shape[] { j6 }, host.SM.SelectedShapeList);
 
+                // 图元测试打开时，在井上来回移动鼠标不会放大井的外框
+                host.SM.StartTestShape = true;
+                double width = j6.BorderRectangle.Width;
+                for (int i = 0; i < 3; i++)
+                    host.Mouse("MouseMove", host.Screen(j6));
+                Assert.Equal(width, j6.BorderRectangle.Width, 3);
+                host.SM.StartTestShape = false;
+
                 // A band round J1, J2, J5 and J6 selects those wells (and their labels).
                 host.SM.ClearSelectShape();
                 host.Drag(host.Screen(584300, 5486900), host.Screen(586500, 5484500));
@@ -253,6 +275,22 @@ namespace VELVEMEX.Tests
                 host.Drag(from, new System.Drawing.Point(from.X, from.Y + 30));
                 Assert.True(line[1].Y < middle.Y - 100);
                 Assert.Equal(first.Y, line[0].Y, 3);
+            }
+        }
+
+        [Fact]
+        public void SendToUpAndDownMoveTheSelectedShapeOneStep()
+        {
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
+            {
+                // 图层里靠后的画在上面
+                ShapeLayer notes = host.Layer("文字批注");
+                Shape first = notes[0];
+                host.SM.Select(first);
+                host.SM.SendToUp();
+                Assert.Same(first, notes[1]);
+                host.SM.SendToDown();
+                Assert.Same(first, notes[0]);
             }
         }
 
@@ -373,6 +411,14 @@ namespace VELVEMEX.Tests
                 line.Edited = true;
                 host.Tool("buttonSaveToDataBase");
                 Assert.Equal(2, table.Rows.Count);
+
+                // 不是表里来的图片存两次，只加一行
+                new BackGroundImage(host.Layer("图片批注"), Utilities.Geometry.Rectangle.FromDiagonalPoint(new Point(585000, 5485000), new Point(586000, 5486000)), "map.jpg");
+                DataTable pictures = host.Data.Tables["背景图"];
+                int rows = pictures.Rows.Count;
+                host.Tool("buttonSaveToDataBase");
+                host.Tool("buttonSaveToDataBase");
+                Assert.Equal(rows + 1, pictures.Rows.Count);
             }
         }
 
@@ -601,6 +647,11 @@ namespace VELVEMEX.Tests
                 Edit(host, "宽", 50.0);
                 host.Tool("buttonUndo");
                 Assert.Equal(width, well.Width);
+                host.SM.Select(well);
+                host.Map.UpdatePropertyGrid();
+                Edit(host, "是否填充", false);
+                host.Tool("buttonUndo");
+                Assert.True(well.Filled);
 
                 ShapeLayerWell wells = (ShapeLayerWell)host.Layer("井位图");
                 host.SM.SetActiveLayerByName("井位图");
@@ -657,8 +708,8 @@ namespace VELVEMEX.Tests
                 Well j3 = host.Well("J3");
                 host.SM.Select(j3);
                 host.SM.SelectedShapeList.Add(host.Layer("图形批注")[0]);
-                string file = Path.Combine(host.Dir, "selected.sobj");
-                Directory.CreateDirectory(host.Dir);
+                // 文件对话框记住上次的目录，所以文件放在不会删掉的临时目录里
+                string file = Path.Combine(Path.GetTempPath(), "sf-" + Guid.NewGuid().ToString("N") + ".sobj");
                 VectShapesHost.WithFile(file, () => Assert.True(host.Map.SaveSelected()));
                 host.SM.SetActiveLayerByName("图形批注");
                 VectShapesHost.WithFile(file, () => Assert.True(host.Map.LoadObj()));
@@ -669,33 +720,44 @@ namespace VELVEMEX.Tests
                 NotAShape.WriteTo(file);
                 ShapeFrameworkHost.CloseMessageBoxes(() => VectShapesHost.WithFile(file, () => Assert.False(host.Map.LoadObj())));
                 Assert.False(NotAShape.Made);
+                File.Delete(file);
             }
         }
 
         [Fact]
-        public void GifOfSeveralFramesIsWrittenToTheCodesPath()
+        public void GifOfTheSelectedPicturesIsWrittenBesideThem()
         {
-            ImageGif gif = new ImageGif(60, 40);
-            foreach (Color color in new[] { Color.Red, Color.Green, Color.Blue })
+            using (ShapeFrameworkHost host = new ShapeFrameworkHost())
             {
-                Bitmap bmp = new Bitmap(120, 80);
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.Clear(color);
-                gif.AddImage(bmp, 150, true, ImageGif.DisposalMethod.NoDisposalImage);
-            }
-            // SaveToGif's path; here (MONO_IOMAP) a folder named "D:" under the current one.
-            gif.SaveFile("D:\\水淹图.gif");
-            try
-            {
-                using (FileStream file = File.OpenRead("D:\\水淹图.gif"))
+                List<string> names = new List<string>();
+                foreach (Color color in new[] { Color.Red, Color.Green, Color.Blue })
+                {
+                    names.Add(Path.Combine(Path.GetTempPath(), "sf-" + Guid.NewGuid().ToString("N") + ".png"));
+                    using (Bitmap bmp = new Bitmap(120, 80))
+                    {
+                        using (Graphics g = Graphics.FromImage(bmp))
+                            g.Clear(color);
+                        bmp.Save(names.Last());
+                    }
+                }
+                string gif = Path.Combine(Path.GetTempPath(), "水淹图.gif");
+                File.Delete(gif);
+                // 在文件对话框里进到图片所在的目录，再选中三张图片
+                VectShapesHost.WithForm("DialogForm", () => host.Tool("buttonSaveToGif"), delegate (Form dlg)
+                {
+                    ComboBox name = VectShapesHost.Descendants(dlg).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                    name.Text = Path.GetTempPath();
+                    ((Button)dlg.AcceptButton).PerformClick();
+                    name.Text = string.Join(" ", names.Select(n => "\"" + Path.GetFileName(n) + "\""));
+                    ((Button)dlg.AcceptButton).PerformClick();
+                });
+                using (FileStream file = File.OpenRead(gif))
                 using (Image image = Image.FromStream(file))
                 {
                     Assert.Equal(3, image.GetFrameCount(System.Drawing.Imaging.FrameDimension.Time));
                 }
-            }
-            finally
-            {
-                File.Delete(Path.Combine(Environment.CurrentDirectory, "D:", "水淹图.gif"));
+                File.Delete(gif);
+                names.ForEach(File.Delete);
             }
         }
 

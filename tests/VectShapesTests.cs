@@ -151,7 +151,7 @@ namespace VELVEMEX.Tests
             }
         }
 
-        static IEnumerable<Control> Descendants(Control c)
+        public static IEnumerable<Control> Descendants(Control c)
         {
             foreach (Control child in c.Controls)
             {
