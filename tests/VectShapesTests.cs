@@ -403,6 +403,7 @@ namespace VELVEMEX.Tests
                 NotAShape.WriteTo(file + ".sobj");
                 foreach (string kind in new[] { "打开", "导入选中" })
                 {
+                    NotAShape.Made = false;
                     ShapeFrameworkHost.CloseMessageBoxes(() => VectShapesHost.WithFile(file + (kind == "打开" ? ".shape" : ".sobj"), () => host.Press(kind)));
                     Assert.False(NotAShape.Made, kind);
                 }
