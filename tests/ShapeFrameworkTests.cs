@@ -708,8 +708,7 @@ namespace VELVEMEX.Tests
                 Well j3 = host.Well("J3");
                 host.SM.Select(j3);
                 host.SM.SelectedShapeList.Add(host.Layer("图形批注")[0]);
-                // 文件对话框记住上次的目录，所以文件放在不会删掉的临时目录里
-                string file = Path.Combine(Path.GetTempPath(), "sf-" + Guid.NewGuid().ToString("N") + ".sobj");
+                string file = Path.Combine(VectShapesHost.FileDir, "sf-" + Guid.NewGuid().ToString("N") + ".sobj");
                 VectShapesHost.WithFile(file, () => Assert.True(host.Map.SaveSelected()));
                 host.SM.SetActiveLayerByName("图形批注");
                 VectShapesHost.WithFile(file, () => Assert.True(host.Map.LoadObj()));
@@ -732,7 +731,7 @@ namespace VELVEMEX.Tests
                 List<string> names = new List<string>();
                 foreach (Color color in new[] { Color.Red, Color.Green, Color.Blue })
                 {
-                    names.Add(Path.Combine(Path.GetTempPath(), "sf-" + Guid.NewGuid().ToString("N") + ".png"));
+                    names.Add(Path.Combine(VectShapesHost.FileDir, "sf-" + Guid.NewGuid().ToString("N") + ".png"));
                     using (Bitmap bmp = new Bitmap(120, 80))
                     {
                         using (Graphics g = Graphics.FromImage(bmp))
@@ -740,17 +739,10 @@ namespace VELVEMEX.Tests
                         bmp.Save(names.Last());
                     }
                 }
-                string gif = Path.Combine(Path.GetTempPath(), "水淹图.gif");
+                string gif = Path.Combine(VectShapesHost.FileDir, "水淹图.gif");
                 File.Delete(gif);
-                // 在文件对话框里进到图片所在的目录，再选中三张图片
-                VectShapesHost.WithForm("DialogForm", () => host.Tool("buttonSaveToGif"), delegate (Form dlg)
-                {
-                    ComboBox name = VectShapesHost.Descendants(dlg).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-                    name.Text = Path.GetTempPath();
-                    ((Button)dlg.AcceptButton).PerformClick();
-                    name.Text = string.Join(" ", names.Select(n => "\"" + Path.GetFileName(n) + "\""));
-                    ((Button)dlg.AcceptButton).PerformClick();
-                });
+                // 在文件对话框里选中三张图片
+                VectShapesHost.WithFile(string.Join(" ", names.Select(n => "\"" + n + "\"")), () => host.Tool("buttonSaveToGif"));
                 using (FileStream file = File.OpenRead(gif))
                 using (Image image = Image.FromStream(file))
                 {

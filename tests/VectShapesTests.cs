@@ -116,6 +116,12 @@ namespace VELVEMEX.Tests
             return Point.Round(p);
         }
 
+        /// <summary>
+        /// 文件对话框用的文件都放在这个目录里：对话框记住上次的目录，不带过滤的对话框会打开目录里的每个文件，
+        /// 而 /tmp 下有读不完的管道文件
+        /// </summary>
+        public static readonly string FileDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "velvemex-files")).FullName;
+
         /// <summary> 在 action 打开的文件对话框里填上文件名并确认 </summary>
         public static void WithFile(string path, Action action)
         {
@@ -268,7 +274,7 @@ namespace VELVEMEX.Tests
                 });
                 Assert.Contains("note", Assert.IsType<EditShapeBoxTesto>(host.Drawn.Last()).rtf);
 
-                string png = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
+                string png = Path.Combine(VectShapesHost.FileDir, "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
                 Bitmap red = new Bitmap(8, 8);
                 using (Graphics g = Graphics.FromImage(red))
                     g.Clear(Color.Red);
@@ -376,7 +382,7 @@ namespace VELVEMEX.Tests
         {
             VectShapesHost.Run(host =>
             {
-                string file = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N"));
+                string file = Path.Combine(VectShapesHost.FileDir, "vectshapes-" + Guid.NewGuid().ToString("N"));
                 host.Press("矩形");
                 host.Drag(new Point(100, 100), new Point(150, 150));
                 VectShapesHost.WithFile(file + ".sobj", () => host.Press("保存选中"));
@@ -495,7 +501,7 @@ namespace VELVEMEX.Tests
         {
             VectShapesHost.Run(host =>
             {
-                string png = Path.Combine(Path.GetTempPath(), "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
+                string png = Path.Combine(VectShapesHost.FileDir, "vectshapes-" + Guid.NewGuid().ToString("N") + ".png");
                 host.Picture.Refresh();
                 VectShapesHost.WithForm("MessageBoxForm", () => VectShapesHost.WithFile(png, () => host.Press("保存图片")), dlg => dlg.Close());
                 Assert.True(new FileInfo(png).Length > 0);
